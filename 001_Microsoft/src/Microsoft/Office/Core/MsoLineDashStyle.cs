@@ -1,0 +1,45 @@
+// ReSharper disable CheckNamespace
+// ReSharper disable InconsistentNaming
+namespace Microsoft.Office.Core
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Local copy of the Office core enum; the type identifier scope and name must match the
+    /// primary interop assembly so the type unifies with it under embedded interop.
+    /// </summary>
+    [TypeIdentifierAttribute("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoLineDashStyle")]
+    public enum MsoLineDashStyle
+    {
+        
+        /// <summary>
+        /// Mixed is reported when a selection holds differing dash styles; it is a read result, not
+        /// a style to assign.
+        /// </summary>
+        msoLineDashStyleMixed = -2,
+        
+        msoLineSolid = 1,
+        
+        msoLineSquareDot = 2,
+        
+        msoLineRoundDot = 3,
+        
+        msoLineDash = 4,
+        
+        msoLineDashDot = 5,
+        
+        msoLineDashDotDot = 6,
+        
+        msoLineLongDash = 7,
+        
+        msoLineLongDashDot = 8,
+        
+        msoLineLongDashDotDot = 9,
+        
+        msoLineSysDash = 10,
+        
+        msoLineSysDot = 11,
+        
+        msoLineSysDashDot = 12,
+    }
+}

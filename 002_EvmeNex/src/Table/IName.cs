@@ -1,0 +1,11 @@
+namespace EvmeNex.Table
+{
+    /// <summary>
+    /// A workbook-level name together with the range it refers to.
+    /// </summary>
+    public interface IName
+    {
+        IRange Range { get; }
+        string Name { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvmeNex.Table
+{
+    public interface IStyle
+    {
+        bool BuiltIn { get; }
+        string Name { get; }
+        string NumberFormat { get; set; }
+    }
+}

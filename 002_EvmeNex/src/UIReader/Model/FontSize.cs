@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using EvmeNex.UIReader.Controller;
+
+namespace EvmeNex.UIReader.Model
+{
+	public class FontSize : AdvancedWindowList, ISettingsElement
+	{
+		public override object DefaultValue
+		{
+			get { return 10; }
+		}
+
+		protected override void AddValues()
+		{
+			for (int i = 6; i <= 18; i++)
+			{
+				Control.Items.Add(i);
+				// DefaultValue is compared as an object here, so this check relies on reference
+				// equality of boxed values rather than on the number.
+				if (i == DefaultValue)
+				{
+					Control.SelectedIndex = Control.Items.Count - 1;
+				}
+			}
+		}
+
+		public override object CurrentValue
+		{
+			get { return Control.SelectedItem; }
+		}
+
+		public override void SetValue(dynamic value)
+		{
+			// Any value that cannot be cast to int falls back to size 10; a size outside 6 to 18
+			// leaves the selection unchanged.
+			int valueToSet = DefaultValue;
+			try
+			{
+				valueToSet = (int) value;
+			}
+			catch
+			{
+				
+			}
+
+			foreach (var item in Control.Items)
+			{
+				int itemAsInt = (int) item;
+				if (itemAsInt == valueToSet)
+				{
+					Control.SelectedItem = item;
+					return;
+				}
+			}
+		}
+
+		public void UpdateHelperProperties(Dictionary<string, dynamic> prefs)
+		{
+			if (prefs.ContainsKey(Name))
+			{
+				PreferencesHelper.FontSize = (int) prefs[Name];
+			}
+		}
+
+	}
+}

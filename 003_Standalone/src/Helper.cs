@@ -1,0 +1,112 @@
+using EvmeNex;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SpreadsheetGear;
+using System.Windows.Forms;
+using SpreadsheetGear.Windows.Forms;
+using SpreadsheetGear.Charts;
+using Borland.Vcl;
+
+namespace Standalone
+{
+    public static class Helper
+    {
+        private static readonly List<Tuple<AxisGroup, EvmeNex.Table.AxisGroup>> Axes = new List<Tuple<AxisGroup, EvmeNex.Table.AxisGroup>>()
+        {
+            Tuple.Create(AxisGroup.Primary, EvmeNex.Table.AxisGroup._Primary),
+            Tuple.Create(AxisGroup.Secondary, EvmeNex.Table.AxisGroup._Secondary),        
+        };
+
+        /// <summary>
+        /// Several chart types map to one series kind here; for the reverse lookup the first entry
+        /// per chart type wins, so (ChartType)70 gives _ColumnClustered, not _ColumnStacked100.
+        /// </summary>
+        private static readonly List<Tuple<StatFiCoreSeriesClassExtended, ChartType>> ExtendedSeriesChart = new List<Tuple<StatFiCoreSeriesClassExtended, ChartType>>()
+        {
+            Tuple.Create(StatFiCoreSeriesClassExtended._ColumnStacked, (ChartType)16),
+            Tuple.Create(StatFiCoreSeriesClassExtended._ColumnClustered, (ChartType)70),
+            Tuple.Create(StatFiCoreSeriesClassExtended._Column3DClustered, (ChartType)69),
+            Tuple.Create(StatFiCoreSeriesClassExtended._Column3DStacked, (ChartType)71),
+            Tuple.Create(StatFiCoreSeriesClassExtended._Column3DStacked, (ChartType)72),
+            Tuple.Create(StatFiCoreSeriesClassExtended._Column3DStacked, (ChartType)73),
+            Tuple.Create(StatFiCoreSeriesClassExtended._ColumnStacked100, (ChartType)70),
+            Tuple.Create(StatFiCoreSeriesClassExtended._BarOfPie, (ChartType)39),
+        };
+
+        private static Dictionary<StatFiCoreSeriesClassExtended, ChartType> _extendedSeriesToChart;
+        private static Dictionary<ChartType, StatFiCoreSeriesClassExtended> _chartToExtendedSeries;
+
+        private static Dictionary<AxisGroup, EvmeNex.Table.AxisGroup> _ssGroupToCore;
+        private static Dictionary<EvmeNex.Table.AxisGroup, AxisGroup> _coreToSSGroup;
+
+        public static EvmeNex.Table.AxisGroup GetGroup(AxisGroup key)
+        {
+            if (_ssGroupToCore == null)
+            {
+                // Built lazily on first call without locking; concurrent first calls may each
+                // build the map, with the same result.
+                _ssGroupToCore = Axes.GroupBy(x => x.Item1).ToDictionary(x => x.Key, x => x.First().Item2);
+            }
+
+            // A key outside Primary and Secondary throws KeyNotFoundException.
+            return _ssGroupToCore[key];
+        }
+
+
+        public static AxisGroup GetGroup(EvmeNex.Table.AxisGroup key)
+        {
+            if (_coreToSSGroup == null)
+            {
+                _coreToSSGroup = Axes.GroupBy(x => x.Item2).ToDictionary(x => x.Key, x => x.First().Item1);
+            }
+
+            return _coreToSSGroup[key];
+        }
+
+        public static TColor ToTColor(this Color c)
+        {
+            // Packs red into the low byte, green into the next, blue into the third; R=1, G=2, B=3
+            // gives 0x030201. Alpha is dropped.
+            return (TColor)(c.R + (c.G << 8) + (c.B << 16));
+        }
+
+        public static Color ToColor(this TColor c)
+        {
+            // Inverse of ToTColor: the low three bytes give red, green, blue; the result is always
+            // opaque and higher bits are ignored.
+            var r = (int)c & 255;
+            var g = ((int)c & 65280) >> 8;
+            var b = ((int)c & 16711680) >> 16;
+            return Color.FromArgb(r, g, b);
+        }
+
+        public static StatFiCoreSeriesClassExtended GetExtendedSeries(ChartType key)
+        {
+            if (_chartToExtendedSeries == null)
+            {
+                _chartToExtendedSeries = ExtendedSeriesChart.GroupBy(x => x.Item2).ToDictionary(x => x.Key, x => x.First().Item1);
+            }
+
+            if (!_chartToExtendedSeries.ContainsKey(key))
+                return StatFiCoreSeriesClassExtended._Unknown;
+
+            return _chartToExtendedSeries[key];
+        }
+
+
+        public static ChartType GetChart(StatFiCoreSeriesClassExtended key)
+        {
+            if (_extendedSeriesToChart == null)
+            {
+                // Duplicate keys keep only their first pair: _Column3DStacked maps to
+                // (ChartType)71, never 72 or 73.
+                _extendedSeriesToChart = ExtendedSeriesChart.GroupBy(x => x.Item1).ToDictionary(x => x.Key, x => x.First().Item2);
+            }
+
+            // An unlisted series kind throws KeyNotFoundException, unlike GetExtendedSeries, which
+            // returns _Unknown.
+            return _extendedSeriesToChart[key];
+        }
+    }
+}

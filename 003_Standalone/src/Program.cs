@@ -1,0 +1,617 @@
+using SpreadsheetGear.Windows.Forms;
+using EvmeNex;
+using EvmeNex.CoreHelper;
+using EvmeNex.Properties;
+using EvmeNex.Table;
+using EvmeNex.UIReader;
+using EvmeNex.UIReader.Model;
+using EvmeNex.UIReader.Model.GenericModel;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+
+namespace Standalone
+{
+  internal static class Program
+  {
+    [STAThread]
+    private static void Main(string[] Args)
+    {
+      Trace.Listeners.Add((TraceListener) new ErrorsWithDate("Errors.log", "myListener"));
+      Application.VisualStyleState = System.Windows.Forms.VisualStyles.VisualStyleState.ClientAndNonClientAreasEnabled;
+      Application.SetCompatibleTextRenderingDefault(false);
+      Application.EnableVisualStyles();
+      try
+      {
+        HotKeysWorkbookDesigner wb = new HotKeysWorkbookDesigner();
+        wb.Text = StatPlusApp.GetAppName(true) + " ";
+        if (StatPlusApp.appVerSKU == AppSKU.wbs)
+          wb.Icon = Resources.wbs;
+        else
+          wb.Icon = Resources.statfi;
+        // Enforces a minimum window width of 740 pixels.
+        if (wb.Width < 740)
+          wb.Width = 740;
+        // The menu is pruned before CreateMainMenu runs, because CreateMainMenu translates and
+        // inserts around the items that remain. GetToolsMenu also depends on "dataMenu" surviving
+        // this step.
+        wb.MainMenuStrip.CleanUp();
+        wb.AddZoomButton();
+        wb.GetToolStrip().CleanUpToolStrip();
+        wb.CreateMainMenu();
+        wb.recentMenu();
+        wb.favoriteMenu();
+        FormFontFixer.Fix((System.Windows.Forms.Control) wb.MainMenuStrip);
+        // Runs on every MDI activation: it resets the document icons, then hooks the workbook view
+        // and swaps the closing handlers of the workbook windows.
+        wb.MdiChildActivate += (EventHandler) ((sender, args) =>
+        {
+          if (wb.ActiveMdiChild != null)
+            wb.ActiveMdiChild.Icon = Resources.doc_icon;
+          foreach (Form mdiChild in wb.MdiChildren)
+            mdiChild.Icon = Resources.doc_icon;
+          Program.HandleWbViewChange(wb);
+          Program.CleanUpWorkbookWindow((Form) wb);
+        });
+        wb.CleanUpDialogWindows();
+        // Attached only after CleanUpDialogWindows has cleared the form's own FormClosing
+        // handlers, so FormCloserHelper is the only closing handler on the main form.
+        wb.FormClosing += new FormClosingEventHandler(new Standalone.UIReader.FormCloserHelper(wb).FormClosing);
+        StatPlusApp.Application = (ITableApplication<IRange>) new Standalone.Table.SpreadsheetApplication((WorkbookDesigner) wb);
+        StatPlusApp.Application.OnUpdateRecentNeeded += new EventHandler<EventArgsBool>(Program.Application_OnUpdateRecentNeeded);
+        StatPlusApp.checkStatPlusCore();
+        if (Args != null && Args.Length > 0)
+        {
+          try
+          {
+            // All files are opened under one workbook-set lock. The finally block releases it even
+            // if Open throws, and that exception then reaches HandleError.
+            wb.ActiveWorkbookSet.GetLock();
+            foreach (string path1 in Args)
+            {
+              string path = path1;
+              // Trim removes quotes at both ends, so an argument like "\"C:\\a.xls\"" becomes a
+              // plain path before File.Exists is checked.
+              if (path.StartsWith("\""))
+                path = path.Trim('"');
+              if (File.Exists(path))
+              {
+                string lower = Path.GetExtension(path).ToLower();
+                // Accepts any extension whose three letters after the dot are "xls", compared in
+                // lower case. For example, ".xls" (length 4) and ".XLSX" both pass. ".xl" (length
+                // 3) or a file with no extension is skipped.
+                if (!string.IsNullOrWhiteSpace(lower) && lower.Length > 3 && lower.Substring(1, 3) == "xls")
+                  wb.ActiveWorkbookSet.Workbooks.Open(path);
+              }
+            }
+          }
+          finally
+          {
+            wb.ActiveWorkbookSet.ReleaseLock();
+          }
+        }
+        Application.Run((Form) wb);
+      }
+      catch (Exception ex)
+      {
+        Helper.HandleError(ex, "");
+      }
+    }
+
+    private static void CleanUpDialogWindows(this Form form)
+    {
+      // Reads the form's private Events list by reflection; the only effect of this method is that
+      // every FormClosing handler on the form is removed.
+      EventHandlerList events = (EventHandlerList) typeof (Form).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) form, (object[]) null);
+      // Clears the form's built-in closing handlers first, so that the handler attached right
+      // after it in Main or CleanUpWorkbookWindow is the only one left to run.
+      Program.RemoveEventHandlers(form, "EVENT_FORMCLOSING");
+    }
+
+    private static void CleanUpWorkbookWindow(Form form)
+    {
+      // Recurses first, so nested MDI children are handled before the form itself.
+      foreach (Form mdiChild in form.MdiChildren)
+        Program.CleanUpWorkbookWindow(mdiChild);
+      // Only child windows whose runtime type name equals this literal get their closing handlers
+      // replaced. All other forms are only walked for their own children.
+      if (!form.GetType().ToString().Equals("᧑"))
+        return;
+      // The existing handlers are removed before MdiChildFormClosing is added. This runs again on
+      // every MDI activation, so without the removal the handlers would pile up.
+      Program.CleanUpDialogWindows(form);
+      form.FormClosing += new FormClosingEventHandler(new Standalone.UIReader.MdiChildFormClosing(form).FormClosing);
+    }
+
+    private static void printForms(Form f, string padding = "")
+    {
+      foreach (Form mdiChild in f.MdiChildren)
+        Program.printForms(mdiChild, padding + "   ");
+    }
+
+    private static void RemoveEventHandlers(Form control, string eventName)
+    {
+      // Windows Forms keeps each event's key in a private static field of Form, here named by
+      // eventName. GetField returns null for an unknown name, and the next line would then throw.
+      FieldInfo field = typeof (Form).GetField(eventName, BindingFlags.Static | BindingFlags.NonPublic);
+      object key = field.GetValue((object) control);
+      EventHandlerList events = (EventHandlerList) control.GetType().GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) control, (object[]) null);
+      // events[key] is the combined delegate for that event, so this one call removes every
+      // handler registered under the key, not just one.
+      events.RemoveHandler(key, events[key]);
+    }
+
+    private static string OutputParams(MethodInfo method)
+    {
+      string str = "( ";
+      bool flag = true;
+      foreach (ParameterInfo parameter1 in method.GetParameters())
+      {
+        string parameter = parameter1.ParameterType?.ToString() + " " + parameter1.Name;
+        string str1 = flag ? "" : ", ";
+        if (flag)
+          flag = false;
+        str = str + str1 + parameter;
+      }
+      string s = (str + ")").Trim();
+      return s;
+    }
+
+    private static void HandleWbViewChange(WorkbookDesigner wb)
+    {
+      WorkbookView workbookView = Program.GetWorkbookView((System.Windows.Forms.Control) wb);
+      workbookView.ShowError += (ShowErrorEventHandler) ((sender, args) =>
+      {
+        if (args.Caption == null)
+          return;
+        // Strips the library name from error captions. A null caption is left unchanged.
+        args.Caption = args.Caption.Replace("SpreadsheetGear", "").Trim();
+      });
+      workbookView.LostFocus += (EventHandler) ((sender, args) =>
+      {
+        foreach (Form openForm in Application.OpenForms)
+        {
+          if (openForm.Visible && openForm.Text != null)
+            openForm.Text = openForm.Text.Replace("SpreadsheetGear", "").Trim();
+        }
+      });
+      HashSet<string> hashSet = new HashSet<string>()
+      {
+        "aboutMenuItem",
+        "buyNowMenuItem"
+      };
+      ToolStripItemCollection items = workbookView.ContextMenuStrip.Items;
+      // The index only advances when the item is kept. RemoveAt shifts the next item into the same
+      // slot, so advancing after a removal would skip an item.
+      for (int index = 0; index < items.Count;)
+      {
+        ToolStripItem toolStripItem = items[index];
+        if (toolStripItem.Name != null && hashSet.Contains(toolStripItem.Name))
+        {
+          items.RemoveAt(index);
+        }
+        else
+        {
+          if (toolStripItem is ToolStripMenuItem)
+            Program.translateMenu((ToolStripMenuItem) toolStripItem, true);
+          ++index;
+        }
+      }
+    }
+
+    private static void translateMenu(ToolStripMenuItem menuItem, bool IsContext)
+    {
+      string name = menuItem.Name;
+      string str1 = "ui.win6.";
+      if (IsContext)
+        str1 += "context.";
+      if (!string.IsNullOrEmpty(name) && !name.Contains("Separator"))
+      {
+        string key = str1 + name;
+        // When a translation is missing, the lookup result equals the key (or is empty), and the
+        // item keeps its existing text. For example, name "fileMenu" with IsContext false gives
+        // the key "ui.win6.fileMenu".
+        string str2 = LocalizationHelper.__(key);
+        if (!key.Equals(str2) && !string.IsNullOrEmpty(str2))
+          menuItem.Text = str2;
+      }
+      for (int index = 0; index < menuItem.DropDownItems.Count; ++index)
+      {
+        ToolStripItem dropDownItem = menuItem.DropDownItems[index];
+        string key = dropDownItem.Name;
+        // Unnamed items and separators are neither translated nor descended into.
+        if (!string.IsNullOrEmpty(key) && !key.Contains("Separator"))
+        {
+          string str2 = str1 + key;
+          string str3 = LocalizationHelper.__(str2);
+          if (!str2.Equals(str3) && !string.IsNullOrEmpty(str3))
+            dropDownItem.Text = str3;
+          if (dropDownItem is ToolStripMenuItem)
+            Program.translateMenu((ToolStripMenuItem) dropDownItem, IsContext);
+        }
+      }
+    }
+
+    private static void CreateMainMenu(this HotKeysWorkbookDesigner wb)
+    {
+      EvmeNex.UIReader.Model.MainMenu mainMenu = UIHelper.GetMainMenu();
+      LocalizationHelper.LocRoot = mainMenu;
+      mainMenu.LoadPreferences();
+      MenuStrip mainMenuStrip = wb.MainMenuStrip;
+      for (int index = 0; index < mainMenuStrip.Items.Count; ++index)
+      {
+        ToolStripMenuItem toolMenu = (ToolStripMenuItem) mainMenuStrip.Items[index];
+        // Only menus with sub-items are translated, and only when the current localization is not
+        // "en-US".
+        if (toolMenu.DropDownItems.Count > 0 && LocalizationHelper.CurrentLocalization.Key != "en-US")
+          Program.translateMenu(toolMenu, false);
+        if (toolMenu.Name == "fileMenu")
+        {
+          int index1 = -1;
+          for (int index2 = 0; index2 < toolMenu.DropDownItems.Count; ++index2)
+          {
+            if (toolMenu.DropDownItems[index2].Name == "fileOpenMenuItem")
+            {
+              index1 = index2;
+              break;
+            }
+          }
+          // Import and Export are placed directly below the Open item. If there is no item named
+          // "fileOpenMenuItem", neither is added.
+          if (index1 >= 0)
+          {
+            ToolStripMenuItem stripMenuItem1 = new ToolStripMenuItem(LocalizationHelper.__("ui.menu.import"));
+            stripMenuItem1.Click += new EventHandler(StatIOHelper.DoImportUI);
+            ToolStripMenuItem stripMenuItem2 = new ToolStripMenuItem(LocalizationHelper.__("ui.menu.export"));
+            stripMenuItem2.Click += new EventHandler(StatIOHelper.DoExportUI);
+            toolMenu.DropDownItems.Insert(index1 + 1, (ToolStripItem) stripMenuItem1);
+            toolMenu.DropDownItems.Insert(index1 + 2, (ToolStripItem) stripMenuItem2);
+          }
+        }
+      }
+      Standalone.UIReader.Model.WfMainMenuElement mainMenuElement = new Standalone.UIReader.Model.WfMainMenuElement();
+      mainMenu.GenerateMenuElement((IMenuElement<object>) mainMenuElement, mainMenu.AdvancedWindowBase);
+      mainMenu.SetLocalizableData();
+      List<ToolStripMenuItem> items = new List<ToolStripMenuItem>();
+      foreach (UIElement menuElement in mainMenu.MenuElements)
+      {
+        ToolStripMenuItem toolMenu = (ToolStripMenuItem) null;
+        if (menuElement is EvmeNex.UIReader.Model.Menu)
+        {
+          toolMenu = (ToolStripMenuItem) ((IMenuObject<object>) (IMenuElement<object>) ((EvmeNex.UIReader.Model.Menu) menuElement).Element).Element;
+          // The help menu goes to the end. Every other menu is inserted before whatever item is
+          // last at that moment. The result therefore depends on the order of MenuElements: menus
+          // that follow help end up before it.
+          if (((EvmeNex.UIReader.Model.Menu) menuElement).Label == "ui.menu.help")
+            wb.MainMenuStrip.Items.Add((ToolStripItem) toolMenu);
+          else
+            wb.MainMenuStrip.Items.Insert(wb.MainMenuStrip.Items.Count - 1, (ToolStripItem) toolMenu);
+        }
+        else if (menuElement is EvmeNex.UIReader.Model.MenuItem)
+        {
+          toolMenu = (ToolStripMenuItem) ((IMenuObject<object>) (IMenuButton<object>) ((EvmeNex.UIReader.Model.MenuItem) menuElement).Element).Element;
+          // The preferences item goes into the Tools ("dataMenu") dropdown. Any other top-level
+          // item is appended to the strip.
+          if (((EvmeNex.UIReader.Model.MenuItem) menuElement).Label == "ui.menu.app.pref")
+            wb.MainMenuStrip.GetToolsMenu().DropDownItems.Add((ToolStripItem) toolMenu);
+          else
+            wb.MainMenuStrip.Items.Add((ToolStripItem) toolMenu);
+        }
+        if (toolMenu != null)
+          items.Add(toolMenu);
+      }
+      Program.HandleHotKeys(wb, items);
+    }
+
+    private static void HandleHotKeys(HotKeysWorkbookDesigner wb, List<ToolStripMenuItem> menuItems)
+    {
+      // The flattened list includes every nested menu item, so HotKeysWorkbookDesigner can see all
+      // of them. KeyPreview lets the form receive keys before the focused child control does.
+      wb.ItemsInChild = Program.getContextMenuItems((IEnumerable<ToolStripMenuItem>) menuItems);
+      wb.KeyPreview = true;
+    }
+
+    private static List<ToolStripMenuItem> getContextMenuItems(IEnumerable<ToolStripMenuItem> items)
+    {
+      List<ToolStripMenuItem> toolStripMenuItems = new List<ToolStripMenuItem>();
+      foreach (ToolStripMenuItem toolStripMenuItem in items)
+      {
+        toolStripMenuItems.Add(toolStripMenuItem);
+        if (toolStripMenuItem.HasDropDownItems)
+        {
+          // Only ToolStripMenuItem entries are followed down. Separators and other item kinds are
+          // dropped from the list.
+          List<ToolStripMenuItem> collection = Program.CopyCollection((ToolStripItemCollection) toolStripMenuItem.DropDownItems);
+          toolStripMenuItems.AddRange((IEnumerable<ToolStripMenuItem>) Program.getContextMenuItems((IEnumerable<ToolStripMenuItem>) collection));
+        }
+      }
+      return toolStripMenuItems;
+    }
+
+    private static List<ToolStripMenuItem> CopyCollection(
+      ToolStripItemCollection collection)
+    {
+      List<ToolStripMenuItem> toolStripMenuItemList = new List<ToolStripMenuItem>();
+      foreach (ToolStripItem toolStripItem in collection)
+      {
+        if (toolStripItem is ToolStripMenuItem)
+          toolStripMenuItemList.Add((ToolStripMenuItem) toolStripItem);
+      }
+      return toolStripMenuItemList;
+    }
+
+    private static void CleanUpToolStrip(this ToolStrip ts)
+    {
+      // Removes the items at index 15, then 14, walking down so the first removal does not shift
+      // the second. The strip must have at least 16 items here, or RemoveAt throws. This has to
+      // run before the zoom and recent/favourite buttons are appended, because those change the
+      // item count.
+      for (int index = 15; index > 13; --index)
+        ts.Items.RemoveAt(index);
+    }
+
+    private static ToolStrip GetToolStrip(this WorkbookDesigner wb)
+    {
+      foreach (System.Windows.Forms.Control control in wb.Controls)
+      {
+        if ("toolStripStandard".Equals(control.Name))
+          return (ToolStrip) control;
+      }
+      // Every toolbar extension in this file depends on this toolbar existing, so its absence
+      // stops startup through the catch in Main.
+      throw new ArgumentException("WorkbookDesigner does not have toolStripStandard!");
+    }
+
+    private static void AddZoomButton(this WorkbookDesigner wb)
+    {
+      ToolStrip toolStrip = wb.GetToolStrip();
+      toolStrip.Items.Add((ToolStripItem) new ToolStripSeparator());
+      ToolStripButton toolStripButton1 = new ToolStripButton();
+      toolStripButton1.Name = "buttonZoomMinus";
+      toolStripButton1.Image = (Image) Resources.toolbar_minus;
+      toolStripButton1.Click += (EventHandler) ((sender, evArgs) =>
+      {
+        // The zoom steps by 10 and stops at the limits. At 50 it drops to 40, and at 40 or below
+        // the click does nothing. Zoom is only changed while the workbook-set lock is held.
+        if (wb.ActiveWorksheet.WindowInfo.Zoom <= 40)
+          return;
+        wb.ActiveWorkbookSet.GetLock();
+        wb.ActiveWorksheet.WindowInfo.Zoom -= 10;
+        wb.ActiveWorkbookSet.ReleaseLock();
+      });
+      toolStrip.Items.Add((ToolStripItem) toolStripButton1);
+      ToolStripButton toolStripButton2 = new ToolStripButton();
+      toolStripButton2.Name = "buttonZoomReset100";
+      toolStripButton2.ToolTipText = "100%";
+      toolStripButton2.Image = (Image) Resources.toolbar_zoom;
+      toolStripButton2.Click += (EventHandler) ((sender, evArgs) =>
+      {
+        wb.ActiveWorkbookSet.GetLock();
+        wb.ActiveWorksheet.WindowInfo.Zoom = 100;
+        wb.ActiveWorkbookSet.ReleaseLock();
+      });
+      toolStrip.Items.Add((ToolStripItem) toolStripButton2);
+      ToolStripButton toolStripButton3 = new ToolStripButton();
+      toolStripButton3.Name = "buttonZoomPlus";
+      toolStripButton3.Image = (Image) Resources.toolbar_plus;
+      toolStripButton3.Click += (EventHandler) ((sender, evArgs) =>
+      {
+        // The upper limit is symmetrical: at 390 it goes to 400, and at 400 or above the click
+        // does nothing.
+        if (wb.ActiveWorksheet.WindowInfo.Zoom >= 400)
+          return;
+        wb.ActiveWorkbookSet.GetLock();
+        wb.ActiveWorksheet.WindowInfo.Zoom += 10;
+        wb.ActiveWorkbookSet.ReleaseLock();
+      });
+      toolStrip.Items.Add((ToolStripItem) toolStripButton3);
+    }
+
+    private static ContextMenu GetContextMenu(System.Windows.Forms.Control control)
+    {
+      if (control.ContextMenu != null)
+        return control.ContextMenu;
+      foreach (System.Windows.Forms.Control control1 in control.Controls)
+      {
+        if (control1.ContextMenu != null)
+          return control1.ContextMenu;
+        ContextMenu contextMenu = Program.GetContextMenu(control1);
+        if (contextMenu != null)
+          return contextMenu;
+      }
+      return (ContextMenu) null;
+    }
+
+    private static bool IsToolsMenu(ToolStripMenuItem menuItem)
+    {
+      return "dataMenu".Equals(menuItem.Name);
+    }
+
+    private static ToolStripMenuItem GetToolsMenu(this MenuStrip mainMenu)
+    {
+      foreach (ToolStripMenuItem toolStripMenuItem in mainMenu.Items)
+      {
+        if (Program.IsToolsMenu(toolStripMenuItem))
+          return toolStripMenuItem;
+      }
+      throw new ArgumentException("Menu strip does not contain tools menu");
+    }
+
+    private static void CleanUp(this MenuStrip mainMenu)
+    {
+      HashSet<string> hashSet = new HashSet<string>()
+      {
+        "fileMenu",
+        "editMenu",
+        "windowsMenu",
+        "formatMenu",
+        "insertMenu",
+        "dataMenu"
+      };
+      ToolStripMenuItem toolStripMenuItem1 = (ToolStripMenuItem) null;
+      int index1 = 0;
+      // The index only advances when an item is kept. Any top-level menu whose name is not in the
+      // set is removed.
+      while (index1 < mainMenu.Items.Count)
+      {
+        ToolStripMenuItem toolStripMenuItem2 = (ToolStripMenuItem) mainMenu.Items[index1];
+        if (!hashSet.Contains(toolStripMenuItem2.Name))
+        {
+          mainMenu.Items.RemoveAt(index1);
+        }
+        else
+        {
+          if (Program.IsToolsMenu(toolStripMenuItem2))
+          {
+            // "dataMenu" is renamed "Tools" and given a trailing separator. Items added to it
+            // later, such as preferences, appear below that separator.
+            toolStripMenuItem2.Text = "Tools";
+            toolStripMenuItem1 = toolStripMenuItem2;
+            toolStripMenuItem1.DropDownItems.Add((ToolStripItem) new ToolStripSeparator());
+          }
+          else if (toolStripMenuItem2.Name == "insertMenu")
+          {
+            HashSet<string> source = new HashSet<string>()
+            {
+              "insertFormControlMenu",
+              "insertShapeMenu"
+            };
+            int index2 = 0;
+            while (index2 < toolStripMenuItem2.DropDownItems.Count)
+            {
+              if (source.Contains(toolStripMenuItem2.DropDownItems[index2].Name))
+                toolStripMenuItem2.DropDownItems.RemoveAt(index2);
+              else
+                ++index2;
+            }
+          }
+          ++index1;
+        }
+      }
+    }
+
+    private static WorkbookView GetWorkbookView(System.Windows.Forms.Control control)
+    {
+      if (control is WorkbookView)
+        return (WorkbookView) control;
+      foreach (System.Windows.Forms.Control control1 in control.Controls)
+      {
+        if (control1 is WorkbookView)
+          return (WorkbookView) control1;
+        WorkbookView workbookView = Program.GetWorkbookView(control1);
+        if (workbookView != null)
+          return workbookView;
+      }
+      return (WorkbookView) null;
+    }
+
+    private static void recentMenu(this WorkbookDesigner wb)
+    {
+      ToolStrip toolStrip1 = wb.GetToolStrip();
+      toolStrip1.Items.Add((ToolStripItem) new ToolStripSeparator());
+      ToolStripDropDownButton toolStripDropDownButton = new ToolStripDropDownButton(LocalizationHelper.__("ui.datainput.recent"));
+      ((HotKeysWorkbookDesigner) wb).RecentButton = toolStripDropDownButton;
+      toolStripDropDownButton.Name = "toolStripDropDownButtonRecent";
+      toolStripDropDownButton.Image = (Image) new Icon(Resources.icon_menu_recent, 16, 16).ToBitmap();
+      if (object.ReferenceEquals((object) null, (object) toolStripDropDownButton.DropDown))
+        toolStripDropDownButton.DropDown = (ToolStripDropDown) new ToolStripDropDownMenu();
+      toolStrip1.Items.Add((ToolStripItem) toolStripDropDownButton);
+      List<RecentData> recentList = RecentDataStorage.Instance.RecentList;
+      Program.PopulateRecentFavsMenuItems(recentList, toolStripDropDownButton, false, true);
+      // The captured list is the same instance read at startup, so later changes made to it in
+      // place appear on the next click.
+      toolStripDropDownButton.Click += (EventHandler) ((s, a) => Program.PopulateRecentFavsMenuItems(recentList, toolStripDropDownButton, false, true));
+    }
+
+    private static void favoriteMenu(this WorkbookDesigner wb)
+    {
+      ToolStrip toolStrip1 = wb.GetToolStrip();
+      ToolStripDropDownButton toolStripDropDownButton = new ToolStripDropDownButton(LocalizationHelper.__("ui.datainput.favs"));
+      ((HotKeysWorkbookDesigner) wb).FavoritesButton = toolStripDropDownButton;
+      toolStripDropDownButton.Name = "toolStripDropDownButtonFavorite";
+      toolStripDropDownButton.Image = (Image) new Icon(Resources.icon_menu_fav, 16, 16).ToBitmap();
+      if (object.ReferenceEquals((object) null, (object) toolStripDropDownButton.DropDown))
+        toolStripDropDownButton.DropDown = (ToolStripDropDown) new ToolStripDropDownMenu();
+      toolStrip1.Items.Add((ToolStripItem) toolStripDropDownButton);
+      List<RecentData> favoriteData = RecentDataStorage.Instance.FavoritesList;
+      Program.PopulateRecentFavsMenuItems(favoriteData, toolStripDropDownButton, true, false);
+      toolStripDropDownButton.Click += (EventHandler) ((s, a) => Program.PopulateRecentFavsMenuItems(favoriteData, toolStripDropDownButton, true, false));
+    }
+
+    private static void PopulateRecentFavsMenuItems(
+      List<RecentData> items,
+      ToolStripDropDownButton toolStripDropDownButton,
+      bool isName = false,
+      bool isRecent = false)
+    {
+      // With no list at all, the button is disabled instead of showing an empty dropdown.
+      if (items == null)
+      {
+        toolStripDropDownButton.Enabled = false;
+      }
+      else
+      {
+        // Works on a copy so that Reverse does not reorder the list held by RecentDataStorage.
+        // Reversing puts the last entry of the stored list at the top.
+        List<RecentData> list = new List<RecentData>((IEnumerable<RecentData>) items);
+        if (isRecent)
+          list.Reverse();
+        List<ToolStripItem> collection = new List<ToolStripItem>();
+        // Favourites always start with the manager entry and a separator, even when the list is
+        // empty. Only the recent list gets the "empty" placeholder.
+        if (!isRecent)
+        {
+          ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
+          toolStripMenuItem.Text = LocalizationHelper.__("ui.datainput.favs.manager") + "...";
+          toolStripMenuItem.Click += (EventHandler) ((s, o) => OrganizeFavoritesListHelper.OrganizeFavorites());
+          collection.Add((ToolStripItem) toolStripMenuItem);
+          collection.Add((ToolStripItem) new ToolStripSeparator());
+        }
+        foreach (RecentData item in list)
+        {
+          string name = RecentDataHelper.getMenuItemName(isName ? item.Name : string.Empty, item);
+          ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(name);
+          toolStripMenuItem.ToolTipText = "> " + item.GetMenuName() + "\n" + RecentDataHelper.getMenuItemTooltip(isName ? item.Name : string.Empty, item);
+          collection.Add((ToolStripItem) toolStripMenuItem);
+          ToolStripMenuItem stripMenuItem = toolStripMenuItem;
+          // Each closure captures its own foreach variable, so every menu entry opens its own
+          // item.
+          stripMenuItem.Click += (EventHandler) ((sender, args) => RecentDataHelper.Click(item, sender));
+        }
+        if (list.Count == 0 && isRecent)
+        {
+          ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
+          toolStripMenuItem.Text = LocalizationHelper.__("ui.datainput.recent.empty");
+          toolStripMenuItem.Enabled = false;
+          collection.Add((ToolStripItem) toolStripMenuItem);
+        }
+        toolStripDropDownButton.DropDown.SuspendLayout();
+        // The dropdown is rebuilt from scratch on every call. Both Click handlers call this again,
+        // so the entries reflect the current contents of the stored list.
+        toolStripDropDownButton.DropDown.Items.Clear();
+        toolStripDropDownButton.DropDown.Items.AddRange(collection.ToArray());
+        toolStripDropDownButton.DropDown.ResumeLayout();
+        toolStripDropDownButton.DropDown.AutoSize = true;
+        toolStripDropDownButton.DropDown.PerformLayout();
+      }
+    }
+
+    private static void Application_OnUpdateRecentNeeded(object sender, EventArgsBool isFavorite)
+    {
+      // The cast assumes that Application is the SpreadsheetApplication created in Main; any other
+      // type would cause a null dereference here. Only the button label is reset. The items are
+      // refreshed when the button is clicked.
+      HotKeysWorkbookDesigner designer = ((EvmeNex.StatPlusApp.Application as Standalone.Table.SpreadsheetApplication).WorkbookDesigner as HotKeysWorkbookDesigner);
+      if (isFavorite.Value)
+        designer.FavoritesButton.Text =  LocalizationHelper.__("ui.datainput.favs");
+      else
+        designer.RecentButton.Text = LocalizationHelper.__("ui.datainput.recent");
+    }
+  }
+}
