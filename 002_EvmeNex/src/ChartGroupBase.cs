@@ -5,7 +5,7 @@ namespace EvmeNex
     /// <summary>
     /// Simple chrt group types that are based on both Excel and LibreOffice groups
     /// </summary>
-    public enum StatFiCoreSeriesClassBase
+    public enum QuabeZoCoreSeriesClassBase
     {
         Bar,
         Line
@@ -15,7 +15,7 @@ namespace EvmeNex
     /// Detailed chartgroup types that are based on Excel chart group types
     /// </summary>
     [Flags]
-    public enum StatFiCoreSeriesClassExtended
+    public enum QuabeZoCoreSeriesClassExtended
     {
         /// <summary>
         /// No chart data
@@ -44,7 +44,11 @@ namespace EvmeNex
         /// <summary>
         /// Bar  + XY-Scatter - lines without points
         /// </summary>
-        BarXYScatterLine = 32
+        BarXYScatterLine = 32,
+        /// <summary>
+        /// Column kinds of the standalone chart table, and a kind it cannot map
+        /// </summary>
+        _ColumnStacked = 64, _ColumnClustered = 128, _Column3DClustered = 256, _Column3DStacked = 512, _ColumnStacked100 = 1024, _BarOfPie = 2048, _Unknown = 4096
     }
 
 

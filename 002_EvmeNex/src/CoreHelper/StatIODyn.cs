@@ -85,7 +85,7 @@ namespace EvmeNex.CoreHelper
             // AppDir is concatenated directly, so it must already end with a path separator.
             pDll = NativeMethods.LoadLibrary
             (
-                   DorveNexApp.AppDir + libPath
+                   StatPlusApp.AppDir + libPath
             );
             
             // On failure no handle was obtained, so callers must not call FreeLibrary; they skip

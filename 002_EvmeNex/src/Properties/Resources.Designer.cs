@@ -755,5 +755,15 @@ namespace EvmeNex.Properties {
                 return ((System.Drawing.Icon)(obj));
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Icon.
+        /// </summary>
+        public static System.Drawing.Icon wbs {
+            get {
+                object obj = ResourceManager.GetObject("wbs", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Deployment.Application;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -16,7 +15,6 @@ using EvmeNex.Paint;
 using EvmeNex.Table;
 using EvmeNex;
 using EvmeNex.Results;
-using StatPlusApp;
 using EvmeNex.UIReader;
 
 namespace EvmeNex.ResultParser
@@ -69,7 +67,7 @@ namespace EvmeNex.ResultParser
 
 		{
 			
-			Workbook workbook = sheet.Workbook;
+			IWorkbook workbook = sheet.Workbook;
 
 			var styleStrings = new Dictionary<string, string>();
 

@@ -1,12 +1,12 @@
 namespace EvmeNex.Table
 {
     /// <summary>
-    /// Left and Top are object, so callers must convert them before doing numeric work.
+    /// Left and Top are dynamic, so callers do numeric work on whatever number the host gives.
     /// </summary>
     public interface IItem
     {
         object Value { get; set; }
-        object Left { get; }
-        object Top { get; }
+        dynamic Left { get; }
+        dynamic Top { get; }
     }
 }

@@ -7,5 +7,9 @@ namespace EvmeNex.Table
     {
         IRange Range { get; }
         string Name { get; set; }
+        /// <summary>
+        /// The name without a sheet scope prefix.
+        /// </summary>
+        string GetCleanName();
     }
 }

@@ -55,5 +55,6 @@ namespace EvmeNex.Table
         IBorder GetBorder(TXLSide side);
         IRange FirstCell();
         void HideColumn(bool value);
+        void ClearContents();
     }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using EvmeNex.UIReader.Model;
-using StatFi_Core.Units;
+using QuabeZo_Core.Units;
 
 namespace EvmeNex.UIReader
 {
@@ -19,7 +19,7 @@ namespace EvmeNex.UIReader
 
         public static LocalizationData LocalizationData { get; set; }
 
-        public static MainMenu LocRoot { get; set; }
+        public static EvmeNex.UIReader.Model.MainMenu LocRoot { get; set; }
 
 		/// <summary>
 		/// Runs on first use of the class. It deserializes Localization.txt and makes sure a locale

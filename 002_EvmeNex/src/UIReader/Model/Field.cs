@@ -245,7 +245,7 @@ namespace EvmeNex.UIReader.Model
                 HashSet<string> existRefs = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                 // Existing references are compared ignoring case, so a variable already in the box
                 // is not added twice even if its letters differ in case.
-                List<string> parts = RangeStruct.SplitSheetRefs(this.DataField.ReferenceText, sep: ',', unquote: true, omitEmptyParts: true);
+                List<string> parts = RangeStruct.SplitSheetRefs(this.DataField.ReferenceText, ',', true, true);
 
                 // Make sure variables are not included more than once
                 foreach (string c in parts)

@@ -6,7 +6,7 @@ namespace EvmeNex.UIReader.Model
 {
 	public class FontSize : AdvancedWindowList, ISettingsElement
 	{
-		public override object DefaultValue
+		public override dynamic DefaultValue
 		{
 			get { return 10; }
 		}
@@ -16,8 +16,8 @@ namespace EvmeNex.UIReader.Model
 			for (int i = 6; i <= 18; i++)
 			{
 				Control.Items.Add(i);
-				// DefaultValue is compared as an object here, so this check relies on reference
-				// equality of boxed values rather than on the number.
+				// DefaultValue is dynamic, so this compares the numbers rather than boxed
+				// references.
 				if (i == DefaultValue)
 				{
 					Control.SelectedIndex = Control.Items.Count - 1;

@@ -37,8 +37,8 @@ namespace EvmeNex.UIReader.Model
         public abstract System.Windows.Forms.Control GetControl();
         public abstract void SaveLastValue();
         public abstract void ResetToLastValue();
-        public abstract object CurrentValue { get; }
-        public abstract object DefaultValue { get; }
+        public abstract dynamic CurrentValue { get; }
+        public abstract dynamic DefaultValue { get; }
 
         public abstract object Clone();
 

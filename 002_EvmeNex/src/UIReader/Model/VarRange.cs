@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
-using StatFi_Core;
+using QuabeZo_Core;
 using EvmeNex.Table;
 
 namespace EvmeNex.UIReader.Model

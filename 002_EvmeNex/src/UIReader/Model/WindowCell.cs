@@ -1,4 +1,4 @@
-using StatFi_Core;
+using QuabeZo_Core;
 using System;
 using System.Windows.Forms;
 using Borland.Delphi;

@@ -858,7 +858,7 @@ namespace EvmeNex.UIReader.Model
             preferences.MissingValuesHandling = PreferencesHelper.CoreMissingValues;
             preferences.SheetDefFontSize = PreferencesHelper.FontSize;
             preferences.SheetDefFontName = PreferencesHelper.FontName;
-            preferences.LangUI = LocalizationHelper.CurrentLocalization.QuabeZoName;
+            preferences.LangUI = LocalizationHelper.CurrentLocalization.StatFiName;
             var success = QuabeZo_Core.Units.QuabeZo_Core.StatTool_Init(preferences, 0, seedString);
 
             // Throwing here is caught in RunCommand while showMessage is still true, so the user
