@@ -27,15 +27,16 @@ namespace EvmeNex
         }
 
         /// <summary>
-        /// How much wider the form's font makes it than its design font (AutoScaleDimensions);
-        /// the dpi scale for controls that do not scale by font.
+        /// How much wider the form's font is than the one its layout was drawn for (8.25 pt
+        /// Microsoft Sans Serif at 96 dpi, 6 pixels per average character); the dpi scale for
+        /// controls that do not scale by font.
         /// </summary>
         public static float GetDataInputWScale(Control c)
         {
             var container = c as ContainerControl;
-            if (container == null || container.AutoScaleMode != AutoScaleMode.Font || container.AutoScaleDimensions.Width <= 0)
+            if (container == null || container.AutoScaleMode != AutoScaleMode.Font)
                 return GetDpiScale(c);
-            return container.CurrentAutoScaleDimensions.Width / container.AutoScaleDimensions.Width;
+            return container.CurrentAutoScaleDimensions.Width / 6f;
         }
 
         /// <summary>
