@@ -33,7 +33,7 @@ namespace EvmeNex
             // Resolved from the application's base directory rather than the working directory.
             string eulaPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                 "Localization\\eula.pdf");
-            System.Diagnostics.Process.Start(eulaPath);
+            StatPlusApp.OpenURL(eulaPath);
         }
 
         private void copyToClipboard_Click(object sender, EventArgs e)

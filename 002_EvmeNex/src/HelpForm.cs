@@ -52,7 +52,7 @@ namespace EvmeNex
             }
             else
             {
-                Process.Start(filePath);
+                StatPlusApp.OpenURL(filePath);
             }
         }
 
@@ -113,7 +113,7 @@ namespace EvmeNex
         {
             this.filePath = filePath;
             if (this.Version >= 8) webBrowser.Navigate(this.filePath);
-            else System.Diagnostics.Process.Start(this.filePath);
+            else StatPlusApp.OpenURL(this.filePath);
         }
 
         private void toolStripButtonForvard_Click(object sender, EventArgs e)
@@ -134,7 +134,7 @@ namespace EvmeNex
 
         private void toolStripButtonDefaultBrowser_Click(object sender, EventArgs e)
         {
-            Process.Start(this.webBrowser.Url.ToString());
+            StatPlusApp.OpenURL(this.webBrowser.Url.ToString());
         }
 
         private static string GetPathDownloads()

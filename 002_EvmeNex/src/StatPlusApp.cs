@@ -150,13 +150,17 @@ namespace EvmeNex
         }
 
         /// <summary>
-        /// Hands the link to the system's browser; a failure is only logged.
+        /// Hands the link or document to the system's browser (through xdg-open on Unix, where
+        /// Process.Start cannot open documents); a failure is only logged.
         /// </summary>
-        private static void OpenURL(string url)
+        public static void OpenURL(string url)
         {
             try
             {
-                Process.Start(url);
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("xdg-open", "\"" + url + "\"");
+                else
+                    Process.Start(url);
             }
             catch (Exception e)
             {

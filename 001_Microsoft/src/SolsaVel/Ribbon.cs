@@ -197,7 +197,7 @@ namespace SolsaVel
             {
                 if (StatPlusApp.Application != null)
                 {
-                    StatPlusApp.Application.OnUpdateRecentNeeded += Application_OnUpdateRecentNeeded;
+                    StatPlusApp.Application.OnUpdateRecentNeeded += (s, args) => Application_OnUpdateRecentNeeded(s, args.Value);
                     Application_OnUpdateRecentNeeded(this, true);
                     Application_OnUpdateRecentNeeded(this, false);
                 }
@@ -205,8 +205,8 @@ namespace SolsaVel
         }
 
         /// <summary>
-        /// Skips a menu whose LicenseDisabled equals a lowercased SKU name. For example, "biostat"
-        /// hides it when appVerSKU is AppSKU.BioStat, so the value must be lowercase to match.
+        /// Skips a menu whose LicenseDisabled equals a lowercased SKU name. For example, "wbs"
+        /// hides it when appVerSKU is AppSKU.WBS, so the value must be lowercase to match.
         /// </summary>
         private void AddRibbonControl(Model.Menu menu, bool isNewGroup = false)
         {
@@ -316,7 +316,7 @@ namespace SolsaVel
             this.mainTab.SuspendLayout();
 
             this.mainTab.ControlId.ControlIdType = RibbonControlIdType.Office;
-            if (StatPlusApp.appVerSKU != AppSKU.BioStat) this.mainTab.Label = "StatFi";
+            if (StatPlusApp.appVerSKU != AppSKU.WBS) this.mainTab.Label = "StatFi";
             else this.mainTab.Label = "BioStat";
             this.mainTab.Name = "mainTab";
             //

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Timers;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools.Ribbon;
-using SolsaVel.CustomControls;
 using EvmeNex;
 
 namespace SolsaVel
@@ -187,6 +186,16 @@ namespace SolsaVel
                     OutPutObject(field.GetValue(obj), child, padding + "    ");
                 }
             }
+        }
+
+        /// <summary>
+        /// Subscribes the Excel events that refresh the ribbon
+        /// </summary>
+        private void ThisAddIn_Startup(object sender, EventArgs e)
+        {
+            this.Application.NewWorkbook += new Excel.AppEvents_NewWorkbookEventHandler(ThisAddIn_NewWorkbook);
+            this.Application.WindowActivate += new Excel.AppEvents_WindowActivateEventHandler(ThisAddIn_WindowActivate);
+            this.Application.WindowResize += new Excel.AppEvents_WindowResizeEventHandler(Application_WindowResize);
         }
 
         /// <summary>

@@ -5,10 +5,9 @@ namespace Microsoft.Office.Core
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Local copy of the Office core enum; the type identifier scope and name must match the
-    /// primary interop assembly so the type unifies with it under embedded interop.
+    /// Local copy of the Office core enum; names and values must match the primary interop
+    /// assembly. It is not marked as an embedded type, so other assemblies can use it.
     /// </summary>
-    [TypeIdentifierAttribute("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoLineDashStyle")]
     public enum MsoLineDashStyle
     {
         

@@ -5,10 +5,9 @@ namespace Microsoft.Office.Core
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Local copy keyed by the Office core type library scope so it unifies with the embedded
-    /// interop type.
+    /// Local copy of the Office core enum, not marked as an embedded type, so other assemblies
+    /// can use it.
     /// </summary>
-    [TypeIdentifierAttribute("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoTriState")]
     public enum MsoTriState
     {
         

@@ -7,7 +7,6 @@ namespace Microsoft.Office.Core
     /// <summary>
     /// Specifies the size of a Ribbon control.
     /// </summary>
-    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.RibbonControlSize")]
     public enum RibbonControlSize
     {
         

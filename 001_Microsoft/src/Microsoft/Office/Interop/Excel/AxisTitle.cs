@@ -11,7 +11,6 @@ namespace Microsoft.Office.Interop.Excel
     [ComImportAttribute()]
     [GuidAttribute("0002084A-0000-0000-C000-000000000046")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifierAttribute()]
     public interface AxisTitle
     {
         

@@ -12,7 +12,6 @@ namespace Microsoft.Office.Interop.Excel
     [ComImportAttribute()]
     [GuidAttribute("00020854-0000-0000-C000-000000000046")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifierAttribute()]
     public interface Border
     {
         
@@ -53,5 +52,10 @@ namespace Microsoft.Office.Interop.Excel
             [param: MarshalAs(UnmanagedType.Struct)]
             set;
             }
+
+            /// <summary>
+            /// XlLineStyle as a VARIANT; xlLineStyleNone removes the border.
+            /// </summary>
+            object LineStyle { [DispIdAttribute(119)] get; [DispIdAttribute(119)] set; }
     }
 }

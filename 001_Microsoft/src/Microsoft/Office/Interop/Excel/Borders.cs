@@ -13,7 +13,6 @@ namespace Microsoft.Office.Interop.Excel
     [ComImportAttribute()]
     [GuidAttribute("00020855-0000-0000-C000-000000000046")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifierAttribute()]
     public interface Borders : IEnumerable
     {
         

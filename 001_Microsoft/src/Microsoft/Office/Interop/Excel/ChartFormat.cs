@@ -10,7 +10,6 @@ namespace Microsoft.Office.Interop.Excel
     [ComImportAttribute()]
     [GuidAttribute("000244B2-0000-0000-C000-000000000046")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifierAttribute()]
     public interface ChartFormat
     {
         

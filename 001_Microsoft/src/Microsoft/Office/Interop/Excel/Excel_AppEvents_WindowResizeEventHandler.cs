@@ -9,6 +9,5 @@ namespace Microsoft.Office.Interop.Excel
     /// Resize delegate; the window argument carries the new width read by the add-in's resize
     /// handler.
     /// </summary>
-    [TypeIdentifierAttribute("00020813-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Excel.AppEvents_WindowResizeEventHandler")]
     public delegate void AppEvents_WindowResizeEventHandler([InAttribute()] [MarshalAs(UnmanagedType.Interface)] Workbook Wb, [InAttribute()] [MarshalAs(UnmanagedType.Interface)] Window Wn);
 }
