@@ -151,14 +151,14 @@ namespace EvmeNex
 
         /// <summary>
         /// Hands the link or document to the system's browser (through xdg-open on Unix, where
-        /// Process.Start cannot open documents); a failure is only logged.
+        /// Process.Start cannot open documents and paths take slashes); a failure is only logged.
         /// </summary>
         public static void OpenURL(string url)
         {
             try
             {
                 if (Environment.OSVersion.Platform == PlatformID.Unix)
-                    Process.Start("xdg-open", "\"" + url + "\"");
+                    Process.Start("xdg-open", "\"" + url.Replace('\\', '/') + "\"");
                 else
                     Process.Start(url);
             }

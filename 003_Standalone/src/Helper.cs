@@ -14,28 +14,34 @@ namespace Standalone
     {
         private static readonly List<Tuple<AxisGroup, EvmeNex.Table.AxisGroup>> Axes = new List<Tuple<AxisGroup, EvmeNex.Table.AxisGroup>>()
         {
-            Tuple.Create(AxisGroup.Primary, EvmeNex.Table.AxisGroup._Primary),
-            Tuple.Create(AxisGroup.Secondary, EvmeNex.Table.AxisGroup._Secondary),        
+            Tuple.Create(AxisGroup.Primary, EvmeNex.Table.AxisGroup.Primary),
+            Tuple.Create(AxisGroup.Secondary, EvmeNex.Table.AxisGroup.Secondary),        
         };
 
         /// <summary>
         /// Several chart types map to one series kind here; for the reverse lookup the first entry
         /// per chart type wins, so (ChartType)70 gives _ColumnClustered, not _ColumnStacked100.
         /// </summary>
-        private static readonly List<Tuple<StatFiCoreSeriesClassExtended, ChartType>> ExtendedSeriesChart = new List<Tuple<StatFiCoreSeriesClassExtended, ChartType>>()
+        private static readonly List<Tuple<QuabeZoCoreSeriesClassExtended, ChartType>> ExtendedSeriesChart = new List<Tuple<QuabeZoCoreSeriesClassExtended, ChartType>>()
         {
-            Tuple.Create(StatFiCoreSeriesClassExtended._ColumnStacked, (ChartType)16),
-            Tuple.Create(StatFiCoreSeriesClassExtended._ColumnClustered, (ChartType)70),
-            Tuple.Create(StatFiCoreSeriesClassExtended._Column3DClustered, (ChartType)69),
-            Tuple.Create(StatFiCoreSeriesClassExtended._Column3DStacked, (ChartType)71),
-            Tuple.Create(StatFiCoreSeriesClassExtended._Column3DStacked, (ChartType)72),
-            Tuple.Create(StatFiCoreSeriesClassExtended._Column3DStacked, (ChartType)73),
-            Tuple.Create(StatFiCoreSeriesClassExtended._ColumnStacked100, (ChartType)70),
-            Tuple.Create(StatFiCoreSeriesClassExtended._BarOfPie, (ChartType)39),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended._ColumnStacked, (ChartType)16),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended._ColumnClustered, (ChartType)70),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended._Column3DClustered, (ChartType)69),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended._Column3DStacked, (ChartType)71),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended._Column3DStacked, (ChartType)72),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended._Column3DStacked, (ChartType)73),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended._ColumnStacked100, (ChartType)70),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended._BarOfPie, (ChartType)39),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended.Bar, (ChartType)14),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended.Line, (ChartType)26),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended.XYScatterPointsWithoutLines, (ChartType)74),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended.XYScatterLinesWithMarkers, (ChartType)75),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended.XYScatterLinesNoMarkers, (ChartType)76),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended.BarXYScatterLine, (ChartType)76),
         };
 
-        private static Dictionary<StatFiCoreSeriesClassExtended, ChartType> _extendedSeriesToChart;
-        private static Dictionary<ChartType, StatFiCoreSeriesClassExtended> _chartToExtendedSeries;
+        private static Dictionary<QuabeZoCoreSeriesClassExtended, ChartType> _extendedSeriesToChart;
+        private static Dictionary<ChartType, QuabeZoCoreSeriesClassExtended> _chartToExtendedSeries;
 
         private static Dictionary<AxisGroup, EvmeNex.Table.AxisGroup> _ssGroupToCore;
         private static Dictionary<EvmeNex.Table.AxisGroup, AxisGroup> _coreToSSGroup;
@@ -81,7 +87,7 @@ namespace Standalone
             return Color.FromArgb(r, g, b);
         }
 
-        public static StatFiCoreSeriesClassExtended GetExtendedSeries(ChartType key)
+        public static QuabeZoCoreSeriesClassExtended GetExtendedSeries(ChartType key)
         {
             if (_chartToExtendedSeries == null)
             {
@@ -89,13 +95,13 @@ namespace Standalone
             }
 
             if (!_chartToExtendedSeries.ContainsKey(key))
-                return StatFiCoreSeriesClassExtended._Unknown;
+                return QuabeZoCoreSeriesClassExtended._Unknown;
 
             return _chartToExtendedSeries[key];
         }
 
 
-        public static ChartType GetChart(StatFiCoreSeriesClassExtended key)
+        public static ChartType GetChart(QuabeZoCoreSeriesClassExtended key)
         {
             if (_extendedSeriesToChart == null)
             {

@@ -31,7 +31,7 @@ namespace Standalone
       {
         HotKeysWorkbookDesigner wb = new HotKeysWorkbookDesigner();
         wb.Text = StatPlusApp.GetAppName(true) + " ";
-        if (StatPlusApp.appVerSKU == AppSKU.wbs)
+        if (StatPlusApp.appVerSKU == AppSKU.WBS)
           wb.Icon = Resources.wbs;
         else
           wb.Icon = Resources.statfi;
@@ -100,7 +100,7 @@ namespace Standalone
       }
       catch (Exception ex)
       {
-        Helper.HandleError(ex, "");
+        EvmeNex.UIReader.Model.Helper.HandleError(ex, "");
       }
     }
 
@@ -138,8 +138,8 @@ namespace Standalone
     private static void RemoveEventHandlers(Form control, string eventName)
     {
       // Windows Forms keeps each event's key in a private static field of Form, here named by
-      // eventName. GetField returns null for an unknown name, and the next line would then throw.
-      FieldInfo field = typeof (Form).GetField(eventName, BindingFlags.Static | BindingFlags.NonPublic);
+      // eventName on .NET Framework; Mono keeps the closing key in a field named FormClosingEvent.
+      FieldInfo field = typeof (Form).GetField(eventName, BindingFlags.Static | BindingFlags.NonPublic) ?? typeof (Form).GetField("FormClosingEvent", BindingFlags.Static | BindingFlags.NonPublic);
       object key = field.GetValue((object) control);
       EventHandlerList events = (EventHandlerList) control.GetType().GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) control, (object[]) null);
       // events[key] is the combined delegate for that event, so this one call removes every

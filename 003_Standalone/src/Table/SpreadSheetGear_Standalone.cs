@@ -83,9 +83,9 @@ namespace Standalone.Table
             {
                 case Direction.Down:
                     return new SpreadsheetRange(Range.EndDown);
-                case Direction.Left:
+                case Direction.ToLeft:
                     return new SpreadsheetRange(Range.EndLeft);
-                case Direction.Right:
+                case Direction.ToRight:
                     return new SpreadsheetRange(Range.EndRight);
                 case Direction.Up:
                     return new SpreadsheetRange(Range.EndUp);
@@ -344,6 +344,11 @@ namespace Standalone.Table
         public void HideColumn(bool value)
         {
             Range.EntireColumn.Hidden = value;
+        }
+
+        public void ClearContents()
+        {
+            Range.Value = null;
         }
     }
 

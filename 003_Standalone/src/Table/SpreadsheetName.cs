@@ -44,6 +44,14 @@ namespace Standalone.Table
             }
         }
 
+        /// <summary>
+        /// A sheet-scoped name "Sheet1!Name" gives "Name".
+        /// </summary>
+        public string GetCleanName()
+        {
+            return Name.Substring(Name.LastIndexOf('!') + 1);
+        }
+
         public SpreadsheetName(SpreadsheetGear.IName name)
         {
             _name = name;

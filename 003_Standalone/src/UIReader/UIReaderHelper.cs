@@ -212,10 +212,10 @@ namespace Standalone.UIReader
 							
 								// Answers are compared with Equals against the value read by
 								// reflection, because the host's dialog result type is not
-								// available at compile time. No keeps result false, so the close
-								// command is skipped; Cancel matches neither branch, so result
-								// stays true and the close goes ahead.
-								if (dialogResultClone.Equals(dialogResult.getFieldValueByCode(5890))) // (dialogResultClone == DialogResult.No)
+								// available at compile time. Cancel (neither No nor Yes) clears
+								// result, so the close command is skipped; No leaves result true,
+								// so the workbook closes without saving.
+								if (!dialogResultClone.Equals(dialogResult.getFieldValueByCode(5890)) && !dialogResultClone.Equals(dialogResult.getFieldValueByCode(5892))) // Cancel
 								{
 									result = false;
 								}
@@ -234,7 +234,7 @@ namespace Standalone.UIReader
 							var dialogResultClone = ShowMessageBox("This workbook will be permanently removed from the workbook set.\r\n" + 
 															"Do you want to save changes to " + workBook.FullName + "?", dialogButtons);
 							
-							if (dialogResultClone.Equals (dialogResult.getFieldValueByCode(5890))) //if (dialogResultClone == DialogResult.No)
+							if (!dialogResultClone.Equals (dialogResult.getFieldValueByCode(5890)) && !dialogResultClone.Equals(dialogResult.getFieldValueByCode(5892))) // Cancel
 							{
 									result = false;
 							}
