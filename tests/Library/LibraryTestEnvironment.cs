@@ -22,6 +22,10 @@ namespace StatFi.Tests.Library
         {
             Directory.CreateDirectory(ConfigHome);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
+            // No test reaches the network or a browser: the update check reads a local file, links go nowhere.
+            File.WriteAllText(Path.Combine(ConfigHome, "latest.txt"), "6.0");
+            Environment.SetEnvironmentVariable("STATFI_UPDATE_URL", new Uri(Path.Combine(ConfigHome, "latest.txt")).AbsoluteUri);
+            Environment.SetEnvironmentVariable("BROWSER", "/bin/true");
             EventHandler cleanUp = (s, e) => { try { Directory.Delete(ConfigHome, true); } catch { } };
             AppDomain.CurrentDomain.ProcessExit += cleanUp;
             AppDomain.CurrentDomain.DomainUnload += cleanUp;

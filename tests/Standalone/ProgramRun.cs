@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Standalone;
+
+namespace StatFi.Tests.Standalone
+{
+    // Starts the standalone program through its own Program.Main, on a UI thread of its own, and lets a
+    // test act on its windows through Invoke, as a user would through the message loop.
+    internal sealed class ProgramRun : IDisposable
+    {
+        public readonly HotKeysWorkbookDesigner Window;
+        readonly Thread thread;
+
+        public ProgramRun(params string[] args)
+        {
+            var main = typeof(HotKeysWorkbookDesigner).Assembly.GetType("Standalone.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+            thread = new Thread(() => main.Invoke(null, new object[] { args })) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Window = WaitFor(() => OpenForms().OfType<HotKeysWorkbookDesigner>().FirstOrDefault(f => f.IsHandleCreated && f.Visible), "main window");
+        }
+
+        public static Form[] OpenForms()
+        {
+            try { return Application.OpenForms.Cast<Form>().ToArray(); } catch (InvalidOperationException) { return new Form[0]; }
+        }
+
+        public static T WaitFor<T>(Func<T> probe, string what, int seconds = 30) where T : class
+        {
+            for (var end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(50))
+            {
+                var found = probe();
+                if (found != null)
+                    return found;
+            }
+            throw new TimeoutException("No " + what);
+        }
+
+        // A form the program opened (data-input dialog, message box...), once it shows.
+        public static T WaitForForm<T>(Func<T, bool> match = null) where T : Form
+        {
+            return WaitFor(() => OpenForms().OfType<T>().FirstOrDefault(f => f.Visible && f.IsHandleCreated && (match == null || match(f))), typeof(T).Name);
+        }
+
+        public T On<T>(Func<T> action) { return (T)Window.Invoke(action); }
+        public void On(Action action) { Window.Invoke(action); }
+
+        // Starts a click that may open a modal dialog, without waiting for the dialog to close.
+        public void Click(ToolStripItem item) { Window.BeginInvoke((Action)item.PerformClick); }
+
+        public ToolStripMenuItem Menu(params string[] path)
+        {
+            return On(() =>
+            {
+                ToolStripItemCollection items = Window.MainMenuStrip.Items;
+                ToolStripMenuItem found = null;
+                foreach (string text in path)
+                {
+                    found = items.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == text || i.Name == text);
+                    items = found.DropDownItems;
+                }
+                return found;
+            });
+        }
+
+        public void Dispose()
+        {
+            // Unsaved work is dropped: the workbooks close before the window, so no save prompt is left.
+            try
+            {
+                On(() =>
+                {
+                    foreach (Form f in OpenForms().Where(f => f.Modal))
+                        f.Close();
+                    var set = Window.ActiveWorkbookSet;
+                    set.GetLock();
+                    try { while (set.Workbooks.Count > 0) set.Workbooks[0].Close(); } finally { set.ReleaseLock(); }
+                    Window.Close();
+                });
+            }
+            catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
+            thread.Join(10000);
+        }
+    }
+}
