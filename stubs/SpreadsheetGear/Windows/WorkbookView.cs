@@ -37,7 +37,7 @@ namespace SpreadsheetGear.Windows.Forms
         public event ShowErrorEventHandler ShowError;
         internal event EventHandler SelectionChanged;
 
-        internal WorkbookView(IWorkbook workbook)
+        public WorkbookView(IWorkbook workbook)
         {
             this.workbook = workbook;
             DoubleBuffered = true;
