@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 namespace EvmeNex
@@ -24,6 +25,14 @@ namespace EvmeNex
         UIReader.FormFontFixer.Fix(this);
         this.CancelButton = this.cancel;
         this.cancel.Text = UIReader.LocalizationHelper.__("ui.cancel");
+      }
+      // Mono enables the windows a modal dialog disabled only when it closes, not when it is hidden as here.
+      public new DialogResult ShowDialog()
+      {
+          var enabled = Application.OpenForms.Cast<Form>().Where(f => f.Enabled).ToList();
+          var result = base.ShowDialog();
+          enabled.ForEach(f => f.Enabled = true);
+          return result;
       }
   }
 }

@@ -372,7 +372,7 @@ namespace EvmeNex
             this.advOptionsPanel.ColumnCount = 2;
             this.advOptionsPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.advOptionsPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 185F));
-            this.advOptionsPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.advOptionsPanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.advOptionsPanel.Location = new System.Drawing.Point(3, 16);
             this.advOptionsPanel.Margin = new System.Windows.Forms.Padding(10, 3, 3, 3);
             this.advOptionsPanel.Name = "advOptionsPanel";

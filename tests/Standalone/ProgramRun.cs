@@ -85,5 +85,55 @@ namespace StatFi.Tests.Standalone
             catch (InvalidOperationException) { }
             thread.Join(10000);
         }
+
+        // The message box the program shows next: answers it with the button given and returns its text.
+        public static string Answer(string button)
+        {
+            var box = WaitForForm<Form>(f => f.GetType().Name == "MessageBoxForm");
+            var text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            box.Invoke((Action)(() => box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick()));
+            WaitFor(() => box.IsDisposed || !box.Visible ? box : null, "closed message box");
+            return text;
+        }
+
+        // The documents and links the program hands to the browser (xdg-open, then $BROWSER) while action runs.
+        public static string[] Opened(Action action)
+        {
+            string log = System.IO.Path.GetTempFileName(), script = log + ".sh";
+            System.IO.File.WriteAllText(script, "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+            Environment.SetEnvironmentVariable("BROWSER", script);
+            try
+            {
+                action();
+                return WaitFor(() => { var l = System.IO.File.ReadAllLines(log); return l.Length > 0 ? l : null; }, "document opened", 15);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BROWSER", "/bin/true");
+                System.IO.File.Delete(script);
+                System.IO.File.Delete(log);
+            }
+        }
+
+        // Opens the data-input dialog of a statistics menu command, as its menu item does.
+        public EvmeNex.DataInputForm OpenDialog(string command)
+        {
+            Click(On(() => Window.ItemsInChild.First(i => i.Text == command)));
+            return WaitForForm<EvmeNex.DataInputForm>();
+        }
+
+        // The reference boxes of a data-input dialog, in field order.
+        public EvmeNex.Refedit.Refedit[] Refs(EvmeNex.DataInputForm form)
+        {
+            return On(() => form.InputFields.Controls.OfType<Panel>().Select(p => (EvmeNex.Refedit.Refedit)p.Controls[0]).ToArray());
+        }
+
+        // Presses OK and waits until the run has closed the dialog.
+        public void RunOk(EvmeNex.DataInputForm form)
+        {
+            Window.BeginInvoke((Action)form.ok.PerformClick);
+            WaitFor(() => form.IsDisposed || !form.Visible ? form : null, "finished run");
+        }
     }
 }

@@ -35,6 +35,8 @@ namespace Standalone.UIReader
                 // Close all child windows
                 foreach (Form mdiChild in ((Form)wb).MdiChildren)
                     mdiChild.Close();
+                // Under Mono each child asks about its own workbook; one kept open (Cancel) keeps the designer open.
+                if (((Form)wb).MdiChildren.Length > 0) { e.Cancel = true; return; }
 
                 Tuple<Object, Type> uiManager = GetUIManager();
 

@@ -37,7 +37,7 @@ namespace EvmeNex.UIReader.Model
 			okCancelPanel.Controls.Add(Form.cancel);
 			okCancelPanel.Controls.Add(Form.ok);
 
-			Form.mainDataPanel.Controls.Add(okCancelPanel, 1, Form.mainDataPanel.RowCount - 1);
+			Form.mainDataPanel.Controls.Add(okCancelPanel, 0, Form.mainDataPanel.RowCount - 1);
 			Form.mainDataPanel.SetColumnSpan(okCancelPanel, 2);
 
             dynamic value;

@@ -186,9 +186,9 @@ namespace EvmeNex.UIReader.Model
                     MaximumSize = new Size(0, 3)
                 };
             // The row count grows before the add so the separator lands in the new last row, in
-            // column 1, spanning two columns.
+            // column 0, spanning both columns.
             panel.RowCount++;
-            panel.Controls.Add(separator, 1, panel.RowCount - 1);
+            panel.Controls.Add(separator, 0, panel.RowCount - 1);
             panel.SetColumnSpan(separator, 2);
             // One row style is added per new row to keep RowStyles in step with RowCount.
             panel.RowStyles.Add(new RowStyle());

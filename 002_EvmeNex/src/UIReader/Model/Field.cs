@@ -101,6 +101,7 @@ namespace EvmeNex.UIReader.Model
             if (LocalizationHelper.HasLocalizedString(this.Label))
             {
                 panel.RowCount = panel.RowCount + 1;
+                panel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
                 // label on Row panel.RowCount
                 Label label = new Label()
                 {
@@ -187,6 +188,7 @@ namespace EvmeNex.UIReader.Model
             float wScale = UIHelper.GetDataInputWScale(form);
             int bheightp = 5;
             panel.RowCount += 1;
+            panel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             Button selectButton = new Button()
             {
                 AutoSizeMode = AutoSizeMode.GrowAndShrink,

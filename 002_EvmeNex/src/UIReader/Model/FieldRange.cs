@@ -77,7 +77,7 @@ namespace EvmeNex.UIReader.Model
 							var shtCount = rangeSrcNew.ColumnsCount;
 							for (var i = 0; i < shtCount; i++)
 							{
-								var newRange = shSrc.Cells[rangeSrcNew.Row, rangeSrcNew.Column + i, rangeSrcNew.Row + rangeSrcNew.RowsCount, rangeSrcNew.Column + i];
+								var newRange = shSrc.Cells[rangeSrcNew.Row, rangeSrcNew.Column + i, rangeSrcNew.Row + rangeSrcNew.RowsCount - 1, rangeSrcNew.Column + i];
 								arr.Add(newRange);
 							}
 						}
