@@ -16,11 +16,12 @@ namespace StatFi.Tests.Standalone
 
         public ProgramRun(params string[] args)
         {
+            var earlier = OpenForms();
             var main = typeof(HotKeysWorkbookDesigner).Assembly.GetType("Standalone.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
             thread = new Thread(() => main.Invoke(null, new object[] { args })) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            Window = WaitFor(() => OpenForms().OfType<HotKeysWorkbookDesigner>().FirstOrDefault(f => f.IsHandleCreated && f.Visible), "main window");
+            Window = WaitFor(() => OpenForms().OfType<HotKeysWorkbookDesigner>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && !earlier.Contains(f)), "main window");
         }
 
         public static Form[] OpenForms()
@@ -73,7 +74,7 @@ namespace StatFi.Tests.Standalone
             {
                 On(() =>
                 {
-                    foreach (Form f in OpenForms().Where(f => f.Modal))
+                    foreach (Form f in OpenForms().Where(f => f != Window && !f.IsMdiChild && !f.InvokeRequired))
                         f.Close();
                     var set = Window.ActiveWorkbookSet;
                     set.GetLock();
