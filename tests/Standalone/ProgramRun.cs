@@ -60,7 +60,7 @@ namespace StatFi.Tests.Standalone
                 ToolStripMenuItem found = null;
                 foreach (string text in path)
                 {
-                    found = items.OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == text || i.Name == text);
+                    found = items.OfType<ToolStripMenuItem>().First(i => (i.Text ?? "").Replace("&", "") == text || i.Name == text);
                     items = found.DropDownItems;
                 }
                 return found;
