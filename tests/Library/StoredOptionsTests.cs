@@ -33,6 +33,9 @@ namespace StatFi.Tests.Library
 
             stored.Version = "2";
             Assert.Empty(stored.MenuList);
+            // Later runs start from the menu's own defaults again.
+            File.Delete(Path.Combine(LibraryTestEnvironment.DataDir, "AdvancedOptions.json"));
+            LibraryTestEnvironment.ResetSingleton(typeof(AdvancedOptionsData), "instance");
         }
 
         [Fact]
