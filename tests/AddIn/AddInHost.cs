@@ -61,7 +61,8 @@ namespace StatFi.Tests.AddIn
             ready.Wait();
             if (error != null)
                 throw error;
-            WaitFor(() => Ui(() => Host.Window.Visible));
+            // Mono shows the handle before it records the window's thread; until then Invoke runs on the caller's thread.
+            WaitFor(() => Host.Window.InvokeRequired && Ui(() => Host.Window.Visible));
         }
 
         public T Ui<T>(Func<T> f) { return (T)Host.Window.Invoke(f); }
@@ -126,8 +127,8 @@ namespace StatFi.Tests.AddIn
             IWorksheet sheet = null;
             Xunit.Assert.True(WaitFor(() => Ui(() => action.Form.IsDisposed) && (sheet = Sheets.Except(before).FirstOrDefault()) != null), "no results sheet");
             // The first run's thank-you prompt comes from a worker task: it is answered No.
-            WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "" && f.Modal), 1500);
-            foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Text == "" && f.Modal).ToList())
+            WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "" && f.Modal && f.InvokeRequired), 1500);
+            foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Text == "" && f.Modal && f.InvokeRequired).ToList())
                 f.Invoke(new Action(() => f.DialogResult = DialogResult.No));
             return sheet;
         }

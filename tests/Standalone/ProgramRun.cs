@@ -21,8 +21,12 @@ namespace StatFi.Tests.Standalone
             thread = new Thread(() => main.Invoke(null, new object[] { args })) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            Window = WaitFor(() => OpenForms().OfType<HotKeysWorkbookDesigner>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && !earlier.Contains(f)), "main window");
+            Window = WaitFor(() => OpenForms().OfType<HotKeysWorkbookDesigner>().FirstOrDefault(f => Ready(f) && !earlier.Contains(f)), "main window");
         }
+
+        // Shown, and done being created: Mono reports the handle before it records the window's thread, and until then
+        // Invoke runs the call on the caller's thread.
+        public static bool Ready(Control c) { return c.IsHandleCreated && c.Visible && c.InvokeRequired; }
 
         public static Form[] OpenForms()
         {
@@ -43,7 +47,7 @@ namespace StatFi.Tests.Standalone
         // A form the program opened (data-input dialog, message box...), once it shows.
         public static T WaitForForm<T>(Func<T, bool> match = null) where T : Form
         {
-            return WaitFor(() => OpenForms().OfType<T>().FirstOrDefault(f => f.Visible && f.IsHandleCreated && (match == null || match(f))), typeof(T).Name);
+            return WaitFor(() => OpenForms().OfType<T>().FirstOrDefault(f => Ready(f) && (match == null || match(f))), typeof(T).Name);
         }
 
         public T On<T>(Func<T> action) { return (T)Window.Invoke(action); }

@@ -104,6 +104,8 @@ namespace StatFi.Tests.Standalone
 
                     if (answer != null)
                         Assert.Equal("Do you want to save the changes to " + path + "?", ProgramRun.Answer(answer));
+                    if (answer != "Cancel")
+                        ProgramRun.WaitFor(() => Gone(window) ? window : null, "closed window");
                     Thread.Sleep(1000);
                     Assert.DoesNotContain(ProgramRun.OpenForms(), f => f.GetType().Name == "MessageBoxForm" && f.Visible);
                     Assert.Equal(answer != "Cancel", Gone(window));
