@@ -137,7 +137,7 @@ namespace StatFi.Tests.AddIn
         {
             if (!Host.Window.IsDisposed)
                 Ui(() => Host.Window.Close());
-            ui.Join(5000);
+            ui.Join(60000);
             // The add-in's global, which outlives it in this process as it would not outlive Excel's.
             StatPlusApp.AppIsAddin = false;
         }

@@ -59,10 +59,17 @@ namespace StatFi.Tests.Standalone
         [Fact]
         public void About_ShowsVersionsAndLicence_OpensEulaAndRegisterPage()
         {
+            // The About box checks for updates on a thread of its own; here it reads the latest version from a pipe, so the
+            // test knows the check has read it (and, the version being no newer, shows nothing) before it goes on.
+            string url = Environment.GetEnvironmentVariable(StatPlusApp.UpdateUrlVariable), pipe = Path.Combine(LibraryTestEnvironment.DataDir, Guid.NewGuid().ToString("N"));
+            System.Diagnostics.Process.Start("mkfifo", pipe).WaitForExit();
+            Environment.SetEnvironmentVariable(StatPlusApp.UpdateUrlVariable, new Uri(pipe).AbsoluteUri);
             using (var run = new ProgramRun())
+            try
             {
                 run.Click(run.Menu("Help", "About StatFi"));
                 var about = ProgramRun.WaitForForm<AboutForm>();
+                Assert.True(System.Threading.Tasks.Task.Run(() => { using (var w = new FileStream(pipe, FileMode.Open, FileAccess.Write)) w.Write(System.Text.Encoding.ASCII.GetBytes("6.0"), 0, 3); }).Wait(30000), "no update check");
                 Assert.Equal(LocalizationHelper.__("ui.about.title") + " v" + StatPlusApp.GetAppVersion(), run.On(() => about.Text));
                 Assert.Equal("Build " + StatPlusApp.GetAppVersion() + " / Core " + StatPlusApp.GetCoreVersion(), TextOf(run, about, "aboutVersion"));
                 Assert.Equal(LocalizationHelper.__("ui.about.license.le"), TextOf(run, about, "AboutUser"));
@@ -74,6 +81,10 @@ namespace StatFi.Tests.Standalone
                 Assert.Equal(LocalizationHelper.__("url.reg.le"), ProgramRun.Opened(() => Press(run, about, "registerButton")).Single());
                 Press(run, about, "OkButton");
                 ProgramRun.WaitFor(() => about.IsDisposed || !about.Visible ? about : null, "closed About");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(StatPlusApp.UpdateUrlVariable, url);
             }
         }
 

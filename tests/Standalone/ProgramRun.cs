@@ -88,7 +88,9 @@ namespace StatFi.Tests.Standalone
             }
             catch (ObjectDisposedException) { }
             catch (InvalidOperationException) { }
-            thread.Join(10000);
+            // Mono's X11 driver shares one display among UI threads: the next run starts only once this one has ended.
+            if (!thread.Join(60000))
+                throw new TimeoutException("The program did not end");
         }
 
         // The message box the program shows next: answers it with the button given and returns its text.
