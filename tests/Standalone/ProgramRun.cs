@@ -90,7 +90,10 @@ namespace StatFi.Tests.Standalone
             catch (InvalidOperationException) { }
             // Mono's X11 driver shares one display among UI threads: the next run starts only once this one has ended.
             if (!thread.Join(60000))
+            {
+                thread.Abort(); // a dialog left open would keep the test process from ending
                 throw new TimeoutException("The program did not end");
+            }
         }
 
         // The message box the program shows next: answers it with the button given and returns its text.
