@@ -61,8 +61,7 @@ namespace StatFi.Tests.AddIn
             ready.Wait();
             if (error != null)
                 throw error;
-            // Mono shows the handle before it records the window's thread; until then Invoke runs on the caller's thread.
-            WaitFor(() => Host.Window.InvokeRequired && Ui(() => Host.Window.Visible));
+            WaitFor(() => StatFi.Tests.Standalone.ProgramRun.Ready(Host.Window));
         }
 
         public T Ui<T>(Func<T> f) { return (T)Host.Window.Invoke(f); }
@@ -127,8 +126,9 @@ namespace StatFi.Tests.AddIn
             IWorksheet sheet = null;
             Xunit.Assert.True(WaitFor(() => Ui(() => action.Form.IsDisposed) && (sheet = Sheets.Except(before).FirstOrDefault()) != null), "no results sheet");
             // The first run's thank-you prompt comes from a worker task: it is answered No.
-            WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "" && f.Modal && f.InvokeRequired), 1500);
-            foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Text == "" && f.Modal && f.InvokeRequired).ToList())
+            Func<Form, bool> prompt = f => f.Text == "" && f.Modal && f.InvokeRequired;
+            WaitFor(() => Application.OpenForms.Cast<Form>().Any(prompt), 1500);
+            foreach (var f in Application.OpenForms.Cast<Form>().Where(prompt).ToList())
                 f.Invoke(new Action(() => f.DialogResult = DialogResult.No));
             return sheet;
         }
