@@ -136,7 +136,10 @@ namespace StatFi.Tests.AddIn
         public void Dispose()
         {
             if (!Host.Window.IsDisposed)
+            {
+                StatFi.Tests.Standalone.ProgramRun.CloseDialogs(Host.Window);
                 Ui(() => Host.Window.Close());
+            }
             ui.Join(60000);
             // The add-in's global, which outlives it in this process as it would not outlive Excel's.
             StatPlusApp.AppIsAddin = false;

@@ -64,12 +64,14 @@ namespace StatFi.Tests.Standalone
             string url = Environment.GetEnvironmentVariable(StatPlusApp.UpdateUrlVariable), pipe = Path.Combine(LibraryTestEnvironment.DataDir, Guid.NewGuid().ToString("N"));
             System.Diagnostics.Process.Start("mkfifo", pipe).WaitForExit();
             Environment.SetEnvironmentVariable(StatPlusApp.UpdateUrlVariable, new Uri(pipe).AbsoluteUri);
+            // Another process writes it: Mono's own file-share check refuses a writer in this process once the check reads.
+            var writer = System.Diagnostics.Process.Start("sh", "-c 'printf 6.0 > \"$0\"' " + pipe);
             using (var run = new ProgramRun())
             try
             {
                 run.Click(run.Menu("Help", "About StatFi"));
                 var about = ProgramRun.WaitForForm<AboutForm>();
-                Assert.True(System.Threading.Tasks.Task.Run(() => { using (var w = new FileStream(pipe, FileMode.Open, FileAccess.Write)) w.Write(System.Text.Encoding.ASCII.GetBytes("6.0"), 0, 3); }).Wait(30000), "no update check");
+                Assert.True(writer.WaitForExit(30000), "no update check");
                 Assert.Equal(LocalizationHelper.__("ui.about.title") + " v" + StatPlusApp.GetAppVersion(), run.On(() => about.Text));
                 Assert.Equal("Build " + StatPlusApp.GetAppVersion() + " / Core " + StatPlusApp.GetCoreVersion(), TextOf(run, about, "aboutVersion"));
                 Assert.Equal(LocalizationHelper.__("ui.about.license.le"), TextOf(run, about, "AboutUser"));
@@ -84,6 +86,10 @@ namespace StatFi.Tests.Standalone
             }
             finally
             {
+                // Gone first, so that a check not yet started finds no pipe instead of waiting for a writer.
+                File.Delete(pipe);
+                if (!writer.HasExited)
+                    writer.Kill();
                 Environment.SetEnvironmentVariable(StatPlusApp.UpdateUrlVariable, url);
             }
         }

@@ -73,13 +73,12 @@ namespace StatFi.Tests.Standalone
 
         public void Dispose()
         {
-            // Unsaved work is dropped: the workbooks close before the window, so no save prompt is left.
             try
             {
+                CloseDialogs(Window);
+                // Unsaved work is dropped: the workbooks close before the window, so no save prompt is left.
                 On(() =>
                 {
-                    foreach (Form f in OpenForms().Where(f => f != Window && !f.IsMdiChild && !f.InvokeRequired))
-                        f.Close();
                     var set = Window.ActiveWorkbookSet;
                     set.GetLock();
                     try { while (set.Workbooks.Count > 0) set.Workbooks[0].Close(); } finally { set.ReleaseLock(); }
@@ -89,11 +88,27 @@ namespace StatFi.Tests.Standalone
             catch (ObjectDisposedException) { }
             catch (InvalidOperationException) { }
             // Mono's X11 driver shares one display among UI threads: the next run starts only once this one has ended.
-            if (!thread.Join(60000))
+            if (thread.Join(60000))
+                return;
+            // The aborted program shows its error form: closed as well, so that no window outlives the run.
+            thread.Abort();
+            for (var end = DateTime.Now.AddSeconds(30); !thread.Join(200) && DateTime.Now < end; )
+                foreach (Form f in OpenForms().Where(f => f.InvokeRequired))
+                    try { f.BeginInvoke((Action)f.Close); } catch (InvalidOperationException) { }
+            throw new TimeoutException("The program did not end");
+        }
+
+        // Closes the dialogs left open on the main window's thread, a pass at a time: a modal one ends its loop only once the
+        // call that closed it has returned, and only then can the main window close.
+        public static void CloseDialogs(Form main)
+        {
+            for (int pass = 0; pass < 5 && (bool)main.Invoke((Func<bool>)(() =>
             {
-                thread.Abort(); // a dialog left open would keep the test process from ending
-                throw new TimeoutException("The program did not end");
-            }
+                var dialogs = OpenForms().Where(f => f != main && !f.IsMdiChild && !f.InvokeRequired).ToList();
+                dialogs.ForEach(f => f.Close());
+                return dialogs.Count > 0;
+            })); pass++)
+                Thread.Sleep(100);
         }
 
         // The message box the program shows next: answers it with the button given and returns its text.
