@@ -85,7 +85,7 @@ namespace QuabeZo_Core
             int d = Math.Min(Math.Max(Rec.DecimalPlaces, 0), 15);
             string f = d == 0 ? "0" : "0." + new string(Rec.HideTrailZeros ? '#' : '0', d);
             if (style == TIONumStyle.nsProb && Rec.ShowProbsAsPercent)
-                return d < 2 ? "0" : "0." + new string(Rec.HideTrailZeros ? '#' : '0', d - 2);
+                return d <= 2 ? "0" : "0." + new string(Rec.HideTrailZeros ? '#' : '0', d - 2);
             return Rec.ScientificNotation ? f + "E+00" : f;
         }
     }

@@ -23,17 +23,34 @@ namespace SpreadsheetGear.Model
         }
     }
 
+    // Moves and sizes with the cells under it: its left and right edges are kept as a column and the part of it they
+    // cross (row heights are fixed here).
     internal class Shape : IShape
     {
         private readonly Worksheet _ws;
-        private double _left, _top, _width, _height;
+        private double _leftColumn, _rightColumn, _top, _height;
         public Shape(Worksheet ws, string name) { _ws = ws; Name = name; Chart = new Chart(); }
         public string Name { get; private set; }
         public IChart Chart { get; private set; }
-        public double Left { get { return _left; } set { _left = value; _ws.Book.Touch(true); } }
+        public double Left { get { return ToPoints(_leftColumn); } set { var w = Width; _leftColumn = ToColumn(value); _rightColumn = ToColumn(value + w); _ws.Book.Touch(true); } }
         public double Top { get { return _top; } set { _top = value; _ws.Book.Touch(true); } }
-        public double Width { get { return _width; } set { _width = value; _ws.Book.Touch(true); } }
+        public double Width { get { return ToPoints(_rightColumn) - Left; } set { _rightColumn = ToColumn(Left + value); _ws.Book.Touch(true); } }
         public double Height { get { return _height; } set { _height = value; _ws.Book.Touch(true); } }
+
+        private double ToColumn(double points)
+        {
+            int c = 0;
+            while (c < 16383 && _ws.Window.ColumnToPoints(c + 1) <= points)
+                c++;
+            var width = _ws.ColumnPoints(c);
+            return c + (width > 0 ? (points - _ws.Window.ColumnToPoints(c)) / width : 0);
+        }
+
+        private double ToPoints(double column)
+        {
+            int c = (int)column;
+            return _ws.Window.ColumnToPoints(c) + (column - c) * _ws.ColumnPoints(c);
+        }
     }
 
     internal class Chart : IChart, IAxes, IHasAxis, ISeriesCollection, IChartGroups

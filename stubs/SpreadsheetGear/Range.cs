@@ -228,23 +228,34 @@ namespace SpreadsheetGear.Model
             Sheet.Book.Touch(true);
         }
 
-        // Widest display text per column, cells merged across columns left out; empty columns keep their width.
+        // Widest display text per column, measured in the cell's own font, cells merged across columns left out; empty
+        // columns keep their width.
         public void AutoFit()
         {
             var widths = new Dictionary<int, double>();
-            foreach (var e in Sheet.CellMap)
-            {
-                int r = WS.Row(e.Key), c = WS.Col(e.Key);
-                var m = Sheet.MergeAt(r, c);
-                if (e.Value.Value == null || !A.Contains(r, c) || (m != null && m.Value.C1 != m.Value.C2))
-                    continue;
-                var cell = (CellRange)this[r - A.R1, c - A.C1];
-                var w = cell.Text.Length * Convert.ToDouble(Sheet.Get(r, c, P.FontSize)) / 11 * ((bool)Sheet.Get(r, c, P.Bold) ? 1.1 : 1) + 1;
-                double old;
-                widths[c] = widths.TryGetValue(c, out old) ? Math.Max(old, w) : w;
-            }
+            var fonts = new Dictionary<string, System.Drawing.Font>();
+            using (var bitmap = new System.Drawing.Bitmap(1, 1))
+            using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                foreach (var e in Sheet.CellMap)
+                {
+                    int r = WS.Row(e.Key), c = WS.Col(e.Key);
+                    var m = Sheet.MergeAt(r, c);
+                    if (e.Value.Value == null || !A.Contains(r, c) || (m != null && m.Value.C1 != m.Value.C2))
+                        continue;
+                    var cell = (CellRange)this[r - A.R1, c - A.C1];
+                    object name = Sheet.Get(r, c, P.FontName), size = Sheet.Get(r, c, P.FontSize), bold = Sheet.Get(r, c, P.Bold);
+                    System.Drawing.Font font;
+                    if (!fonts.TryGetValue(name + "|" + size + "|" + bold, out font))
+                        fonts[name + "|" + size + "|" + bold] = font = new System.Drawing.Font((string)name, Convert.ToSingle(size), (bool)bold ? System.Drawing.FontStyle.Bold : 0);
+                    // Pixels at 96 dpi: a column of w characters is w * 7 + 5 pixels wide, the text is drawn 3 pixels in.
+                    var w = (g.MeasureString(cell.Text, font).Width + 2) / 7;
+                    double old;
+                    widths[c] = widths.TryGetValue(c, out old) ? Math.Max(old, w) : w;
+                }
+            foreach (var f in fonts.Values)
+                f.Dispose();
             foreach (var w in widths)
-                Sheet.ColWidths[w.Key] = Math.Min(255, Math.Round(w.Value, 2));
+                Sheet.ColWidths[w.Key] = Math.Min(255, Math.Ceiling(w.Value * 100) / 100);
             Sheet.Book.Touch(true);
         }
 

@@ -56,12 +56,14 @@ namespace StatFi.Tests.Standalone
                     Assert.Equal(new[] { "Mean", "Observations" }, Enumerable.Range(0, chart.SeriesCollection.Count).Select(i => chart.SeriesCollection[i].Name));
                     Assert.NotEqual(chart.SeriesCollection[0].ChartType, chart.SeriesCollection[1].ChartType);
                     Assert.Equal(170.0, ((IRange)chart.SeriesCollection[0].Values)[0, 0].Value);
+                    // Placed beside the table, it stays there when the table's columns are fitted to their text.
+                    Assert.True(ws.Shapes[0].Left >= ws.WindowInfo.ColumnToPoints(7));
                 });
             }
         }
 
         [Fact]
-        public void MissingRequiredFieldOrWorkbook_GivesItsMessage()
+        public void MissingRequiredFieldTextColumnOrWorkbook_GivesItsMessage()
         {
             using (var run = new ProgramRun(Sample))
             {
@@ -69,6 +71,11 @@ namespace StatFi.Tests.Standalone
                 run.Window.BeginInvoke((Action)form.ok.PerformClick);
                 Assert.Equal(LocalizationHelper.__("sta.data.read_err.required"), ProgramRun.Answer("OK"));
                 Assert.True(run.On(() => form.Visible));
+                // A column of text: the message of the read itself.
+                var refs = run.Refs(form);
+                run.On(() => refs[0].ReferenceText = "Data!D:D");
+                run.Window.BeginInvoke((Action)form.ok.PerformClick);
+                Assert.Equal(LocalizationHelper.__("sta.data.read_err.range") + "Data!D:D", ProgramRun.Answer("OK"));
                 run.On(() => form.cancelButton.PerformClick());
 
                 run.On(() => { run.Window.ActiveWorkbookSet.GetLock(); run.Window.ActiveWorkbook.Close(); run.Window.ActiveWorkbookSet.ReleaseLock(); });
@@ -128,6 +135,7 @@ namespace StatFi.Tests.Standalone
                     fields["opts.fontsize"].SetValue(12);
                     fields["opts.newbook"].SetValue(0);
                     fields["opts.out.decimals"].SetValue(2);
+                    fields["opts.out.percent"].SetValue(true);
                     prefs.ok.PerformClick();
                 });
                 ProgramRun.WaitFor(() => run.On(() => run.Window.Enabled) ? "" : null, "main window enabled again", 5);
@@ -145,6 +153,10 @@ namespace StatFi.Tests.Standalone
                     Assert.Equal(new[] { "Data" }, books[0].Worksheets.Cast<IWorksheet>().Select(w => w.Name));
                     var mean = books[1].Worksheets["Results"].Cells["B4"];
                     Assert.Equal(new object[] { "0.00", "68.75", 12.0, font }, new object[] { mean.NumberFormat, mean.Text, mean.Font.Size, mean.Font.Name });
+                    // Probabilities as percent: two decimals of a probability are whole percents.
+                    var cells = books[1].Worksheets["Results"].Cells;
+                    var p = cells[Enumerable.Range(0, 60).First(r => cells[r, 4].Text == LocalizationHelper.__("sta.out.p")) + 1, 4];
+                    Assert.Equal("0%", p.NumberFormat);
 
                     var item = run.Window.ItemsInChild.First(i => i.Text == "Descriptive Statistics");
                     item.Text = "?";

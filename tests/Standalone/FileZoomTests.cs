@@ -8,7 +8,7 @@ namespace StatFi.Tests.Standalone
     public class FileZoomTests
     {
         [Fact]
-        public void CommandLine_OpensXlsFilesQuotedOrNot_SkipsOthers()
+        public void CommandLine_OpensXlsFilesQuotedOrNot_SkipsOthers_WindowMenuSwitchesWorkbook()
         {
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             var spaced = Path.Combine(dir, "my data.xlsx");
@@ -21,6 +21,18 @@ namespace StatFi.Tests.Standalone
                     var names = run.On(() => run.Window.ActiveWorkbookSet.Workbooks.Select(b => b.Name).ToArray());
                     Assert.Equal(new[] { "sample.xlsx", "my data.xlsx" }, names);
                     Assert.Equal(172.0, run.On(() => run.Window.ActiveWorkbookSet.Workbooks[1].Worksheets["Data"].Cells["A2"].Value));
+
+                    // Shown again from the Window menu, the first one is what the program acts on.
+                    var windows = run.Menu("windowsMenu");
+                    run.On(() =>
+                    {
+                        windows.ShowDropDown();
+                        windows.DropDownItems.Cast<ToolStripItem>().First(i => i.Text.EndsWith(" sample.xlsx")).PerformClick();
+                    });
+                    ProgramRun.WaitFor(() => run.On(() => run.Window.ActiveWorkbook.Name) == "sample.xlsx" ? "" : null, "switched workbook");
+                    var dialog = run.OpenDialog("Descriptive Statistics");
+                    Assert.StartsWith("Descriptive Statistics [sample.xlsx]", run.On(() => dialog.Text));
+                    run.On(() => dialog.cancelButton.PerformClick());
                 }
             }
             finally

@@ -100,6 +100,16 @@ namespace SpreadsheetGear.Windows.Forms
                 active = ActiveMdiChild as WorkbookWindow;
                 RefreshAll();
             };
+            // Mono raises MdiChildActivate only for some of the ways a child becomes active (not from the Window list or a
+            // click): a change it left out is raised once the window is idle.
+            EventHandler follow = (s, e) =>
+            {
+                var w = ActiveMdiChild as WorkbookWindow;
+                if (w != null && w != active)
+                    OnMdiChildActivate(EventArgs.Empty);
+            };
+            Application.Idle += follow;
+            FormClosed += (s, e) => Application.Idle -= follow;
             FormClosing += (s, e) => { e.Cancel = e.Cancel || set.Workbooks.Any(wb => !UIManager.AskClose(wb)); };
         }
 

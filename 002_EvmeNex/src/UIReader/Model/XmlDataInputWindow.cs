@@ -738,6 +738,8 @@ namespace EvmeNex.UIReader.Model
             }
             catch (Exception e)
             {
+                // Mono's Invoke wraps the error of the call it made, which Windows' rethrows as it is.
+                e = (e as System.Reflection.TargetInvocationException)?.InnerException ?? e;
                 if (showMessage)
                     MessageBox.Show(e.Message);
                 else
