@@ -244,9 +244,10 @@ namespace SpreadsheetGear.Model
                         continue;
                     var cell = (CellRange)this[r - A.R1, c - A.C1];
                     object name = Sheet.Get(r, c, P.FontName), size = Sheet.Get(r, c, P.FontSize), bold = Sheet.Get(r, c, P.Bold);
+                    string key = name + "|" + size + "|" + bold;
                     System.Drawing.Font font;
-                    if (!fonts.TryGetValue(name + "|" + size + "|" + bold, out font))
-                        fonts[name + "|" + size + "|" + bold] = font = new System.Drawing.Font((string)name, Convert.ToSingle(size), (bool)bold ? System.Drawing.FontStyle.Bold : 0);
+                    if (!fonts.TryGetValue(key, out font))
+                        fonts[key] = font = new System.Drawing.Font((string)name, Convert.ToSingle(size), (bool)bold ? System.Drawing.FontStyle.Bold : 0);
                     // Pixels at 96 dpi: a column of w characters is w * 7 + 5 pixels wide, the text is drawn 3 pixels in.
                     var w = (g.MeasureString(cell.Text, font).Width + 2) / 7;
                     double old;
