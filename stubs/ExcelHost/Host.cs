@@ -180,6 +180,8 @@ namespace ExcelHost
                 item.Click += (s, e) => ((RibbonButton)control).PerformClick();
             }
             item.Tag = control;
+            if (top)
+                control.Disposed += (s, e) => item.Dispose();
             Sync(item);
             return item;
         }

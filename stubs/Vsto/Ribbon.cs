@@ -34,8 +34,8 @@ namespace Microsoft.Office.Tools.Ribbon
     }
 
     /// <summary>
-    /// Layout calls do nothing and Dispose leaves the control usable: the add-in disposes live
-    /// controls on every window resize. A control may sit in several Items lists.
+    /// Layout calls do nothing; Dispose tells the host, which takes the control off the ribbon.
+    /// A control may sit in several Items lists.
     /// </summary>
     public abstract class RibbonComponent : IDisposable
     {
@@ -44,7 +44,8 @@ namespace Microsoft.Office.Tools.Ribbon
         public void SuspendLayout() { }
         public void ResumeLayout(bool performLayout) { }
         public void PerformLayout() { }
-        public void Dispose() { }
+        public event EventHandler Disposed;
+        public void Dispose() { Disposed?.Invoke(this, EventArgs.Empty); }
     }
 
     public abstract class RibbonControl : RibbonComponent

@@ -101,6 +101,8 @@ namespace StatFi.Tests.AddIn
             Assert.All(RibbonMainTab.ctrlsExtra.Keys.OfType<RibbonMenu>(), m => Assert.Equal(RibbonControlSize.RibbonControlSizeRegular, m.ControlSize));
             Assert.Equal(TextImageRelation.ImageBeforeText, x.Ui(() => item.TextImageRelation));
             Assert.Equal(stat.Label, x.Ui(() => item.Text));
+            // The resized controls stay on the ribbon and keep working.
+            Assert.Equal(stat.Label + " | - | Recent | Favorites | - | Help | Preferences | Feedback", x.Ui(() => AddInHost.Text(x.TopItems)));
             x.Ui(() => x.Host.Window.Width = 1200);
             Assert.True(AddInHost.WaitFor(() => stat.ControlSize == RibbonControlSize.RibbonControlSizeLarge));
             Assert.Equal(TextImageRelation.ImageAboveText, x.Ui(() => item.TextImageRelation));

@@ -129,27 +129,18 @@ namespace SolsaVel
                 if (kvp.Key is RibbonMenu)
                     {
                         RibbonMenu temp = (RibbonMenu)kvp.Key;
-                        try
+                        if (temp.ControlSize != newSz || useLargeImageInMenus != temp.ShowImage)
                         {
-                            if (temp.ControlSize != newSz || useLargeImageInMenus != temp.ShowImage)
-                            {
-                                ctrlSizeUpdated = true;
-                                temp.ControlSize = newSz;
-                                temp.Image = EvmeNex.UIHelper.getResourceImageForCmd(kvp.Value.Item1, getRibbonIconSize(newSz), friendlyFail: true);
-                                if (temp.ShowImage != useLargeImageInMenus)
-                                    temp.ShowImage = useLargeImageInMenus;
-                            }
-                        }
-                        finally
-                        {
-                            temp.Dispose();
+                            ctrlSizeUpdated = true;
+                            temp.ControlSize = newSz;
+                            temp.Image = EvmeNex.UIHelper.getResourceImageForCmd(kvp.Value.Item1, getRibbonIconSize(newSz), friendlyFail: true);
+                            if (temp.ShowImage != useLargeImageInMenus)
+                                temp.ShowImage = useLargeImageInMenus;
                         }
                     }
                 else if (kvp.Key is RibbonButton)
                     {
                         RibbonButton temp = (RibbonButton)kvp.Key;
-                    try
-                    {
                         if (temp.ControlSize != newSz || useLargeImageInMenus != temp.ShowImage)
                         {
                             temp.ControlSize = newSz;
@@ -158,11 +149,6 @@ namespace SolsaVel
                                 temp.ShowImage = useLargeImageInMenus;
                         }
                     }
-                    finally
-                    {
-                        temp.Dispose();
-                    }
-                }
             }
 
             //Are there any ?
