@@ -377,9 +377,10 @@ namespace Standalone
       toolStripButton1.Image = (Image) Resources.toolbar_minus;
       toolStripButton1.Click += (EventHandler) ((sender, evArgs) =>
       {
-        // The zoom steps by 10 and stops at the limits. At 50 it drops to 40, and at 40 or below
-        // the click does nothing. Zoom is only changed while the workbook-set lock is held.
-        if (wb.ActiveWorksheet.WindowInfo.Zoom <= 40)
+        // The zoom steps by 10 and stops at the limits. At 50 it drops to 40, and at 40 or below,
+        // or without an active sheet, the click does nothing. Zoom is only changed while the
+        // workbook-set lock is held.
+        if (wb.ActiveWorksheet == null || wb.ActiveWorksheet.WindowInfo.Zoom <= 40)
           return;
         wb.ActiveWorkbookSet.GetLock();
         wb.ActiveWorksheet.WindowInfo.Zoom -= 10;
@@ -392,6 +393,8 @@ namespace Standalone
       toolStripButton2.Image = (Image) Resources.toolbar_zoom;
       toolStripButton2.Click += (EventHandler) ((sender, evArgs) =>
       {
+        if (wb.ActiveWorksheet == null)
+          return;
         wb.ActiveWorkbookSet.GetLock();
         wb.ActiveWorksheet.WindowInfo.Zoom = 100;
         wb.ActiveWorkbookSet.ReleaseLock();
@@ -404,7 +407,7 @@ namespace Standalone
       {
         // The upper limit is symmetrical: at 390 it goes to 400, and at 400 or above the click
         // does nothing.
-        if (wb.ActiveWorksheet.WindowInfo.Zoom >= 400)
+        if (wb.ActiveWorksheet == null || wb.ActiveWorksheet.WindowInfo.Zoom >= 400)
           return;
         wb.ActiveWorkbookSet.GetLock();
         wb.ActiveWorksheet.WindowInfo.Zoom += 10;

@@ -30,7 +30,7 @@ namespace SpreadsheetGear.Charts
     public enum TickLabelPosition { None, Low, High, NextToAxis }
     // Kept as the integer written; the program maps its own numbers.
     public enum ChartType { }
-    public enum MarkerStyle { None, Square, Circle, Star, Plus }
+    public enum MarkerStyle { None, Square, Circle, Star, Plus, Diamond, Triangle }
     public enum LineDashStyle { Solid, Dash }
     public enum RowCol { Rows, Columns }
 

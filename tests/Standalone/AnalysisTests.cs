@@ -55,6 +55,7 @@ namespace StatFi.Tests.Standalone
                     var chart = ws.Shapes[0].Chart;
                     Assert.Equal(new[] { "Mean", "Observations" }, Enumerable.Range(0, chart.SeriesCollection.Count).Select(i => chart.SeriesCollection[i].Name));
                     Assert.NotEqual(chart.SeriesCollection[0].ChartType, chart.SeriesCollection[1].ChartType);
+                    Assert.Equal(SpreadsheetGear.Charts.MarkerStyle.Circle, chart.SeriesCollection[1].MarkerStyle);
                     Assert.Equal(170.0, ((IRange)chart.SeriesCollection[0].Values)[0, 0].Value);
                     // Placed beside the table, it stays there when the table's columns are fitted to their text.
                     Assert.True(ws.Shapes[0].Left >= ws.WindowInfo.ColumnToPoints(7));

@@ -61,6 +61,11 @@ namespace StatFi.Tests.Standalone
                 Assert.Equal(100, Press("buttonZoomReset100", 1));
                 Assert.Equal(90, Press("buttonZoomMinus", 1));
                 Assert.Equal(40, Press("buttonZoomMinus", 20));
+
+                // Without a workbook the buttons do nothing, and the workbook set stays free.
+                run.On(() => { run.Window.ActiveWorkbookSet.GetLock(); run.Window.ActiveWorkbook.Close(); run.Window.ActiveWorkbookSet.ReleaseLock(); });
+                run.On(() => { foreach (var name in new[] { "buttonZoomMinus", "buttonZoomReset100", "buttonZoomPlus" }) items[name].PerformClick(); });
+                Assert.False(run.On(() => run.Window.ActiveWorkbookSet.HasLock));
             }
         }
     }

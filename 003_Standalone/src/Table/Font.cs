@@ -54,9 +54,9 @@ namespace Standalone.Table
         {
             get
             {
-                // Reads whether an underline is defined rather than comparing styles, while the
-                // setter writes only Single or None.
-                return _font.UnderlineDefined;
+                // Any underline style other than None reads as underlined; the setter writes
+                // only Single or None.
+                return _font.Underline != UnderlineStyle.None;
             }
             set
             {

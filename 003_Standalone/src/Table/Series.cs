@@ -162,21 +162,21 @@ namespace Standalone.Table
         }
 
         /// <summary>
-        /// The core marker names map to different SpreadsheetGear shapes, for example circle to
-        /// square; unknown styles produce no marker.
+        /// Each core marker maps to the SpreadsheetGear shape of the same name; unknown styles
+        /// produce no marker.
         /// </summary>
         private MarkerStyle GetMarkerStyle(TChartMarkerStyle markerStyle)
         {
             switch (markerStyle)
             {
                 case TChartMarkerStyle.msCircle:
-                    return MarkerStyle.Square;
-                case TChartMarkerStyle.msDiamond:
                     return MarkerStyle.Circle;
+                case TChartMarkerStyle.msDiamond:
+                    return MarkerStyle.Diamond;
                 case TChartMarkerStyle.msSquare:
-                    return MarkerStyle.Star;
+                    return MarkerStyle.Square;
                 case TChartMarkerStyle.msTriangle:
-                    return MarkerStyle.Plus;
+                    return MarkerStyle.Triangle;
                 default:
                     return MarkerStyle.None;
             }
@@ -185,13 +185,14 @@ namespace Standalone.Table
         
 
         /// <summary>
-        /// Builds an array constant from non-null items joined by commas. {1, null, 3} gives
-        /// "={1,3}", and an empty or all-null array gives "={1}" so the series never receives an
-        /// empty constant. Items are formatted with ToString under the current culture.
+        /// Builds an array constant from the items joined by commas. A null keeps its place as
+        /// #N/A, so {1, null, 3} gives "={1,#N/A,3}", and an empty array gives "={1}" so the series
+        /// never receives an empty constant. Items are formatted under the invariant culture, as
+        /// formulas are read.
         /// </summary>
         private string ArraytoString(object[] value)
         {
-            string input = string.Join(SeriesSeparator.ToString(), value.Where(x => x != null).Select(x => x.ToString()));
+            string input = string.Join(SeriesSeparator.ToString(), value.Select(x => x == null ? "#N/A" : Convert.ToString(x, System.Globalization.CultureInfo.InvariantCulture)));
             if (string.IsNullOrEmpty(input))
             {
                 input = "1";

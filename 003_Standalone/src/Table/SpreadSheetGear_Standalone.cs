@@ -198,6 +198,10 @@ namespace Standalone.Table
             get { return Range.CellCount; }
         }
 
+        /// <summary>
+        /// The result parser passes the column first and the row second, so the two are swapped
+        /// here: GetItem(9, 2) is the cell I2.
+        /// </summary>
         public IItem GetItem(int row, int col)
         {
             return new Item(Range.Cells[col - 1, row - 1]);

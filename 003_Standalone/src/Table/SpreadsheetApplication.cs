@@ -129,7 +129,7 @@ namespace Standalone.Table
                 {
                     PrimaryWorkbookName = "\nActive Workbook: [" + PrimaryWorkbookName + "]";
                 }
-                throw new Exception(LocalizationHelper.__("sta.data.read_err.sheet") + ": " + ((string.IsNullOrEmpty(externalWorkbookName)) ? "" : "[" + externalWorkbookName + "]") + sheetName + PrimaryWorkbookName);
+                throw new Exception(LocalizationHelper.__("sta.data.read_err.sheet") + ": " + ((string.IsNullOrEmpty(externalWorkbookName)) ? "" : "[" + externalWorkbookName + "]") + sheetName + PrimaryWorkbookName, e);
             }
             finally
             {
@@ -262,7 +262,7 @@ namespace Standalone.Table
         /// <summary>
         /// Opens the file, saves it to an in-memory XLSX stream, closes the original and reopens
         /// the stream, so the open workbook is detached from the source path. Any error returns
-        /// false or the last value of retVal.
+        /// false.
         /// </summary>
         public bool OpenAsNew(string xlspath)
         {
@@ -282,6 +282,7 @@ namespace Standalone.Table
             }
             catch
             {
+                retVal = false;
             }
             finally
             {
@@ -291,8 +292,8 @@ namespace Standalone.Table
         }
 
         /// <summary>
-        /// Writes the active workbook as XLSX. Errors are swallowed, so true means only that a
-        /// workbook was found, not that the write succeeded.
+        /// Writes the active workbook as XLSX. True means that a workbook was found and written;
+        /// errors are swallowed and give false.
         /// </summary>
         public bool SaveAs(string xlspath)
         {
@@ -315,6 +316,7 @@ namespace Standalone.Table
             }
             catch
             {
+                retVal = false;
             }
             finally
             {

@@ -71,12 +71,13 @@ namespace Standalone.UIReader
                     {
                         SpreadsheetGear.IWorkbook wb = workBooks[i];
 
-                        // A modified workbook's first window is activated before the prompt, so
-                        // the user can see which workbook is being asked about.
+                        // A modified workbook's first window, if it has one, is activated before
+                        // the prompt, so the user can see which workbook is being asked about.
                         if (wb.IsModified)
                         {
                             var window = GetFirstWindow(wb);
-                            InvokeMdiChildMethodActivate(new Tuple<object, Type>(window, window.GetType()));
+                            if (window != null)
+                                InvokeMdiChildMethodActivate(new Tuple<object, Type>(window, window.GetType()));
                         }
 
                         UIManagerHelper uiHelper = new UIManagerHelper(uiManager);          
