@@ -26,7 +26,7 @@ namespace EvmeNex
             FormFontFixer.Fix(this);
  
             VarsFields = Fields;
-            LeftVars.MouseLeave += (s, e) => { toolTip.ToolTipTitle = ""; };
+            LeftVars.MouseLeave += (s, e) => { toolTip.SetToolTip(LeftVars, ""); toolTip.ToolTipTitle = ""; };
             toolTip.SetToolTip(diLabelsInFirstRow, LocalizationHelper.__("ui.datainput.labels.descr"));
  
             // -- Adjust DPI scaling
@@ -88,21 +88,22 @@ namespace EvmeNex
             // alternating stripes, tinted for named ranges.
             if ((e.State & DrawItemState.Selected) != DrawItemState.Selected)
             {
-                SolidBrush backgroundBrush = new SolidBrush(e.Index % 2 == 0 ? Color.White : Color.WhiteSmoke);
+                Brush backgroundBrush = e.Index % 2 == 0 ? Brushes.White : Brushes.WhiteSmoke;
                 if (variableInfo.Source == VariableRangeSource.NamedRange)
-                    backgroundBrush = new SolidBrush(e.Index % 2 == 0 ? Color.Snow : Color.Linen);
+                    backgroundBrush = e.Index % 2 == 0 ? Brushes.Snow : Brushes.Linen;
                 graphics.FillRectangle(backgroundBrush, e.Bounds);
                 textColor = variableInfo.GetColor();
             }
             Font dataFont = LeftVars.Font;
             
-            StringFormat formatter = new StringFormat();
+            using StringFormat formatter = new StringFormat();
             formatter.Trimming = StringTrimming.EllipsisCharacter;
             formatter.FormatFlags = StringFormatFlags.NoWrap;
             formatter.LineAlignment = StringAlignment.Near;
             formatter.Alignment = StringAlignment.Near;
 
-            graphics.DrawString(variableInfo.Name, dataFont, new SolidBrush(textColor), e.Bounds, formatter);
+            using var textBrush = new SolidBrush(textColor);
+            graphics.DrawString(variableInfo.Name, dataFont, textBrush, e.Bounds, formatter);
             e.DrawFocusRectangle();
         }
  

@@ -37,7 +37,9 @@ namespace EvmeNex
 
         public static void ShowException(Exception ex, string caption, string Extras)
         {
-            var errorForm = new ErrorForm(ex.Message) { TopMost = true };
+            using var errorForm = new ErrorForm(ex.Message) { TopMost = true };
+            // The picture box does not dispose its image, so the warning bitmap goes with the form.
+            using var warningImage = errorForm.image.Image;
 
             // buttonOpenTicket also carries DialogResult.OK, so opening a ticket closes the dialog
             // as a yes and the typed e-mail goes with the report.

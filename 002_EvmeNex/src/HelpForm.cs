@@ -34,7 +34,8 @@ namespace EvmeNex
 
         private static bool BuiltInEnabled()
         {
-            var v = new System.Windows.Forms.WebBrowser().Version;
+            using var browser = new System.Windows.Forms.WebBrowser();
+            var v = browser.Version;
             return false;
         }
 
@@ -76,7 +77,7 @@ namespace EvmeNex
 
         private bool TryOpenFileInApplication(Uri loadFileUrl, string loadFileName)
         {
-            WebClient client = new WebClient();
+            using WebClient client = new WebClient();
             client.Credentials = CredentialCache.DefaultNetworkCredentials;
             bool result = false;
 
@@ -143,7 +144,10 @@ namespace EvmeNex
             int hr = SHGetKnownFolderPath(new Guid("{374DE290-123F-4565-9164-39C4925E467B}"), 0x00004000, IntPtr.Zero,
                 out pathPtr);
 
-            return hr >= 0 ? Marshal.PtrToStringUni(pathPtr) : String.Empty;
+            string path = hr >= 0 ? Marshal.PtrToStringUni(pathPtr) : String.Empty;
+            // The shell's buffer is freed with the COM allocator, whether or not the call succeeded.
+            Marshal.FreeCoTaskMem(pathPtr);
+            return path;
         }
     }
 }

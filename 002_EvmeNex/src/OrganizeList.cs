@@ -80,7 +80,7 @@ namespace EvmeNex
         {
             if (listViewFavs.SelectedItems.Count > 0)
             {
-                DialogResult dialogResult = MessageBox.Show(LocalizationHelper.__("ui.menu.favorites.msg.confirmremoval"), listViewFavs.SelectedItems[0].Name, MessageBoxButtons.YesNo);
+                DialogResult dialogResult = MessageBox.Show(LocalizationHelper.__("ui.menu.favorites.msg.confirmremoval"), listViewFavs.SelectedItems[0].Text, MessageBoxButtons.YesNo);
                 if (dialogResult == DialogResult.Yes)
                 {
                     // Only the first selected row is removed, using the row index as the
@@ -362,7 +362,7 @@ namespace EvmeNex
         /// </summary>
         public static void OrganizeFavorites()
         {
-            OrganizeFavoritesList organize = new OrganizeFavoritesList();
+            using OrganizeFavoritesList organize = new OrganizeFavoritesList();
             organize.SetDataListView();
             organize.ShowDialog();
         }

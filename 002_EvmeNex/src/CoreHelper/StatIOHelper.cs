@@ -79,7 +79,7 @@ namespace EvmeNex.CoreHelper
                     // single arguments.
                     System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo(convertPath, "-c \"" + pathImport + "\" \"" + tempxls + "\"");
                     startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-                    System.Diagnostics.Process process = new System.Diagnostics.Process();
+                    using System.Diagnostics.Process process = new System.Diagnostics.Process();
                     process.StartInfo = startInfo;
                     process.Start();
 
@@ -199,6 +199,14 @@ namespace EvmeNex.CoreHelper
                 // Write out ODS
                 success = StatIODyn.exportAnySpreadsheetToXlsx(pathExport, preferencesJSON, tempxls, ref msg);
             }
+
+            // Both conversions have finished reading the temporary copy by now. A copy that cannot
+            // be deleted does not change the export's result.
+            try
+            {
+                File.Delete(tempxls);
+            }
+            catch { }
 
             // Any other extension returns false with msg left empty.
             return success;

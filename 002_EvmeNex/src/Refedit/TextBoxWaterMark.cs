@@ -46,6 +46,22 @@ namespace EvmeNex.Refedit
         [DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
         public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
+        // The native font last given to the edit control. It is deleted once the control has been
+        // given the next one, or when the box is disposed.
+        IntPtr _hFont = IntPtr.Zero;
+
+        private void SendFont()
+        {
+            IntPtr old = _hFont;
+            _hFont = this.Font.ToHfont();
+            SendMessage(this.Handle, 0x0030 /*WM_SETFONT*/, _hFont, IntPtr.Zero);
+            if (old != IntPtr.Zero && old != _hFont)
+                DeleteObject(old);
+        }
+
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
@@ -74,7 +90,8 @@ namespace EvmeNex.Refedit
 
         private void DoWordWrap(string value)
         {
-            var g = Graphics.FromImage(new Bitmap(1, 1));
+            using var bitmap = new Bitmap(1, 1);
+            using var g = Graphics.FromImage(bitmap);
             // The usable width leaves out the right padding and 2 more pixels.
             int textboxWidth = this.Width - this._paddingRight - 2;
 
@@ -150,7 +167,8 @@ namespace EvmeNex.Refedit
         /// <returns></returns>
         public int GetRequiredHeight()
         {
-            var g = Graphics.FromImage(new Bitmap(1, 1));
+            using var bitmap = new Bitmap(1, 1);
+            using var g = Graphics.FromImage(bitmap);
             // A sample string gives an empty box the height of one line of text.
             string testString = string.IsNullOrEmpty(this.Text) ? "Select [variable]." : this.Text;
             int height = 8 + (int)g.MeasureString(testString, this.Font).Height;
@@ -170,7 +188,7 @@ namespace EvmeNex.Refedit
             this.SetStyle(ControlStyles.UserPaint, string.IsNullOrEmpty(this.Text));
             try
             {
-                SendMessage(this.Handle, 0x0030 /*WM_SETFONT*/, this.Font.ToHfont(), IntPtr.Zero);
+                SendFont();
             }
             catch { }
             this.Refresh();
@@ -192,17 +210,18 @@ namespace EvmeNex.Refedit
 
             Graphics g = args.Graphics;
             if (_waterMarkTextEnabled)
-                g.DrawString(this.WaterMarkText, this.Font, new SolidBrush(_waterMarkColor), new PointF(0, 0));
+                using (var brush = new SolidBrush(_waterMarkColor))
+                    g.DrawString(this.WaterMarkText, this.Font, brush, new PointF(0, 0));
             else
             {
                 // `Bottom` is also painted SystemColors.ControlText
-                var control = new Rectangle(this.Location, this.Size);
+                var control = new Rectangle(Point.Empty, this.Size);
                 control.Width -= this.PaddingRight;
-                g.DrawString(this.Text, this.Font, new SolidBrush(SystemColors.ControlText), control);
+                g.DrawString(this.Text, this.Font, SystemBrushes.ControlText, control);
             }
 
             g.Dispose();
-            SendMessage(this.Handle, 0x0030 /*WM_SETFONT*/, this.Font.ToHfont(), IntPtr.Zero);
+            SendFont();
         }
 
         /// <summary>
@@ -358,6 +377,21 @@ namespace EvmeNex.Refedit
         public TextBoxWaterMark()
         {
             JoinEvents(true);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            // The edit control is gone with the base dispose, so its last native font can go too.
+            if (_hFont != IntPtr.Zero)
+            {
+                try
+                {
+                    DeleteObject(_hFont);
+                }
+                catch { }
+                _hFont = IntPtr.Zero;
+            }
         }
     }
 }
