@@ -96,14 +96,16 @@ namespace EvmeNex
             }
             Font dataFont = LeftVars.Font;
             
-            using StringFormat formatter = new StringFormat();
-            formatter.Trimming = StringTrimming.EllipsisCharacter;
-            formatter.FormatFlags = StringFormatFlags.NoWrap;
-            formatter.LineAlignment = StringAlignment.Near;
-            formatter.Alignment = StringAlignment.Near;
+            using (StringFormat formatter = new StringFormat())
+            using (SolidBrush textBrush = new SolidBrush(textColor))
+            {
+                formatter.Trimming = StringTrimming.EllipsisCharacter;
+                formatter.FormatFlags = StringFormatFlags.NoWrap;
+                formatter.LineAlignment = StringAlignment.Near;
+                formatter.Alignment = StringAlignment.Near;
 
-            using var textBrush = new SolidBrush(textColor);
-            graphics.DrawString(variableInfo.Name, dataFont, textBrush, e.Bounds, formatter);
+                graphics.DrawString(variableInfo.Name, dataFont, textBrush, e.Bounds, formatter);
+            }
             e.DrawFocusRectangle();
         }
  

@@ -37,15 +37,16 @@ namespace EvmeNex
 
         public static void ShowException(Exception ex, string caption, string Extras)
         {
-            using var errorForm = new ErrorForm(ex.Message) { TopMost = true };
-            // The picture box does not dispose its image, so the warning bitmap goes with the form.
-            using var warningImage = errorForm.image.Image;
+            var errorForm = new ErrorForm(ex.Message) { TopMost = true };
 
             // buttonOpenTicket also carries DialogResult.OK, so opening a ticket closes the dialog
             // as a yes and the typed e-mail goes with the report.
             var yes = (errorForm.ShowDialog() == DialogResult.OK);
 
             var comment = yes ? errorForm.textEmail.Text : string.Empty;
+            // The picture box does not dispose its image, so the warning bitmap goes with the form.
+            errorForm.image.Image.Dispose();
+            errorForm.Dispose();
 
             if (!string.IsNullOrEmpty(Extras))
             {

@@ -34,8 +34,10 @@ namespace EvmeNex
 
         private static bool BuiltInEnabled()
         {
-            using var browser = new System.Windows.Forms.WebBrowser();
-            var v = browser.Version;
+            using (var browser = new System.Windows.Forms.WebBrowser())
+            {
+                var v = browser.Version;
+            }
             return false;
         }
 
@@ -77,7 +79,7 @@ namespace EvmeNex
 
         private bool TryOpenFileInApplication(Uri loadFileUrl, string loadFileName)
         {
-            using WebClient client = new WebClient();
+            WebClient client = new WebClient();
             client.Credentials = CredentialCache.DefaultNetworkCredentials;
             bool result = false;
 
@@ -100,6 +102,7 @@ namespace EvmeNex
             catch (Exception)
             {
             }
+            client.Dispose();
 
             return result;
         }

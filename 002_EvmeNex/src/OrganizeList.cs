@@ -362,9 +362,11 @@ namespace EvmeNex
         /// </summary>
         public static void OrganizeFavorites()
         {
-            using OrganizeFavoritesList organize = new OrganizeFavoritesList();
-            organize.SetDataListView();
-            organize.ShowDialog();
+            using (OrganizeFavoritesList organize = new OrganizeFavoritesList())
+            {
+                organize.SetDataListView();
+                organize.ShowDialog();
+            }
         }
     }
 }

@@ -79,7 +79,7 @@ namespace EvmeNex.CoreHelper
                     // single arguments.
                     System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo(convertPath, "-c \"" + pathImport + "\" \"" + tempxls + "\"");
                     startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-                    using System.Diagnostics.Process process = new System.Diagnostics.Process();
+                    System.Diagnostics.Process process = new System.Diagnostics.Process();
                     process.StartInfo = startInfo;
                     process.Start();
 
@@ -139,6 +139,7 @@ namespace EvmeNex.CoreHelper
                     if (exitCode == 0) {
                         exitCode = process.ExitCode;
                     }
+                    process.Dispose();
                     // A zero exit code is not enough on its own: the output file must also exist
                     // and be non-empty.
                     success = exitCode == 0 && File.Exists(tempxls) && new FileInfo(tempxls).Length > 0;

@@ -90,8 +90,8 @@ namespace EvmeNex.Refedit
 
         private void DoWordWrap(string value)
         {
-            using var bitmap = new Bitmap(1, 1);
-            using var g = Graphics.FromImage(bitmap);
+            var bitmap = new Bitmap(1, 1);
+            var g = Graphics.FromImage(bitmap);
             // The usable width leaves out the right padding and 2 more pixels.
             int textboxWidth = this.Width - this._paddingRight - 2;
 
@@ -132,6 +132,8 @@ namespace EvmeNex.Refedit
             {
                 base.Text = value;
             }
+            g.Dispose();
+            bitmap.Dispose();
         }
 
         public string WaterMarkText
@@ -167,8 +169,8 @@ namespace EvmeNex.Refedit
         /// <returns></returns>
         public int GetRequiredHeight()
         {
-            using var bitmap = new Bitmap(1, 1);
-            using var g = Graphics.FromImage(bitmap);
+            var bitmap = new Bitmap(1, 1);
+            var g = Graphics.FromImage(bitmap);
             // A sample string gives an empty box the height of one line of text.
             string testString = string.IsNullOrEmpty(this.Text) ? "Select [variable]." : this.Text;
             int height = 8 + (int)g.MeasureString(testString, this.Font).Height;
@@ -178,6 +180,8 @@ namespace EvmeNex.Refedit
             // 4.
             height += (int)(3 * scale);
 
+            g.Dispose();
+            bitmap.Dispose();
             return height;
         }
 
