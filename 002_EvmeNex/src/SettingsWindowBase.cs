@@ -75,7 +75,7 @@ namespace EvmeNex
         {
             // Builds the font row: index 1 in column 1 filling its cell, index 2 in column 2
             // anchored right at width 80. Both go in one row because the table's RowCount is
-            // raised on each pass.
+            // raised on the first pass only.
             for (int i = 1; i < 3; i++)
             {
                 TableLayoutPanel pnl = new TableLayoutPanel();
@@ -84,7 +84,8 @@ namespace EvmeNex
                 pnl.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
 
                 string translated = LocalizationHelper.GetLocalizedString(Fields[i].Name);
-                Form.mainDataPanel.RowCount++;
+                if (i == 1)
+                    Form.mainDataPanel.RowCount++;
                 Label label = new Label()
                 {
                     AutoSize = true,

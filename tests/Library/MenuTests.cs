@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using EvmeNex;
 using EvmeNex.UIReader.Model;
 using EvmeNex.UIReader.Model.GenericModel;
@@ -106,6 +108,20 @@ namespace StatFi.Tests.Library
             Assert.Equal("Descriptive Statistics | - | Compare Group Means (ANOVA)", root.Items[0].Labels);
             Assert.Equal("Summary statistics of each variable, with an optional one-sample t test.", root.Items[0].Items[0].Description);
             Assert.Equal("StatFi Help | Support Center | Check for updates | - | About StatFi", root.Items[1].Labels);
+        }
+
+        // Number fields a menu defines without a value start within their limits, copy, and show what they hold.
+        [Fact]
+        public void OptionNumbersWithoutValue_BuildWithinLimits_ShowTheirFractions()
+        {
+            var window = (AdvancedWindowBase)new XmlSerializer(typeof(AdvancedWindowBase)).Deserialize(new StringReader(
+                "<AdvancedWindowBase><numberint name=\"a\" minvalue=\"2\" maxvalue=\"9\"/><number name=\"b\"/></AdvancedWindowBase>"));
+            var panel = new System.Windows.Forms.TableLayoutPanel();
+            window.LoadAdvancedPanel(panel, new AdvancedOptionsMenu { ItemList = new AdvancedOptionsItem[0] });
+            var spins = panel.Controls.OfType<System.Windows.Forms.NumericUpDown>().ToArray();
+            Assert.Equal(new[] { 2m, 0m }, spins.Select(s => s.Value));
+            spins[1].UpButton();
+            Assert.Equal(0.1m, decimal.Parse(spins[1].Text));
         }
     }
 }

@@ -95,5 +95,25 @@ namespace StatFi.Tests.Library
             Assert.Equal(expected, RecentDataStorage.Instance.RecentList.Select(r => r.MenuId));
             Assert.Equal(21, RecentDataStorage.Instance.FavoritesList.Count);
         }
+
+        [Fact]
+        public void Favourites_SavedBeforeFirstRead_AreKept_UnreadableFileGivesEmptyLists()
+        {
+            string dir = LibraryTestEnvironment.DataDir;
+            File.WriteAllText(Path.Combine(dir, "favorites.json"), Newtonsoft.Json.JsonConvert.SerializeObject(new[] { Record(1001) }));
+            LibraryTestEnvironment.ResetSingleton(typeof(RecentDataStorage), "_instance");
+            RecentDataStorage.Instance.Save(true);
+            LibraryTestEnvironment.ResetSingleton(typeof(RecentDataStorage), "_instance");
+            Assert.Single(RecentDataStorage.Instance.FavoritesList);
+
+            File.WriteAllText(Path.Combine(dir, "favorites.json"), "null");
+            File.WriteAllText(Path.Combine(dir, "recent.json"), "[{\"MenuId\": 10");
+            LibraryTestEnvironment.ResetSingleton(typeof(RecentDataStorage), "_instance");
+            Assert.Empty(RecentDataStorage.Instance.FavoritesList);
+            Assert.Empty(RecentDataStorage.Instance.RecentList);
+            File.Delete(Path.Combine(dir, "favorites.json"));
+            File.Delete(Path.Combine(dir, "recent.json"));
+            LibraryTestEnvironment.ResetSingleton(typeof(RecentDataStorage), "_instance");
+        }
     }
 }

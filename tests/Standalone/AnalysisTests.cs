@@ -132,6 +132,8 @@ namespace StatFi.Tests.Standalone
                 run.On(() =>
                 {
                     Assert.Contains("English", prefs.mainDataPanel.Controls.OfType<ComboBox>().First().Items.Cast<object>().Select(i => i.ToString()));
+                    // Font and size share one row.
+                    Assert.Single(prefs.mainDataPanel.Controls.OfType<TableLayoutPanel>().Select(p => prefs.mainDataPanel.GetRow(p)).Distinct());
                     var settings = EvmeNex.UIReader.Model.MainMenu.SettingsWindow;
                     var fields = settings.Fields.Concat(settings.WindowBase.Fields).ToDictionary(f => f.Name);
                     fields["opts.font"].SetValue(font);

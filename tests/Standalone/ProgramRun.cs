@@ -117,7 +117,8 @@ namespace StatFi.Tests.Standalone
             var box = WaitForForm<Form>(f => f.GetType().Name == "MessageBoxForm");
             var text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
             box.Invoke((Action)(() => box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick()));
-            WaitFor(() => box.IsDisposed || !box.Visible ? box : null, "closed message box");
+            // Its handle goes once its modal loop has ended: a call made before then would run inside that loop.
+            WaitFor(() => box.IsDisposed || !box.IsHandleCreated ? box : null, "closed message box");
             return text;
         }
 

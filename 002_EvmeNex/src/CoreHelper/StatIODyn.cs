@@ -204,12 +204,14 @@ namespace EvmeNex.CoreHelper
                 // outcome alone.
                 result = true;
 
-                if ((result = result && (pDll != IntPtr.Zero)) == true)
+                if ((result = result && (pAddressOfFunctionToCall != IntPtr.Zero)) == true)
                     ptrInitConvert = (funcInit_ConvertToXlsNS)Marshal.GetDelegateForFunctionPointer(pAddressOfFunctionToCall, typeof(funcInit_ConvertToXlsNS));
 
-                // Any failed step leaves result false; the call and the FreeLibrary in finally
-                // then both run only when this is true.
+                // Any failed step leaves result false and frees the library here; the call and the
+                // FreeLibrary in finally then both run only when this is true.
                 result = result && (ptrInitConvert != null);
+                if (result == false)
+                    NativeMethods.FreeLibrary(pDll);
             }
 
             if (result == true)

@@ -171,7 +171,6 @@ namespace EvmeNex.UIReader.Model
 					if (Form == null)
 					{
 						MessageBox.Show(LocalizationHelper.__(StatPlusApp.Application.MessageNoData()));
-						StatPlusApp.Application.ReleaseLock ();
 						return;
 					}
 

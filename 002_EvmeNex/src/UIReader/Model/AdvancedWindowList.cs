@@ -97,6 +97,7 @@ namespace EvmeNex.UIReader.Model
                     finalWidth = w;
                 }
             }
+            g.Dispose();
             // Widest option plus 3 pixels of slack, used both for the drop-down and as the box's
             // minimum width.
             return finalWidth + 3;

@@ -38,6 +38,7 @@ namespace EvmeNex.UIReader.Model
 					Control.SelectedIndex = Control.Items.Count - 1;
 				}
 			}
+			fontsCollection.Dispose();
 		}
 
 		public override void SetValue(object value)

@@ -46,6 +46,7 @@ namespace EvmeNex.UIReader.Model
 							MainMenu.OpenedForm = form;
 							LocalizationHelper.SetLocalizableData(form);
 							form.ShowDialog();
+							form.Dispose();
 
 						}
 						break;

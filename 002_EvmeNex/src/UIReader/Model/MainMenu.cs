@@ -145,11 +145,11 @@ namespace EvmeNex.UIReader.Model
                 }
 
             }
-            catch
+            catch (Exception e)
             {
                 // Any failure is rethrown with the message matching the step reached, wrapping the
-                // text read into an inner exception.
-                throw new Exception(exceptionText, new Exception(PreferencesHelper.ReadTextFileOrNull("")));
+                // original exception as the inner one.
+                throw new Exception(exceptionText, e);
             }
             
         }

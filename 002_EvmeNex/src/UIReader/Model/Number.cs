@@ -56,13 +56,12 @@ namespace EvmeNex.UIReader.Model
         #region Members
         public override Control GetControl()
         {
-            // DecimalPlaces is 0 while Increment is 0.1, so the shown value is rounded even though
-            // fractions are kept.
+            // One decimal place, matching the 0.1 Increment, so the arrows' steps are shown.
             _control = new NumericUpDown
             {
                 Increment = 0.1m,
                 Anchor = AnchorStyles.Top | AnchorStyles.Left,
-                DecimalPlaces = 0,
+                DecimalPlaces = 1,
                 ReadOnly = false,
                 Maximum = decimal.MaxValue,
                 Minimum = Decimal.MinValue,
@@ -100,8 +99,8 @@ namespace EvmeNex.UIReader.Model
 
         public override Object Clone()
         {
-            // Throws when Name or ValueText is null, since Clone is called on each.
-            return new Number { Name = Name.Clone() as String, ValueText = ValueText.Clone() as String };
+            // Throws when Name is null, since Clone is called on it.
+            return new Number { Name = Name.Clone() as String, ValueText = ValueText };
         }
 
         public override void SetValue(Object value)

@@ -109,8 +109,8 @@ namespace EvmeNex.UIReader.Model
                 Minimum = MinValue.HasValue ? MinValue.Value : Int32.MinValue
             };
             // Assigning a value outside Minimum..Maximum throws in NumericUpDown, so the stored
-            // value must lie within the bounds.
-            Control.Value = Value;
+            // value is brought within the bounds.
+            Control.Value = Math.Min(Math.Max(Value, Control.Minimum), Control.Maximum);
             Control.KeyPress += (sender, e) =>
             {
             };

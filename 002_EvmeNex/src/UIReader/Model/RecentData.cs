@@ -102,6 +102,7 @@ namespace EvmeNex.UIReader.Model
             timer.Elapsed += (obj, args) =>
             {
                 tcs.TrySetResult(true);
+                timer.Dispose();
             };
             timer.Interval = milliseconds;
             timer.AutoReset = false;

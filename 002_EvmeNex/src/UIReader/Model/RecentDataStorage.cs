@@ -95,6 +95,10 @@ namespace EvmeNex.UIReader.Model
             {
                 var ignored = this.RecentList;
             }
+            if (_favoritesList == null)
+            {
+                var ignored = this.FavoritesList;
+            }
 
             // Only the recent list is capped. Favorites are saved whole.
             if ((!isFavorites) && (_recentList.Count > RecentDataMaxCount))
@@ -129,8 +133,16 @@ namespace EvmeNex.UIReader.Model
                 return new List<RecentData>();
             }
 
-            var obj = JsonConvert.DeserializeObject<List<RecentData>>(jsonString);
-            return obj;
+            // A truncated or damaged file, or a null in it, gives an empty list as well.
+            List<RecentData> obj = null;
+            try
+            {
+                obj = JsonConvert.DeserializeObject<List<RecentData>>(jsonString);
+            }
+            catch (JsonException)
+            {
+            }
+            return obj ?? new List<RecentData>();
         }
     }
 }

@@ -426,10 +426,10 @@ namespace EvmeNex.UIReader.Model
 
 
             options.Version = menuItem.Version;
-            optionsMenu.ItemList = new AdvancedOptionsItem[advanced.Fields.Length];
+            optionsMenu.ItemList = new AdvancedOptionsItem[advanced?.Fields.Length ?? 0];
             optionsMenu.Id = actionId;
 
-            for (int i = 0; i < advanced.Fields.Length; i++)
+            for (int i = 0; i < optionsMenu.ItemList.Length; i++)
             {
                 AdvancedOptionsItem item = new AdvancedOptionsItem();
                 item.Name = advanced.Fields[i].Name;
@@ -879,9 +879,9 @@ namespace EvmeNex.UIReader.Model
         private void InitStatToolVariables(AdvancedWindow advanced, CancellationToken cancel)
         {
             // Create advanced options for core
-            Core_Global_Main.DataInput.AdvOpts = new AdvOptValue[advanced.Fields.Count()];
+            Core_Global_Main.DataInput.AdvOpts = new AdvOptValue[advanced?.Fields.Count() ?? 0];
 
-            for (var i = 0; i < advanced.Fields.Length; i++)
+            for (var i = 0; i < Core_Global_Main.DataInput.AdvOpts.Length; i++)
             {
                 var advField = advanced.Fields[i];
                 if (advField is Checkbox)
