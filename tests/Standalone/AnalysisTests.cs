@@ -77,8 +77,6 @@ namespace StatFi.Tests.Standalone
                 run.On(() => refs[0].ReferenceText = "Data!D:D");
                 run.Window.BeginInvoke((Action)form.ok.PerformClick);
                 Assert.Equal(LocalizationHelper.__("sta.data.read_err.range") + "Data!D:D", ProgramRun.Answer("OK"));
-                // The run enables the dialog again once its message box has returned; until then Cancel is ignored.
-                ProgramRun.WaitFor(() => run.On(() => form.panelMain.Enabled) ? form : null, "dialog enabled");
                 run.On(() => form.cancelButton.PerformClick());
 
                 run.On(() => { run.Window.ActiveWorkbookSet.GetLock(); run.Window.ActiveWorkbook.Close(); run.Window.ActiveWorkbookSet.ReleaseLock(); });
