@@ -4,7 +4,6 @@ using EvmeNex.UIReader.Model;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools.Ribbon;

@@ -1,7 +1,5 @@
 using System;
-using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
-using System.Windows;
 using System.Diagnostics;
 using System.Reflection;
 using System.Timers;

@@ -1,5 +1,4 @@
 using System;
-using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
 using EvmeNex.UIReader.Model.GenericModel;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
 using EvmeNex.UIReader.Model.GenericModel;
 

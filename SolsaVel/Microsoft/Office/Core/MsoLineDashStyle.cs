@@ -2,8 +2,6 @@
 // ReSharper disable InconsistentNaming
 namespace Microsoft.Office.Core
 {
-    using System.Runtime.InteropServices;
-
     /// <summary>
     /// Local copy of the Office core enum; names and values must match the primary interop
     /// assembly. It is not marked as an embedded type, so other assemblies can use it.

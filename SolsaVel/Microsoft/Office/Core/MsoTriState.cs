@@ -2,8 +2,6 @@
 // ReSharper disable InconsistentNaming
 namespace Microsoft.Office.Core
 {
-    using System.Runtime.InteropServices;
-
     /// <summary>
     /// Local copy of the Office core enum, not marked as an embedded type, so other assemblies
     /// can use it.

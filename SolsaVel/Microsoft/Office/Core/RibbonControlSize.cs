@@ -2,8 +2,6 @@
 // ReSharper disable InconsistentNaming
 namespace Microsoft.Office.Core
 {
-    using System.Runtime.InteropServices;
-
     /// <summary>
     /// Specifies the size of a Ribbon control.
     /// </summary>

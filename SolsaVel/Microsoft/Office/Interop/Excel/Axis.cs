@@ -2,7 +2,6 @@
 // ReSharper disable InconsistentNaming
 namespace Microsoft.Office.Interop.Excel
 {
-    using System;
     using System.Runtime.InteropServices;
 
     

@@ -1,7 +1,6 @@
 // ReSharper disable CheckNamespace
 namespace Microsoft.Office.Interop.Excel
 {
-    using System;
     using System.Collections;
     using System.Runtime.InteropServices;
 
