@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EvmeNex;
 using EvmeNex.UIReader;
-using EvmeNex.UIReader.Model.GenericModel;
 using Microsoft.Office.Tools.Ribbon;
 
 namespace SolsaVel
@@ -23,7 +22,7 @@ namespace SolsaVel
             var mainMenu = UIHelper.GetMainMenu();
             LocalizationHelper.LocRoot = mainMenu;
             mainMenu.LoadPreferences();
-            mainMenu.GenerateMenuElement((IMenuElement<object>)new UIReader.Model.RibbonMainMenuElement(Factory), mainMenu.AdvancedWindowBase);
+            mainMenu.GenerateMenuElement(new UIReader.Model.RibbonMainMenuElement(Factory), mainMenu.AdvancedWindowBase);
             mainMenu.SetLocalizableData();
             BuildExtraRibbonRecent(mainMenu);
             RibbonMainTab.mainTab = mainTab;

@@ -138,7 +138,7 @@ namespace SolsaVel
                         }
                         else
                         {
-                            foreach (var child in (object[]) menu.Items)
+                            foreach (var child in menu.Items)
                             {
                                 if (child is Model.Menu)
                                 {
@@ -152,7 +152,7 @@ namespace SolsaVel
                 {
                     var element = (SettingsMenuItem) mainMenu.MenuElements[i];
                     element.IconName = "cmd_settings";
-                    this.AddRibbonControl((Microsoft.Office.Tools.Ribbon.RibbonControl) ((Model.GenericModel.IMenuButton<object>) element.Element).Element, element.IconName, false,
+                    this.AddRibbonControl((Microsoft.Office.Tools.Ribbon.RibbonControl) element.Element.Element, element.IconName, false,
                         element);
                 }
             }
@@ -213,8 +213,7 @@ namespace SolsaVel
                 return;
             if (!string.IsNullOrEmpty(menu.LicenseDisabled) && menu.LicenseDisabled == StatPlusApp.appVerSKU.ToString().ToLower())
                 return;
-            var ctrl = (Microsoft.Office.Tools.Ribbon.RibbonControl)((Model.GenericModel.IMenuElement<object>)menu.Element).Element;
-            this.AddRibbonControl(ctrl, menu.IconName, isNewGroup, menu);
+            this.AddRibbonControl((Microsoft.Office.Tools.Ribbon.RibbonControl)menu.Element.Element, menu.IconName, isNewGroup, menu);
         }
 
         /// <summary>

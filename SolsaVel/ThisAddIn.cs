@@ -166,8 +166,7 @@ namespace SolsaVel
                 }
                 else if (field.FieldType.IsClass)
                 {
-                    Type child = field.FieldType;
-                    OutPutObject(field.GetValue(obj), child, padding + "    ");
+                    OutPutObject(field.GetValue(obj), field.FieldType, padding + "    ");
                 }
             }
         }

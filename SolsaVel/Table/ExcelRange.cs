@@ -256,7 +256,7 @@ namespace SolsaVel.Table
                 case TXLSide.xlsTop:
                 case TXLSide.xlsBottom:
                 case TXLSide.xlsRight:
-                    return new ExcelBorder(Range.Borders[(Excel.XlBordersIndex)(int)side]);
+                    return new ExcelBorder(Range.Borders[(Excel.XlBordersIndex)side]);
             }
             return null;
         }
