@@ -247,12 +247,12 @@ namespace SolsaVel
 
             if (control is RibbonMenu)
             {
-                var menu1 = (RibbonMenu)control;
+                var ribbonMenu = (RibbonMenu)control;
 
                 if (icon != null)
-                    menu1.Image = icon;
-                menu1.ShowImage = true;
-                menu1.ControlSize = RibbonControlSize.RibbonControlSizeLarge;
+                    ribbonMenu.Image = icon;
+                ribbonMenu.ShowImage = true;
+                ribbonMenu.ControlSize = RibbonControlSize.RibbonControlSizeLarge;
             }
 
             if (control is RibbonButton)

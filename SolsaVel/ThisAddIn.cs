@@ -86,38 +86,38 @@ namespace SolsaVel
                 return;
 
             //Compare ctrl width -> list list size
-            double W = Wn.Width;
+            double width = Wn.Width;
             bool ctrlSizeUpdated = false;
-            RibbonControlSize newSizeLarge = W < 600 ? RibbonControlSize.RibbonControlSizeRegular : RibbonControlSize.RibbonControlSizeLarge;
-            RibbonControlSize newSizeSmall = W < 650 ? RibbonControlSize.RibbonControlSizeRegular : RibbonControlSize.RibbonControlSizeLarge;
-            RibbonControlSize newSizeSmall2 = W < 770 ? RibbonControlSize.RibbonControlSizeRegular : RibbonControlSize.RibbonControlSizeLarge;
-            bool useShortLabels = W < 720;
-            bool useLargeImageInMenus = W > 430; // <- update on changes in set resize-config
+            RibbonControlSize newSizeLarge = width < 600 ? RibbonControlSize.RibbonControlSizeRegular : RibbonControlSize.RibbonControlSizeLarge;
+            RibbonControlSize newSizeSmall = width < 650 ? RibbonControlSize.RibbonControlSizeRegular : RibbonControlSize.RibbonControlSizeLarge;
+            RibbonControlSize newSizeSmall2 = width < 770 ? RibbonControlSize.RibbonControlSizeRegular : RibbonControlSize.RibbonControlSizeLarge;
+            bool useShortLabels = width < 720;
+            bool useLargeImageInMenus = width > 430; // <- update on changes in set resize-config
 
             foreach (var kvp in RibbonMainTab.ctrlsMain) //Main menu items
             {
                 if (!(kvp.Key is RibbonMenu) || kvp.Value.Item2 == null)
                     continue;
-                RibbonMenu temp = kvp.Key as RibbonMenu;
+                RibbonMenu ribbonMenu = kvp.Key as RibbonMenu;
 
                 if (kvp.Value.Item2 is EvmeNex.UIReader.Model.Menu)
                 {
                     EvmeNex.UIReader.Model.Menu menu = (EvmeNex.UIReader.Model.Menu)kvp.Value.Item2;
-                    if ((menu.Label != menu.LabelShort) || (useLargeImageInMenus != temp.ShowImage)) // Short/Long label neccessary
+                    if ((menu.Label != menu.LabelShort) || (useLargeImageInMenus != ribbonMenu.ShowImage)) // Short/Long label neccessary
                     {
                         string label = EvmeNex.UIReader.LocalizationHelper.__(useShortLabels ? menu.LabelShort : menu.Label);
-                        if (!temp.Label.Equals(label))
-                            temp.Label = label;
+                        if (!ribbonMenu.Label.Equals(label))
+                            ribbonMenu.Label = label;
 
-                        if (temp.ShowImage != useLargeImageInMenus) //Do not update image if shortLabel (ar filter custom colors..)
-                            temp.ShowImage = useLargeImageInMenus;
+                        if (ribbonMenu.ShowImage != useLargeImageInMenus) //Do not update image if shortLabel (ar filter custom colors..)
+                            ribbonMenu.ShowImage = useLargeImageInMenus;
                     }
                 }
 
-                if (temp.ControlSize != newSizeLarge)
+                if (ribbonMenu.ControlSize != newSizeLarge)
                 {
-                    temp.ControlSize = newSizeLarge;
-                    temp.Image = EvmeNex.UIHelper.getResourceImageForCmd(kvp.Value.Item1, getRibbonIconSize(newSizeLarge), friendlyFail: true);
+                    ribbonMenu.ControlSize = newSizeLarge;
+                    ribbonMenu.Image = EvmeNex.UIHelper.getResourceImageForCmd(kvp.Value.Item1, getRibbonIconSize(newSizeLarge), friendlyFail: true);
                 }
             }
             RibbonControlSize newSz;
@@ -126,25 +126,25 @@ namespace SolsaVel
                 newSz = kvp.Value.Item2 == 1 ? newSizeSmall : newSizeSmall2;
                 if (kvp.Key is RibbonMenu)
                     {
-                        RibbonMenu temp = (RibbonMenu)kvp.Key;
-                        if (temp.ControlSize != newSz || useLargeImageInMenus != temp.ShowImage)
+                        RibbonMenu ribbonMenu = (RibbonMenu)kvp.Key;
+                        if (ribbonMenu.ControlSize != newSz || useLargeImageInMenus != ribbonMenu.ShowImage)
                         {
                             ctrlSizeUpdated = true;
-                            temp.ControlSize = newSz;
-                            temp.Image = EvmeNex.UIHelper.getResourceImageForCmd(kvp.Value.Item1, getRibbonIconSize(newSz), friendlyFail: true);
-                            if (temp.ShowImage != useLargeImageInMenus)
-                                temp.ShowImage = useLargeImageInMenus;
+                            ribbonMenu.ControlSize = newSz;
+                            ribbonMenu.Image = EvmeNex.UIHelper.getResourceImageForCmd(kvp.Value.Item1, getRibbonIconSize(newSz), friendlyFail: true);
+                            if (ribbonMenu.ShowImage != useLargeImageInMenus)
+                                ribbonMenu.ShowImage = useLargeImageInMenus;
                         }
                     }
                 else if (kvp.Key is RibbonButton)
                     {
-                        RibbonButton temp = (RibbonButton)kvp.Key;
-                        if (temp.ControlSize != newSz || useLargeImageInMenus != temp.ShowImage)
+                        RibbonButton button = (RibbonButton)kvp.Key;
+                        if (button.ControlSize != newSz || useLargeImageInMenus != button.ShowImage)
                         {
-                            temp.ControlSize = newSz;
-                            temp.Image = EvmeNex.UIHelper.getResourceImageForCmd(kvp.Value.Item1, getRibbonIconSize(newSz), friendlyFail: true);
-                            if (temp.ShowImage != useLargeImageInMenus)
-                                temp.ShowImage = useLargeImageInMenus;
+                            button.ControlSize = newSz;
+                            button.Image = EvmeNex.UIHelper.getResourceImageForCmd(kvp.Value.Item1, getRibbonIconSize(newSz), friendlyFail: true);
+                            if (button.ShowImage != useLargeImageInMenus)
+                                button.ShowImage = useLargeImageInMenus;
                         }
                     }
             }
