@@ -146,12 +146,12 @@ namespace StatFi.Tests.AddIn
         }
     }
 
-    // Runs a class's tests in the order of their names (Job15 ... Job18): the last one shuts the add-in down.
-    public sealed class ByName : ITestCaseOrderer
+    // Runs a class's tests in the order they are declared: the last one shuts the add-in down.
+    public sealed class InDeclarationOrder : ITestCaseOrderer
     {
         public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
         {
-            return testCases.OrderBy(t => t.TestMethod.Method.Name);
+            return testCases.OrderBy(t => ((IReflectionMethodInfo)t.TestMethod.Method).MethodInfo.MetadataToken);
         }
     }
 }

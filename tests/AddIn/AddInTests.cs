@@ -13,15 +13,15 @@ using Menu = EvmeNex.UIReader.Model.Menu;
 
 namespace StatFi.Tests.AddIn
 {
-    // The add-in's jobs 15-18, each through the host example's start path and its window.
-    [TestCaseOrderer("StatFi.Tests.AddIn.ByName", "StatFi.Tests")]
-    public class AddInJobTests : IClassFixture<AddInHost>
+    // The add-in, each test through the host example's start path and its window.
+    [TestCaseOrderer("StatFi.Tests.AddIn.InDeclarationOrder", "StatFi.Tests")]
+    public class AddInTests : IClassFixture<AddInHost>
     {
         private readonly AddInHost x;
-        public AddInJobTests(AddInHost host) { x = host; }
+        public AddInTests(AddInHost host) { x = host; }
 
         [Fact]
-        public void Job15_Load_ShowsTheStatFiTabWithMenusSettingsRecentFavouritesHelpFeedback()
+        public void Load_ShowsTheStatFiTabWithMenusSettingsRecentFavouritesHelpFeedback()
         {
             Assert.Equal("StatFi", x.Ui(() => x.Host.Tabs.TabPages[0].Text));
             Assert.Equal("Statistics | - | Recent | Favorites | - | Help | Preferences | Feedback", x.Ui(() => AddInHost.Text(x.TopItems)));
@@ -34,7 +34,7 @@ namespace StatFi.Tests.AddIn
         }
 
         [Fact]
-        public void Job16_Analysis_WritesValuesFormatsAndChartFromTheWorkerTask()
+        public void Analysis_WritesValuesFormatsAndChartFromTheWorkerTask()
         {
             int offUi = 0;
             System.EventHandler count = (s, e) => { if (x.Host.Window.InvokeRequired) Interlocked.Increment(ref offUi); };
@@ -62,7 +62,7 @@ namespace StatFi.Tests.AddIn
         }
 
         [Fact]
-        public void Job17_RecentAndFavourites_RefreshAfterRunsNewWorkbookAndActivation_AndReplayARun()
+        public void RecentAndFavourites_RefreshAfterRunsNewWorkbookAndActivation_AndReplayARun()
         {
             x.Activate("data.xlsx");
             var desc = x.Open("Statistics").First(i => i.Text == "Descriptive Statistics");
@@ -90,7 +90,7 @@ namespace StatFi.Tests.AddIn
         }
 
         [Fact]
-        public void Job18_ResizeSwitchesSizesAndShortLabels_ShutdownStopsUpdates()
+        public void ResizeSwitchesSizesAndShortLabels_ShutdownStopsUpdates()
         {
             var stat = RibbonMainTab.ctrlsMain.Keys.OfType<RibbonMenu>().Single();
             var model = (Menu)RibbonMainTab.ctrlsMain[stat].Item2;
