@@ -13,7 +13,7 @@ using Menu = EvmeNex.UIReader.Model.Menu;
 
 namespace StatFi.Tests.AddIn
 {
-    // The add-in, each test through the host example's start path and its window.
+    // The add-in's tests, each through the host example's start path and its window.
     [TestCaseOrderer("StatFi.Tests.AddIn.InDeclarationOrder", "StatFi.Tests")]
     public class AddInTests : IClassFixture<AddInHost>
     {
