@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using EvmeNex.UIReader.Model;
 using EvmeNex.UIReader;
 using EvmeNex.CoreHelper;
 using EvmeNex.Table;
 using System.Threading;
-using EvmeNex.Properties;
 
 namespace EvmeNex
 {

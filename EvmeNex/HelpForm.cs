@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Diagnostics;
 using System.Net;
 using System.IO;
 using System.Runtime.InteropServices;

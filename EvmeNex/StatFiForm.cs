@@ -1,11 +1,5 @@
-using Borland.Vcl.Units;
-using Borland.Vcl.Units.Forms;
-using System;
 using System.Drawing;
 using System.Windows.Forms;
-using EvmeNex.CoreHelper;
-using EvmeNex.UIReader;
-using EvmeNex.Shell;
 
 namespace EvmeNex
 {

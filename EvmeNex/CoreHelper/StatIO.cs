@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Text;
-using System.Net.Sockets;
-using Microsoft.Win32;
 using System.Runtime.ExceptionServices;
 
 namespace EvmeNex.CoreHelper

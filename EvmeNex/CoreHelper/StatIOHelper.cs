@@ -1,6 +1,3 @@
-using Borland.Vcl.Units;
-using Borland.Vcl.Units.Forms;
-using Borland.Vcl.Units.StatFactory;
 using System;
 using System.IO;
 using System.Threading;

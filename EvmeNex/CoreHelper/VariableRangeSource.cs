@@ -1,5 +1,3 @@
-using System;
-using Borland.Delphi;
 namespace EvmeNex.CoreHelper
 {
     /// <summary>

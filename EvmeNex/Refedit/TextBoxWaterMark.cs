@@ -1,11 +1,7 @@
-using EvmeNex;
-
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using EvmeNex.Refedit;
 
 namespace EvmeNex.Refedit
 {

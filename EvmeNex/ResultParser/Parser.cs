@@ -4,17 +4,10 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using Borland.Vcl;
-using Borland.Vcl.Classes;
-using Borland.Vcl.Tokenizer;
-using Borland.Vcl.Types;
 using Core_Global_SheetTypes;
-using SchemeEditor;
 using QuabeZo_Core;
 using QuabeZo_Core.Units;
-using EvmeNex.Paint;
 using EvmeNex.Table;
-using EvmeNex;
-using EvmeNex.Results;
 using EvmeNex.UIReader;
 
 namespace EvmeNex.ResultParser

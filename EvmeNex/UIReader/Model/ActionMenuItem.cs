@@ -1,5 +1,4 @@
 using System;
-using EvmeNex.UIReader;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 

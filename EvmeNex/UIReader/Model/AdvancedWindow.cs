@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using EvmeNex.UIReader.Model;
 
 namespace EvmeNex.UIReader.Model
 {

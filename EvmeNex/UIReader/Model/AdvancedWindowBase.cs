@@ -1,11 +1,9 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Linq;
 using System.Globalization;
-using EvmeNex.UIReader;
 
 namespace EvmeNex.UIReader.Model
 {

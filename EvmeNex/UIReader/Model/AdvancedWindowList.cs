@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using QuabeZo_Core;
 using System.Windows.Forms;
 using System.Diagnostics;
 

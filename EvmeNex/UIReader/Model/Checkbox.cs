@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using QuabeZo_Core;
-using EvmeNex.Refedit;
 
 
 namespace EvmeNex.UIReader.Model

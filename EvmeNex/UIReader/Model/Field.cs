@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml;
@@ -9,7 +8,6 @@ using System.Globalization;
 using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
-using EvmeNex.Refedit;
 using EvmeNex.CoreHelper;
 using EvmeNex.Table;
 

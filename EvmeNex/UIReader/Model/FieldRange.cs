@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 using EvmeNex.Table;
 
 namespace EvmeNex.UIReader.Model

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
-using EvmeNex.UIReader.Controller;
 
 namespace EvmeNex.UIReader.Model
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Windows.Forms;
-using EvmeNex.UIReader.Controller;
 
 namespace EvmeNex.UIReader.Model
 {

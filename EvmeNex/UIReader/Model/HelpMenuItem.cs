@@ -1,5 +1,4 @@
 using System;
-using EvmeNex.UIReader.Controller;
 using System.Xml.Serialization;
 
 namespace EvmeNex.UIReader.Model

@@ -1,5 +1,4 @@
 using System;
-using EvmeNex.UIReader.Controller;
 
 namespace EvmeNex.UIReader.Model
 {

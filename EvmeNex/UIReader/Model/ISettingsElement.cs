@@ -1,4 +1,3 @@
-using System.Xml.Schema;
 using System.Collections.Generic;
 
 namespace EvmeNex.UIReader.Model

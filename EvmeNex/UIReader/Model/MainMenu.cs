@@ -2,12 +2,7 @@
 
 using System;
 using System.Linq;
-using System.Windows.Forms;
-using QuabeZo_Core;
-using QuabeZo_Core.UIReader.Model;
-using EvmeNex.Forms;
 using EvmeNex.UIReader.Model.GenericModel;
-using EvmeNex.VersionData;
 using Form = System.Windows.Forms.Form;
 
 #endregion

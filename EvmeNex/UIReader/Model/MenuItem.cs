@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using EvmeNex.UIReader.Model.GenericModel;
-using EvmeNex.UIReader;
 
 namespace EvmeNex.UIReader.Model
 {

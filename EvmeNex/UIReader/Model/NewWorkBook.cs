@@ -2,9 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
-using QuabeZo_Core;
-using EvmeNex.VersionData;
 
 #endregion
 

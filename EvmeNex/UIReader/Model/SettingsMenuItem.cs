@@ -1,5 +1,3 @@
-using EvmeNex.UIReader.Model.LocalizationModel;
-
 namespace EvmeNex.UIReader.Model
 {
     [System.Serializable]

@@ -11,8 +11,6 @@ using System.Threading;
 using EvmeNex.Table;
 using QuabeZo_Core;
 using QuabeZo_Core.Units;
-using QuabeZo_Core.Units.Core_Global;
-using EvmeNex.ResultParser;
 using EvmeNex.CoreHelper;
 
 namespace EvmeNex.UIReader.Model
