@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvmeNex.UIState;
 using EvmeNex.Table;
 using EvmeNex;
 using System.Windows.Forms;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Reflection;
 using System.Windows.Forms;
-using EvmeNex.UIReader.Model.GenericView;
-using EvmeNex.WorkbookDesigner;
 
 namespace Standalone.UIReader
 {

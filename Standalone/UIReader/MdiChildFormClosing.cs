@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Reflection;
 using SpreadsheetGear;
-using EvmeNex.UIReader.Model.GenericView;
 
 namespace Standalone.UIReader
 {
