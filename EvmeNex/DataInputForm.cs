@@ -181,14 +181,14 @@ namespace EvmeNex
                         InputFields.Width = widthNewDataPanel;
                     }
 
-                    int[] variableType = InputFields.GetColumnWidths();
-                    if (variableType != null && variableType.Length == 3 && VarsFields.Length > 0)
+                    int[] fieldColumns = InputFields.GetColumnWidths();
+                    if (fieldColumns != null && fieldColumns.Length == 3 && VarsFields.Length > 0)
                     {
                         foreach (var field in VarsFields)
                         {
                             // The value is positive to grow the field's panel and negative to
                             // shrink it, matching column 1 of InputFields.
-                            int widthNewValBoxes = variableType[1] - field.DataField.Width;
+                            int widthNewValBoxes = fieldColumns[1] - field.DataField.Width;
                             Panel rootPanel = (field.DataField.Parent as Panel);
                             if (rootPanel != null && widthNewValBoxes != 0)
                             {

@@ -98,23 +98,23 @@ namespace EvmeNex
             if (listViewFavs.SelectedItems.Count > 0)
             {
                 int position = listViewFavs.SelectedIndices[0];
-                int position2 = position + 1;
+                int newPosition = position + 1;
                 // The last item cannot move further down.
-                if (position2 == recentDataCollection.Count)
+                if (newPosition == recentDataCollection.Count)
                 {
                     return;
                 }
 
                 RecentData recentData1 = recentDataCollection[position];
-                RecentData recentData2 = recentDataCollection[position2];
+                RecentData recentData2 = recentDataCollection[newPosition];
                 recentDataCollection[position] = recentData2;
-                recentDataCollection[position2] = recentData1;
+                recentDataCollection[newPosition] = recentData1;
 
                 // The rebuild drops the selection, so the moved item is reselected at its new
                 // index and the list focused so the highlight shows.
                 SetDataListView();
                 listViewFavs.Focus();
-                listViewFavs.Items[position2].Selected = true;
+                listViewFavs.Items[newPosition].Selected = true;
             }
         }
 
@@ -123,21 +123,21 @@ namespace EvmeNex
             if (listViewFavs.SelectedItems.Count > 0)
             {
                 int position = listViewFavs.SelectedIndices[0];
-                int position2 = position - 1;
+                int newPosition = position - 1;
                 // The first item cannot move further up.
-                if (position2 < 0)
+                if (newPosition < 0)
                 {
                     return;
                 }
 
                 RecentData recentData1 = recentDataCollection[position];
-                RecentData recentData2 = recentDataCollection[position2];
+                RecentData recentData2 = recentDataCollection[newPosition];
                 recentDataCollection[position] = recentData2;
-                recentDataCollection[position2] = recentData1;
+                recentDataCollection[newPosition] = recentData1;
 
                 SetDataListView();
                 listViewFavs.Focus();
-                listViewFavs.Items[position2].Selected = true;
+                listViewFavs.Items[newPosition].Selected = true;
             }
         }
 

@@ -215,9 +215,9 @@ namespace EvmeNex.Refedit
             else
             {
                 // `Bottom` is also painted SystemColors.ControlText
-                var control = new Rectangle(Point.Empty, this.Size);
-                control.Width -= this.PaddingRight;
-                g.DrawString(this.Text, this.Font, SystemBrushes.ControlText, control);
+                var bounds = new Rectangle(Point.Empty, this.Size);
+                bounds.Width -= this.PaddingRight;
+                g.DrawString(this.Text, this.Font, SystemBrushes.ControlText, bounds);
             }
 
             g.Dispose();

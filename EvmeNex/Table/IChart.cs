@@ -49,13 +49,13 @@ namespace EvmeNex.Table
             if (categoryLabels != null && labels != null)
                 labels.CategoryNames = categoryLabels;
 
-            var value = Axis(AxisType.Value, AxisGroup.Primary);
-            var value2 = Axis(AxisType.Value, AxisGroup.Secondary);
+            var valueAxis = Axis(AxisType.Value, AxisGroup.Primary);
+            var secondaryValueAxis = Axis(AxisType.Value, AxisGroup.Secondary);
             var ys = series.SelectMany(s => s.ValuesY).Where(v => !double.IsNaN(v)).ToList();
-            if (value == null || value2 == null || ys.Count == 0) return;
+            if (valueAxis == null || secondaryValueAxis == null || ys.Count == 0) return;
             double lo = Math.Min(0, ys.Min()), hi = Math.Max(0, ys.Max());
             var unit = NiceUnit(hi - lo);
-            foreach (var axis in new[] { value, value2 })
+            foreach (var axis in new[] { valueAxis, secondaryValueAxis })
             {
                 axis.MinimumScale = Math.Floor(lo / unit) * unit;
                 axis.MaximumScale = Math.Ceiling(hi / unit) * unit;

@@ -93,14 +93,14 @@ namespace EvmeNex.UIReader.Model
                 // from the XML definition.
                 this.defaultFields = Fields.Select(x => (NamedField)x.Clone()).ToArray();
                 AdvancedOptionsMenu options = AdvancedOptionsData.Instance.GetMenuItem(actionId);
-                AdvancedOptionsItem temp = null;
+                AdvancedOptionsItem savedItem = null;
                 string userVersion = AdvancedOptionsData.Instance.Version;
                 // Formatted with en-US so the version text does not depend on the user's culture.
                 // WindowBase must already be set, which CreateAdvancedForm does.
                 string curVersion = this.WindowBase.Version.ToString(new CultureInfo("en-US"));
                 for (int i = 0; i < this.Fields.Length; i++)
                 {
-                    temp = null;
+                    savedItem = null;
                     // Saved values are used only when the stored version equals the current one;
                     // on any mismatch, or when no menu is stored, every field keeps its defined
                     // value.
@@ -112,11 +112,11 @@ namespace EvmeNex.UIReader.Model
                             // gets a null item and keeps its value.
                             if (options.ItemList[j].Name == Fields[i].Name)
                             {
-                                temp = options.ItemList[j];
+                                savedItem = options.ItemList[j];
                                 break;
                             }
                         }
-                        AddControl(this.Fields[i], mainTable, temp);
+                        AddControl(this.Fields[i], mainTable, savedItem);
                     }
                     else AddControl(this.Fields[i], mainTable);
                 }
@@ -132,24 +132,24 @@ namespace EvmeNex.UIReader.Model
             // laid out once rather than once per control.
             mainTable.SuspendLayout();
             mainTable.Controls.Clear();
-            AdvancedOptionsItem temp = null;
+            AdvancedOptionsItem savedItem = null;
             if (this.Fields != null && this.Fields.Any())
             {
                 this.defaultFields = Fields.Select(x => (NamedField)x.Clone()).ToArray();
                 for (int i = 0; i < this.Fields.Length; i++)
                 {
-                    temp = null;
+                    savedItem = null;
                     // Unlike CreateAdvancedPanel, no version check is made here; optionsMenu must
                     // not be null.
                     for (int k = 0; k < optionsMenu.ItemList.Length; k++)
                     {
                         if (optionsMenu.ItemList[k].Name == Fields[i].Name)
                         {
-                            temp = optionsMenu.ItemList[k];
+                            savedItem = optionsMenu.ItemList[k];
                             break;
                         }
                     }
-                    AddControl(this.Fields[i], mainTable, temp);
+                    AddControl(this.Fields[i], mainTable, savedItem);
                 }
             }
             mainTable.ResumeLayout(true);

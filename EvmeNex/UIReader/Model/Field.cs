@@ -184,7 +184,7 @@ namespace EvmeNex.UIReader.Model
         {
             float dpiScale = UIHelper.GetDpiScale(form);
             float wScale = UIHelper.GetDataInputWScale(form);
-            int bheightp = 5;
+            int buttonExtraHeight = 5;
             panel.RowCount += 1;
             panel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             Button selectButton = new Button()
@@ -193,7 +193,7 @@ namespace EvmeNex.UIReader.Model
                 Image = EvmeNex.Properties.Resources.datainput_btn_selectVar16,
                 Enabled = IsKeyboarInput(),
                 Margin = new Padding(0, 0, 7, 0),
-                Size = new Size((int)(50 * wScale), bheightp + (int)(21 * dpiScale))
+                Size = new Size((int)(50 * wScale), buttonExtraHeight + (int)(21 * dpiScale))
             };
             panel.Controls.Add(selectButton, 0, panel.RowCount - 1);
 
@@ -214,7 +214,7 @@ namespace EvmeNex.UIReader.Model
                 Image = EvmeNex.Properties.Resources.datainput_btn_Clear16,
                 Visible = true,
                 Margin = new Padding(7, 0, 0, 0),
-                Size = new Size((int)(50 * wScale), bheightp + (int)(21 * dpiScale))
+                Size = new Size((int)(50 * wScale), buttonExtraHeight + (int)(21 * dpiScale))
             };
 
             // Under scaled DPI the buttons take the height of the reference box so the row stays

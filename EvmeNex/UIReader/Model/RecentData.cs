@@ -60,23 +60,23 @@ namespace EvmeNex.UIReader.Model
         /// every advanced option (by position) agree; DateModified and Name are ignored. All nested
         /// objects on both sides must be non-null.
         /// </summary>
-        public bool IsEquals(RecentData r2)
+        public bool IsEquals(RecentData other)
         {
-            if (MenuId != r2.MenuId) return false;
-            if (MenuItemVersion != r2.MenuItemVersion) return false;
-            if (DataInputWorkbook.Name != r2.DataInputWorkbook.Name || DataInputWorkbook.Path != r2.DataInputWorkbook.Path) return false;
-            if (DataInputVariables.Length != r2.DataInputVariables.Length) return false;
+            if (MenuId != other.MenuId) return false;
+            if (MenuItemVersion != other.MenuItemVersion) return false;
+            if (DataInputWorkbook.Name != other.DataInputWorkbook.Name || DataInputWorkbook.Path != other.DataInputWorkbook.Path) return false;
+            if (DataInputVariables.Length != other.DataInputVariables.Length) return false;
             for (int i = 0; i < DataInputVariables.Length; ++i)
             {
-                if (DataInputVariables[i].Name != r2.DataInputVariables[i].Name || DataInputVariables[i].Ref != r2.DataInputVariables[i].Ref || DataInputVariables[i].Required != r2.DataInputVariables[i].Required) return false;
+                if (DataInputVariables[i].Name != other.DataInputVariables[i].Name || DataInputVariables[i].Ref != other.DataInputVariables[i].Ref || DataInputVariables[i].Required != other.DataInputVariables[i].Required) return false;
             }
-            if (DataInputAdvOptions.OptoinsMenuList.Id != r2.DataInputAdvOptions.OptoinsMenuList.Id) return false;
-            if (DataInputAdvOptions.OptoinsMenuList.ItemList.Length != r2.DataInputAdvOptions.OptoinsMenuList.ItemList.Length) return false;
+            if (DataInputAdvOptions.OptoinsMenuList.Id != other.DataInputAdvOptions.OptoinsMenuList.Id) return false;
+            if (DataInputAdvOptions.OptoinsMenuList.ItemList.Length != other.DataInputAdvOptions.OptoinsMenuList.ItemList.Length) return false;
             for (int i = 0; i < DataInputAdvOptions.OptoinsMenuList.ItemList.Length; ++i)
             {
-                if (DataInputAdvOptions.OptoinsMenuList.ItemList[i].Name != r2.DataInputAdvOptions.OptoinsMenuList.ItemList[i].Name 
-                    || DataInputAdvOptions.OptoinsMenuList.ItemList[i].Type != r2.DataInputAdvOptions.OptoinsMenuList.ItemList[i].Type
-                    || DataInputAdvOptions.OptoinsMenuList.ItemList[i].Value != r2.DataInputAdvOptions.OptoinsMenuList.ItemList[i].Value) return false;
+                if (DataInputAdvOptions.OptoinsMenuList.ItemList[i].Name != other.DataInputAdvOptions.OptoinsMenuList.ItemList[i].Name 
+                    || DataInputAdvOptions.OptoinsMenuList.ItemList[i].Type != other.DataInputAdvOptions.OptoinsMenuList.ItemList[i].Type
+                    || DataInputAdvOptions.OptoinsMenuList.ItemList[i].Value != other.DataInputAdvOptions.OptoinsMenuList.ItemList[i].Value) return false;
             }
             return true;
         }

@@ -93,7 +93,7 @@ namespace EvmeNex.UIReader.Model
                     if (rangeValues != null)
                     {
                         double dataValue = double.NaN;
-                        int cnt2 = 0;
+                        int valueCount = 0;
                         foreach (var item in rangeValues)
                         {
                             if (skipFirstRow)
@@ -123,15 +123,15 @@ namespace EvmeNex.UIReader.Model
                             if (writenan || !Double.IsNaN(dataValue))
                             {
                                 dataRow.Add(dataValue);
-                                ++cnt2;
+                                ++valueCount;
                             }
                         }
                         // Ranges that yield no values are dropped, so cnt can be lower than the
                         // number of ranges and the arrays are shrunk to match.
-                        if (cnt2 > 0)
+                        if (valueCount > 0)
                         {
-                            if (cnt2 < initialLength)
-                                dataRow.Take(cnt2);
+                            if (valueCount < initialLength)
+                                dataRow.Take(valueCount);
 
                             res.DataLabels[cnt] = name;
                             double[] final = dataRow.ToArray();

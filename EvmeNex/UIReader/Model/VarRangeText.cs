@@ -72,7 +72,7 @@ namespace EvmeNex.UIReader.Model
                 if (rangeValues != null)
                 {
                     string dataValue = String.Empty;
-                    int cnt2 = 0;
+                    int valueCount = 0;
                     foreach (var item in rangeValues)
                     {
                         if (skipFirstRow)
@@ -89,11 +89,11 @@ namespace EvmeNex.UIReader.Model
                         if (writenan || !String.IsNullOrEmpty(dataValue))
                         {
                             dataRow.Add(dataValue);
-                            ++cnt2;
+                            ++valueCount;
                         }
                     }
-                    if (cnt2 < initialLength)
-                        dataRow.Take(cnt2);
+                    if (valueCount < initialLength)
+                        dataRow.Take(valueCount);
 
                     res.DataLabels[i] = name;
                     string[] final = dataRow.ToArray();

@@ -1013,21 +1013,21 @@ namespace EvmeNex.UIReader.Model
 
                 
                 string name = Worksheet.GetValidName(rawName);
-                int nameI = 1;
+                int nameNumber = 1;
                 // The sheet name comparison ignores case. A suffix counter starting at 2 is tried
-                // until no existing sheet matches. nameI stays 1 when the plain name was free.
+                // until no existing sheet matches. nameNumber stays 1 when the plain name was free.
                 while (!UniqueName(name))
                 {
-                    ++nameI;
-                    name = Worksheet.GetValidName(rawName, nameI);
+                    ++nameNumber;
+                    name = Worksheet.GetValidName(rawName, nameNumber);
                 }
 
                 newSheet.Name = name;
                 newSheet.Unprotect();
 
-                // nameI is passed on to chart parsing. It is always at least 1 here, so CmdParse
+                // nameNumber is passed on to chart parsing. It is always at least 1 here, so CmdParse
                 // never sees 0.
-                CmdParse(sta, newSheet, rawName, nameI, cancel, parser);
+                CmdParse(sta, newSheet, rawName, nameNumber, cancel, parser);
 
                 newSheet = null; // tama vaan kaiken varalta, ei muutu Dispose skripteissä
 
