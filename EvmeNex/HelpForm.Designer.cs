@@ -25,7 +25,7 @@ namespace EvmeNex {
         private void InitializeComponent() {
             toolStrip1 = new System.Windows.Forms.ToolStrip();
             toolStripButtonBack = new System.Windows.Forms.ToolStripButton();
-            toolStripButtonForvard = new System.Windows.Forms.ToolStripButton();
+            toolStripButtonForward = new System.Windows.Forms.ToolStripButton();
             toolStripButtonHome = new System.Windows.Forms.ToolStripButton();
             toolStripButtonDefaultBrowser = new System.Windows.Forms.ToolStripButton();
             webBrowser = new System.Windows.Forms.WebBrowser();
@@ -34,7 +34,7 @@ namespace EvmeNex {
             // 
             // toolStrip1
             // 
-            toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { toolStripButtonBack, toolStripButtonForvard, toolStripButtonHome, toolStripButtonDefaultBrowser });
+            toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { toolStripButtonBack, toolStripButtonForward, toolStripButtonHome, toolStripButtonDefaultBrowser });
             toolStrip1.Location = new System.Drawing.Point(0, 0);
             toolStrip1.Name = "toolStrip1";
             toolStrip1.Size = new System.Drawing.Size(1000, 25);
@@ -51,16 +51,16 @@ namespace EvmeNex {
             toolStripButtonBack.Text = "Back";
             toolStripButtonBack.Click += toolStripButtonBack_Click;
             // 
-            // toolStripButtonForvard
+            // toolStripButtonForward
             // 
-            toolStripButtonForvard.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            toolStripButtonForvard.Image = (System.Drawing.Image)Properties.Resources.help_arrow_Forward;
-            toolStripButtonForvard.ImageTransparentColor = System.Drawing.Color.Magenta;
-            toolStripButtonForvard.Margin = new System.Windows.Forms.Padding(0, 0, 20, 0);
-            toolStripButtonForvard.Name = "toolStripButtonForvard";
-            toolStripButtonForvard.Size = new System.Drawing.Size(23, 25);
-            toolStripButtonForvard.Text = "Forward";
-            toolStripButtonForvard.Click += toolStripButtonForvard_Click;
+            toolStripButtonForward.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            toolStripButtonForward.Image = (System.Drawing.Image)Properties.Resources.help_arrow_Forward;
+            toolStripButtonForward.ImageTransparentColor = System.Drawing.Color.Magenta;
+            toolStripButtonForward.Margin = new System.Windows.Forms.Padding(0, 0, 20, 0);
+            toolStripButtonForward.Name = "toolStripButtonForward";
+            toolStripButtonForward.Size = new System.Drawing.Size(23, 25);
+            toolStripButtonForward.Text = "Forward";
+            toolStripButtonForward.Click += toolStripButtonForward_Click;
             // 
             // toolStripButtonHome
             // 
@@ -113,7 +113,7 @@ namespace EvmeNex {
         #endregion
 
         private System.Windows.Forms.ToolStrip toolStrip1;
-        private System.Windows.Forms.ToolStripButton toolStripButtonForvard;
+        private System.Windows.Forms.ToolStripButton toolStripButtonForward;
         private System.Windows.Forms.ToolStripButton toolStripButtonBack;
         private System.Windows.Forms.ToolStripButton toolStripButtonHome;
         private System.Windows.Forms.WebBrowser webBrowser;

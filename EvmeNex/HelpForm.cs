@@ -119,7 +119,7 @@ namespace EvmeNex
             else StatPlusApp.OpenURL(this.filePath);
         }
 
-        private void toolStripButtonForvard_Click(object sender, EventArgs e)
+        private void toolStripButtonForward_Click(object sender, EventArgs e)
         {
             this.webBrowser.GoForward();
         }

@@ -33,7 +33,7 @@ namespace EvmeNex
 
             recallButton.Click += RecallButton_Click;
             renameButton.Click += RenameButton_Click;
-            closelButton.Click += CloselButton_Click;
+            closeButton.Click += CloseButton_Click;
             upButton.Click += UpButton_Click;
             downButton.Click += DownButton_Click;
             deleteButton.Click += DeleteButton_Click;
@@ -48,7 +48,7 @@ namespace EvmeNex
             // the handler ignores its arguments.
             listViewFavs_SelectedIndexChanged(null, null);
 
-            this.CancelButton = closelButton;
+            this.CancelButton = closeButton;
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace EvmeNex
             }
         }
 
-        void CloselButton_Click(object sender, EventArgs e)
+        void CloseButton_Click(object sender, EventArgs e)
         {
             // Persist the edited list first, then refresh the application's recent/favourites
             // display, then close.
@@ -188,7 +188,7 @@ namespace EvmeNex
             this.recallButton = new System.Windows.Forms.Button();
             this.renameButton = new System.Windows.Forms.Button();
             this.deleteButton = new System.Windows.Forms.Button();
-            this.closelButton = new System.Windows.Forms.Button();
+            this.closeButton = new System.Windows.Forms.Button();
             this.upButton = new System.Windows.Forms.Button();
             this.downButton = new System.Windows.Forms.Button();
             this.listViewFavs = new System.Windows.Forms.ListView();
@@ -224,17 +224,17 @@ namespace EvmeNex
             this.deleteButton.TabIndex = 2;
             this.deleteButton.UseVisualStyleBackColor = true;
             // 
-            // closelButton
+            // closeButton
             // 
-            this.closelButton.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.closelButton.Location = new System.Drawing.Point(1300, 350);
-            this.closelButton.Margin = new System.Windows.Forms.Padding(6);
-            this.closelButton.Name = "closelButton";
-            this.closelButton.Size = new System.Drawing.Size(200, 46);
-            this.closelButton.TabIndex = 3;
-            this.closelButton.Text = "O&K";
-            this.closelButton.UseVisualStyleBackColor = true;
-            this.closelButton.Click += new System.EventHandler(this.CloselButton_Click);
+            this.closeButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.closeButton.Location = new System.Drawing.Point(1300, 350);
+            this.closeButton.Margin = new System.Windows.Forms.Padding(6);
+            this.closeButton.Name = "closeButton";
+            this.closeButton.Size = new System.Drawing.Size(200, 46);
+            this.closeButton.TabIndex = 3;
+            this.closeButton.Text = "O&K";
+            this.closeButton.UseVisualStyleBackColor = true;
+            this.closeButton.Click += new System.EventHandler(this.CloseButton_Click);
             // 
             // upButton
             // 
@@ -284,7 +284,7 @@ namespace EvmeNex
             this.Controls.Add(this.listViewFavs);
             this.Controls.Add(this.downButton);
             this.Controls.Add(this.upButton);
-            this.Controls.Add(this.closelButton);
+            this.Controls.Add(this.closeButton);
             this.Controls.Add(this.deleteButton);
             this.Controls.Add(this.renameButton);
             this.Controls.Add(this.recallButton);
@@ -306,7 +306,7 @@ namespace EvmeNex
         private Button recallButton;
         private Button renameButton;
         private Button deleteButton;
-        private Button closelButton;
+        private Button closeButton;
         private Button upButton;
         private Button downButton;
         private ListView listViewFavs;

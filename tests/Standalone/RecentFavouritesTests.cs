@@ -128,7 +128,7 @@ namespace StatFi.Tests.Standalone
                 run.Window.BeginInvoke((Action)(() => Press(run, organiser, "deleteButton")));
                 Assert.Equal(LocalizationHelper.__("ui.menu.favorites.msg.confirmremoval"), ProgramRun.Answer("Yes"));
                 Assert.Equal(new[] { "Weights (kg)" }, ProgramRun.WaitFor(() => { var r = rows(); return r.Length == 1 ? r : null; }, "row deleted"));
-                Press(run, organiser, "closelButton");
+                Press(run, organiser, "closeButton");
                 Assert.Contains("\"Name\":\"Weights (kg)\"", File.ReadAllText(Path.Combine(LibraryTestEnvironment.DataDir, "favorites.json")));
 
                 Assert.Equal("\"Weights (kg)\" / Descriptive Statistics: [Book1]'Data'!B:B;0", Entries(run, favourites)[2]);

@@ -328,13 +328,13 @@ namespace EvmeNex.UIReader.Model
             mainTable.RowStyles.Add(rowStyle);
         }
 
-        protected static void SetText(Control lable)
+        protected static void SetText(Control control)
         {
             // The text is replaced only when a localized string exists for the control's name;
             // otherwise it is left as it is.
-            if (LocalizationHelper.HasLocalizedString(lable.Name))
+            if (LocalizationHelper.HasLocalizedString(control.Name))
             {
-                lable.Text = LocalizationHelper.GetLocalizedString(lable.Name);
+                control.Text = LocalizationHelper.GetLocalizedString(control.Name);
             }
         }
 

@@ -20,7 +20,7 @@ namespace EvmeNex.UIReader.Model
     {
 
         protected abstract string GetWaterMarkKey();
-        protected abstract bool IsKeyboarInput();
+        protected abstract bool AllowVariableListButton();
         protected abstract bool AllowRefeditButton();
         protected abstract bool AllowKeyboardInput();
 
@@ -191,7 +191,7 @@ namespace EvmeNex.UIReader.Model
             {
                 AutoSizeMode = AutoSizeMode.GrowAndShrink,
                 Image = EvmeNex.Properties.Resources.datainput_btn_selectVar16,
-                Enabled = IsKeyboarInput(),
+                Enabled = AllowVariableListButton(),
                 Margin = new Padding(0, 0, 7, 0),
                 Size = new Size((int)(50 * wScale), buttonExtraHeight + (int)(21 * dpiScale))
             };

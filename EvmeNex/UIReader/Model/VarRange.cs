@@ -18,7 +18,7 @@ namespace EvmeNex.UIReader.Model
             return Multi ? "in.numvars" : "in.numvar";
         }
 
-        protected override bool IsKeyboarInput()
+        protected override bool AllowVariableListButton()
         {
             return true;
         }

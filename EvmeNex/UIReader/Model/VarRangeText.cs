@@ -18,7 +18,7 @@ namespace EvmeNex.UIReader.Model
             return "in.txtvar";
         }
 
-        protected override bool IsKeyboarInput()
+        protected override bool AllowVariableListButton()
         {
             return true;
         }

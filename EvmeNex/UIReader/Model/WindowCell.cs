@@ -25,7 +25,7 @@ namespace EvmeNex.UIReader.Model
             return "in.num";
         }
 
-        protected override bool IsKeyboarInput()
+        protected override bool AllowVariableListButton()
         {
             return false;
         }
