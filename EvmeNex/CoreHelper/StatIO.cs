@@ -21,10 +21,9 @@ namespace EvmeNex.CoreHelper
                 String msgCopy = "";
                 String jsonCopy = "";
 
-                String xlsNameTmp = xlsName;
                 // _getPrefs is evaluated per call, so the time prefix differs between calls made
                 // in different minutes.
-                bool valid = StatIODyn.importToJson(xlsNameTmp, StatIODyn._getPrefs(), ref jsonCopy, ref msgCopy);
+                bool valid = StatIODyn.importToJson(xlsName, StatIODyn._getPrefs(), ref jsonCopy, ref msgCopy);
 
 
                 if (valid)
@@ -47,20 +46,18 @@ namespace EvmeNex.CoreHelper
             String jsonContent = "";
             string msgOut = "";
 
-            String jsonNameTmp = jsonName;
             // The relative name resolves against the current directory; two calls within the same
             // second produce the same name, e.g. 09:30:15 gives test_093015.xlsx.
             outFile = "test_" + DateTime.Now.ToString("HHmmss") + ".xlsx";
-            String xlsNameTmp = outFile;
 
             // Read failures here are not caught and propagate to the caller.
-            jsonContent = System.IO.File.ReadAllText(jsonNameTmp, Encoding.UTF8);
+            jsonContent = System.IO.File.ReadAllText(jsonName, Encoding.UTF8);
 
-            bool valid = StatIODyn.exportJson(xlsNameTmp, StatIODyn._getPrefs(), jsonContent, ref msgOut);
+            bool valid = StatIODyn.exportJson(outFile, StatIODyn._getPrefs(), jsonContent, ref msgOut);
 
             // The result is a text report combining native messages, the success flag and the
             // output path, not structured data.
-            return msgOut + "\n" + valid.ToString() + "\n\n\n<br>" + xlsNameTmp;
+            return msgOut + "\n" + valid.ToString() + "\n\n\n<br>" + outFile;
         }
 
         public static string getMultipleCSV(string jsonName, ref string outFile)
@@ -68,17 +65,15 @@ namespace EvmeNex.CoreHelper
             String jsonContent = "";
             string msgOut = "";
 
-            String jsonNameTmp = jsonName;
             // One .csv name is passed, yet the native export may write several files derived from
             // it.
             outFile = "test_" + DateTime.Now.ToString("HHmmss") + ".csv";
-            String csvPathTmp = outFile;
 
-            jsonContent = System.IO.File.ReadAllText(jsonNameTmp, Encoding.UTF8);
+            jsonContent = System.IO.File.ReadAllText(jsonName, Encoding.UTF8);
 
-            bool valid = StatIODyn.exportJsonMultipleCSV(csvPathTmp, StatIODyn._getPrefs(), jsonContent, ref msgOut);
+            bool valid = StatIODyn.exportJsonMultipleCSV(outFile, StatIODyn._getPrefs(), jsonContent, ref msgOut);
 
-            return msgOut + "\n" + valid.ToString() + "\n\n\n<br>" + csvPathTmp;
+            return msgOut + "\n" + valid.ToString() + "\n\n\n<br>" + outFile;
         }
     }
 }

@@ -12,8 +12,7 @@ namespace EvmeNex.CoreHelper
         /// </summary>
         public static string _getPrefs()
         {
-            string strOut = DateTime.Now.ToString("HHmm") + "{}";
-            return strOut;
+            return DateTime.Now.ToString("HHmm") + "{}";
         }
 
         #region Interface delegates

@@ -239,7 +239,7 @@ namespace EvmeNex.ResultParser
 			// black line.
 			if (aData == 0)
 			{
-				result.Color = (TColor)536870911;
+				result.Color = TColor.clNone;
 				result.Line = TXLSideLine.xlsNone;
 			}
 			else
