@@ -332,17 +332,17 @@ namespace EvmeNex.Refedit
                 int cur = 0;
                 for (int i = 0; i < splitRefs.Count; i++)
                 {
-                    int l = splitRefs[i].Length;
+                    int length = splitRefs[i].Length;
                     // Found when Start+Length is bigger than the char index. 
                     // This has the least number of useless characters
-                    if (cur + l >= caretIndex)
+                    if (cur + length >= caretIndex)
                     {
                         start = cur;
-                        end = cur + l;
+                        end = cur + length;
                         break;
                     }
 
-                    cur += l + 1;
+                    cur += length + 1;
                 }
 
                 if (end - start > 0)

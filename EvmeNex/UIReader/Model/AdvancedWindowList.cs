@@ -64,16 +64,16 @@ namespace EvmeNex.UIReader.Model
             string options = this.Value;
             // The option text is split on newlines; each piece is a localization key whose result
             // may itself hold several newline-separated options, so one key can add many items.
-            foreach(var o in options.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries))
+            foreach(var key in options.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries))
             {
-                string resStr = LocalizationHelper.GetLocalizedString(o);
+                string resStr = LocalizationHelper.GetLocalizedString(key);
                 foreach(var s in resStr.Split(new[] { "\n" }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     // An option starting with a lowercase letter gets a leading space, so it shows
                     // indented under the preceding entries; char.IsLower throws on an empty
                     // string, so localized pieces must not be empty.
-                    string a = char.IsLower(s, 0) ? " " + s : s;
-                    Control.Items.Add(a);
+                    string item = char.IsLower(s, 0) ? " " + s : s;
+                    Control.Items.Add(item);
                 }
             }
         }

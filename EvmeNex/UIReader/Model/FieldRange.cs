@@ -13,11 +13,11 @@ namespace EvmeNex.UIReader.Model
 		protected string GetRangeName(bool nameInFirst, IRange usedRange, out bool isNamedRange)
 		{
 			isNamedRange = false;
-			var value = usedRange.FirstCell();
+			var firstCell = usedRange.FirstCell();
 			string name;
-			if (nameInFirst && value != null && value.Value != null)
+			if (nameInFirst && firstCell != null && firstCell.Value != null)
 			{
-				name = value.Value.ToString();
+				name = firstCell.Value.ToString();
 			}
 			else
 			{
@@ -73,8 +73,8 @@ namespace EvmeNex.UIReader.Model
 						// range per column.
 						if (flagSeparateColumns && rangeSrcNew.ColumnsCount > 1)
 						{
-							var shtCount = rangeSrcNew.ColumnsCount;
-							for (var i = 0; i < shtCount; i++)
+							var columnCount = rangeSrcNew.ColumnsCount;
+							for (var i = 0; i < columnCount; i++)
 							{
 								var newRange = shSrc.Cells[rangeSrcNew.Row, rangeSrcNew.Column + i, rangeSrcNew.Row + rangeSrcNew.RowsCount - 1, rangeSrcNew.Column + i];
 								arr.Add(newRange);
