@@ -104,12 +104,12 @@ namespace EvmeNex
                 string url = Environment.GetEnvironmentVariable(UpdateUrlVariable);
                 if (string.IsNullOrEmpty(url))
                     url = LocalizationHelper.__("url.update");
-                string text;
+                string versionText;
                 using (var client = new WebClient())
-                    text = client.DownloadString(url).Trim();
-                Version latest = Version.Parse(text);
+                    versionText = client.DownloadString(url).Trim();
+                Version latest = Version.Parse(versionText);
                 newer = latest > GetAppVersion();
-                message = newer ? LocalizationHelper.__("ui.update.available").Replace("%s", text) : LocalizationHelper.__("ui.update.none");
+                message = newer ? LocalizationHelper.__("ui.update.available").Replace("%s", versionText) : LocalizationHelper.__("ui.update.none");
             }
             catch (Exception e)
             {

@@ -134,15 +134,15 @@ namespace EvmeNex.UIReader.Model
             }
 
             // A truncated or damaged file, or a null in it, gives an empty list as well.
-            List<RecentData> obj = null;
+            List<RecentData> loaded = null;
             try
             {
-                obj = JsonConvert.DeserializeObject<List<RecentData>>(jsonString);
+                loaded = JsonConvert.DeserializeObject<List<RecentData>>(jsonString);
             }
             catch (JsonException)
             {
             }
-            return obj ?? new List<RecentData>();
+            return loaded ?? new List<RecentData>();
         }
     }
 }
