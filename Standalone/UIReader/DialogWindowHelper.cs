@@ -19,9 +19,9 @@ namespace Standalone.UIReader
         /// The two manager methods called around the dialog bracket its display. The finally block
         /// makes sure the closing call runs even if finding or invoking the dialog throws.
         /// </summary>
-        public object Invoke5888Method(string title, string message, Tuple<object, Type> buttonsToShow)
+        public object ShowDialog(string title, string message, Tuple<object, Type> buttonsToShow)
         {
-            Invoke5889Method();
+            BeginDialog();
             try
             {
                 var dialogType = ReflectionHelper.GetType(manager.Item2, typeInfo => typeInfo.Name.Length == 1 && typeInfo.Name[0] == '\u19bb');
@@ -45,13 +45,13 @@ namespace Standalone.UIReader
             }
             finally
             {
-                Invoke5888Method();
+                EndDialog();
             }
         }
         /// <summary>
         /// Parameterless instance method on the manager, run after the dialog.
         /// </summary>
-        private void Invoke5888Method()
+        private void EndDialog()
         {
             var method = ReflectionHelper.GetMethodInfo(manager.Item1, manager.Item2,
                 BindingFlags.Instance | BindingFlags.NonPublic,
@@ -64,7 +64,7 @@ namespace Standalone.UIReader
         /// <summary>
         /// Parameterless instance method on the manager, run before the dialog.
         /// </summary>
-        private void Invoke5889Method()
+        private void BeginDialog()
         {
             var method = ReflectionHelper.GetMethodInfo(manager.Item1, manager.Item2,
                 BindingFlags.Instance | BindingFlags.NonPublic,

@@ -40,7 +40,7 @@ namespace Standalone.UIReader
 
                 // If the UI manager reports true here, the close is cancelled before any settings
                 // are written or any workbook is checked.
-                if (InvokeMethod5921(uiManager))
+                if (CheckIfCancel(uiManager))
                 {
                     e.Cancel = true;
                     return;
@@ -54,7 +54,7 @@ namespace Standalone.UIReader
                 
                 // A false result ends the handler without asking about saving, and the close goes
                 // ahead.
-                if (!InvokeMethod5899(uiManager))
+                if (!IsWorkbookFrozen(uiManager))
                     return;
 
                 // The workbook set lock is held while workbooks are listed and prompted. The
@@ -67,13 +67,13 @@ namespace Standalone.UIReader
 
                     for (int i = 0; i < workBooks.Count; i++)
                     {
-                        SpreadsheetGear.IWorkbook wb = workBooks[i];
+                        SpreadsheetGear.IWorkbook workbook = workBooks[i];
 
                         // A modified workbook's first window, if it has one, is activated before
                         // the prompt, so the user can see which workbook is being asked about.
-                        if (wb.IsModified)
+                        if (workbook.IsModified)
                         {
-                            var window = GetFirstWindow(wb);
+                            var window = GetFirstWindow(workbook);
                             if (window != null)
                                 InvokeMdiChildMethodActivate(new Tuple<object, Type>(window, window.GetType()));
                         }
@@ -81,7 +81,7 @@ namespace Standalone.UIReader
                         UIManagerHelper uiHelper = new UIManagerHelper(uiManager);          
                         // Every workbook in the set is passed to the helper, modified or not. The
                         // first refusal cancels the close and skips the remaining workbooks.
-                        if (false == uiHelper.CheckIfWantSave(wb))
+                        if (false == uiHelper.CheckIfWantSave(workbook))
                         {
                             e.Cancel = true;
                             break;
@@ -128,9 +128,9 @@ namespace Standalone.UIReader
                 foreach (Form fr in ((Form)wb).MdiChildren)
                 {
                     Tuple<Object, Type> frA = new Tuple<object, Type>(fr, fr.GetType());
-                    if (!InvokeMdiChildMethod5894(frA))
+                    if (!IsMdiChildSkipped(frA))
                     {
-                        if (InvokeMdiChildMethod5890(frA) == workbook)
+                        if (GetMdiChildWorkbook(frA) == workbook)
                             wins.Add(fr);
                     }
                 }
@@ -138,7 +138,7 @@ namespace Standalone.UIReader
             return wins;
         }
 
-        private bool InvokeMdiChildMethod5894(Tuple<Object, Type> mdiChlid)
+        private bool IsMdiChildSkipped(Tuple<Object, Type> mdiChlid)
         {
             // The field is found by type and single-character name. The cast assumes such a field
             // exists on the child form type.
@@ -147,7 +147,7 @@ namespace Standalone.UIReader
             return (bool)field.Item1;
         }
 
-        private SpreadsheetGear.IWorkbook InvokeMdiChildMethod5890(Tuple<Object, Type> mdiChlid)
+        private SpreadsheetGear.IWorkbook GetMdiChildWorkbook(Tuple<Object, Type> mdiChlid)
         {
             MethodInfo mi = ReflectionHelper.GetMethodInfo(mdiChlid.Item1, mdiChlid.Item2, BindingFlags.NonPublic | BindingFlags.Instance,
                                                            mInfo => mInfo.Name.Length == 1 && 5894 == mInfo.Name[0] && mInfo.GetParameters().Length == 0);
@@ -187,7 +187,7 @@ namespace Standalone.UIReader
             return (bool)mi.Invoke(uiManager.Item1, new Object[] { workBook });
         }
 
-        private bool InvokeMethod5899(Tuple<Object, Type> uiManager)
+        private bool IsWorkbookFrozen(Tuple<Object, Type> uiManager)
         {
             MethodInfo methodInfo = ReflectionHelper.GetMethodInfo(uiManager.Item1, uiManager.Item2, BindingFlags.NonPublic | BindingFlags.Instance,
                                                                    mInfo => mInfo.Name.Length == 1 && 5899 == mInfo.Name[0] && mInfo.GetParameters().Length == 0);
@@ -202,20 +202,20 @@ namespace Standalone.UIReader
         {
             // Depends on the settings type name inside the WorkbookDesigner assembly. If it is
             // renamed, this throws, and FormClosing cancels the close.
-            Type dialogType = ReflectionHelper.GetType(typeof(WorkbookDesigner), "SpreadsheetGear.Windows.Forms.Properties.Settings");
-            PropertyInfo pi = dialogType.GetProperty("Default", BindingFlags.Static | BindingFlags.Public);
-            Object dlg = pi.GetValue(null, null);
+            Type settingsType = ReflectionHelper.GetType(typeof(WorkbookDesigner), "SpreadsheetGear.Windows.Forms.Properties.Settings");
+            PropertyInfo pi = settingsType.GetProperty("Default", BindingFlags.Static | BindingFlags.Public);
+            Object settings = pi.GetValue(null, null);
             PropertyInfo property = pi.PropertyType.GetProperty("WorkbookDesignerForms", BindingFlags.Instance | BindingFlags.Public);
-            property.SetValue(dlg, workbookDesignerForms, null);
+            property.SetValue(settings, workbookDesignerForms, null);
         }
 
-        private bool InvokeMethod5921(Tuple<Object, Type> uiManager)
+        private bool CheckIfCancel(Tuple<Object, Type> uiManager)
         {
-            MethodInfo mi = GetMethodInfo5921(uiManager);
+            MethodInfo mi = GetCheckIfCancelMethod(uiManager);
             return (bool)mi.Invoke(uiManager.Item1, null);
         }
 
-        private MethodInfo GetMethodInfo5921(Tuple<Object, Type> uiManager)
+        private MethodInfo GetCheckIfCancelMethod(Tuple<Object, Type> uiManager)
         {
             return ReflectionHelper.GetMethodInfo(uiManager.Item1, uiManager.Item2, BindingFlags.NonPublic | BindingFlags.Instance,
                  mInfo => mInfo.Name.Length == 1 && 5921 == mInfo.Name[0] && mInfo.GetParameters().Length == 0);

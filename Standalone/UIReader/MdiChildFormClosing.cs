@@ -18,7 +18,7 @@ namespace Standalone.UIReader
             this.form = form;
         }
 
-        private Object Invoke5889Method()
+        private Object GetUIManager()
         {
             MethodInfo mi = ReflectionHelper.GetMethodInfo(form, form.GetType(), BindingFlags.NonPublic | BindingFlags.Instance,
                  mInfo => mInfo.Name.Length == 1 && 5889 == mInfo.Name[0] && mInfo.GetParameters().Length == 0);            
@@ -27,7 +27,7 @@ namespace Standalone.UIReader
 
         private bool CheckIfCancel()
         {
-            Object uiManager = Invoke5889Method();
+            Object uiManager = GetUIManager();
 
             MethodInfo mi = ReflectionHelper.GetMethodInfo(uiManager, uiManager.GetType(), BindingFlags.NonPublic | BindingFlags.Instance,
                  mInfo => mInfo.Name.Length == 1 && 5921 == mInfo.Name[0] && mInfo.GetParameters().Length == 0);            
@@ -65,7 +65,7 @@ namespace Standalone.UIReader
             return helper.CheckIfWantSave(wb);
         }
 
-        private FieldInfo GetField5891()
+        private FieldInfo GetCloseWithoutAskingField()
         {
             return ReflectionHelper.GetFields(form, form.GetType(), BindingFlags.NonPublic | BindingFlags.Instance,
                            fieldInfo => fieldInfo.Name.Length == 1 && fieldInfo.Name[0] == 5891)
@@ -109,7 +109,7 @@ namespace Standalone.UIReader
                     // The cast-free SetValue assumes a field of that name exists. If it does not,
                     // FirstOrDefault returns null, the call throws, and the catch cancels the
                     // close.
-                    var field = GetField5891();
+                    var field = GetCloseWithoutAskingField();
                     field.SetValue(form, true);
                 }
             }

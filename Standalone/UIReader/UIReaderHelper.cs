@@ -190,7 +190,7 @@ namespace Standalone.UIReader
 			
 			// Runs before the try block, so an exception here skips the status refresh in the
 			// finally block.
-			Invoke5936Method(); //UpdatePageSetup ();
+			UpdatePageSetup();
 			
 			try
 			{
@@ -198,11 +198,11 @@ namespace Standalone.UIReader
 				
 				// The remaining prompts and the close only run for a workbook in this set; for any
 				// other workbook the method returns true without asking or closing anything.
-				if (Invoke5930Method().Contains (workBook)) //if (this.workbooks.Contains (workBook))
+				if (GetWorkbooks().Contains (workBook))
 				{
-					if (Invoke5925Method())
+					if (IsWorkbookSplit())
 					{
-						if(Invoke5899Method())
+						if(IsWorkbookFrozen())
 						{
 							if (workBook.IsModified)
 							{
@@ -223,7 +223,7 @@ namespace Standalone.UIReader
 								{
 									// The save result becomes the close decision, so if the save
 									// fails or is abandoned the workbook stays open.
-									result = Invoke5888Method (workBook, false, false); //result = this.Save (workBook, false, false);
+									result = Save (workBook, false, false);
 								}								
 							}
 						}
@@ -240,12 +240,12 @@ namespace Standalone.UIReader
 							}
 							else if (dialogResultClone.Equals(dialogResult.getFieldValueByCode(5892))) //(dialogResultClone == DialogResult.Yes)
 							{
-									result = Invoke5888Method(workBook, false, false); //result = this.Save(workBook, false, false);
+									result = Save(workBook, false, false);
 							}	
 						}
 						else
 						{
-							var dialogButtons = Get5889Buttons();
+							var dialogButtons = GetOkButtons();
 							
 							var dialogResultClone = ShowMessageBox("This workbook will be permanently removed from the workbook set.", dialogButtons);						
 							
@@ -273,7 +273,7 @@ namespace Standalone.UIReader
 			{
 				// Runs on every exit, including when a reflected call throws, so the status
 				// display is refreshed even if the close fails.
-				Invoke5937Method(); //UpdateStatusBar();
+				UpdateStatusBar();
 			}
 		}
 		
@@ -335,33 +335,33 @@ namespace Standalone.UIReader
 			return uiCommandAllocator.Invoke (uiManager.Item1, null);
 		}
 		
-		private Tuple<object, System.Type> Get5889Buttons() // DialogResult Get5889Buttons()
+		private Tuple<object, System.Type> GetOkButtons()
 		{
-			var dialogResultType = ReflectionHelper.GetType (uiManager.Item2, typeInfo => typeInfo.Name.Length == 1  
+			var buttonsType = ReflectionHelper.GetType (uiManager.Item2, typeInfo => typeInfo.Name.Length == 1  
 																		  && typeInfo.Name[0] == 6327 // Const values
 												  						  && typeInfo.Name.Equals (typeInfo.FullName));
 			
 			// A null target is passed because the field is static.
-			return ReflectionHelper.GetField (null, dialogResultType, BindingFlags.Static | BindingFlags.Public, fieldInfo =>
+			return ReflectionHelper.GetField (null, buttonsType, BindingFlags.Static | BindingFlags.Public, fieldInfo =>
 								fieldInfo.Name.Length == 1 
 								&& fieldInfo.Name[0] == 5889);
 		}
 		
 		private Tuple<object, System.Type> GetYesNoCancelButtons () //DialogResult GetYesNoCancelButtons()
 		{
-			var dialogResultType = ReflectionHelper.GetType (uiManager.Item2, typeInfo => typeInfo.Name.Length == 1  
+			var buttonsType = ReflectionHelper.GetType (uiManager.Item2, typeInfo => typeInfo.Name.Length == 1  
 																  && typeInfo.Name[0] == 6327 
 																  && typeInfo.Name.Equals (typeInfo.FullName));
 			
-			return Get6327Field5890 (dialogResultType);
+			return GetYesNoCancelField (buttonsType);
 		}
 		
 		///<param name="workbook"></param>
 		///<param name="isSaveAs">boolean value</param>
 		///<param name="isFileMenu">boolean value</param>
-		private bool Invoke5888Method (IWorkbook workbook, Boolean isSaveAs, Boolean isFileMenu) // bool Save (IWorkbook workbook, bool isSaveAs, bool isFileMenu)
+		private bool Save (IWorkbook workbook, Boolean isSaveAs, Boolean isFileMenu)
 		{
-			var m5888 = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
+			var method = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
 									BindingFlags.Instance | BindingFlags.NonPublic, methodInfo => 
 									{
 										if (methodInfo.Name.Length != 1 || methodInfo.Name[0] != 5888)
@@ -378,25 +378,25 @@ namespace Standalone.UIReader
 											    && param[2].ParameterType  == typeof (bool);
 									});
 			
-			return (bool)m5888.Invoke (uiManager.Item1, new object [] { workbook, isSaveAs, isFileMenu} ); 
+			return (bool)method.Invoke (uiManager.Item1, new object [] { workbook, isSaveAs, isFileMenu} ); 
 		}
 		
-		private Tuple<object, System.Type> Get6327Field5890(System.Type type6327) 
+		private Tuple<object, System.Type> GetYesNoCancelField(System.Type buttonsType) 
 		{
-			return ReflectionHelper.GetField (null, type6327, BindingFlags.Static | BindingFlags.Public, fieldInfo =>
+			return ReflectionHelper.GetField (null, buttonsType, BindingFlags.Static | BindingFlags.Public, fieldInfo =>
 								fieldInfo.Name.Length == 1 
 								&& fieldInfo.Name[0] == 5890); // == typeof (MessageBoxButtons)
 		}
 		
-		private bool Invoke5912Method() //bool IsMainWindowOpen ()
+		private bool IsMainWindowOpen()
 		{				
-			var method5912 = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
+			var method = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
 									BindingFlags.Instance | BindingFlags.NonPublic, methodInfo => 
 									methodInfo.Name.Length == 1 
 									&& methodInfo.Name[0] == 5912 
 									&& methodInfo.GetParameters ().Length == 0);
 			
-			return (bool)method5912.Invoke (uiManager.Item1, null); 			
+			return (bool)method.Invoke (uiManager.Item1, null); 			
 		}
 		
 		///<param name="message">text will be appeared in MessageBox</param>
@@ -405,14 +405,14 @@ namespace Standalone.UIReader
 		{
 			// When the test below is false, no dialog is shown and the value matched by code 5889
 			// is returned. The caller then treats this as the user answering neither No nor Yes.
-			if (this.Invoke5912Method()) //if (this.IsMainWindowOpen ())
+			if (this.IsMainWindowOpen())
 			{
-				Tuple<object, System.Type> 	mainWindowWindow = Invoke5903Method();	//System.Windows.Window mainWindowWindow = this.MainWindow;
+				Tuple<object, System.Type> 	mainWindow = GetMainWindow();	//System.Windows.Window mainWindow = this.MainWindow;
 				
-				DialogWindowHelper window = new DialogWindowHelper(mainWindowWindow);
+				DialogWindowHelper window = new DialogWindowHelper(mainWindow);
 				
 				// The title is an empty string; only the message carries text.
-				return window.Invoke5888Method ("", message, buttonsToShow); //return DialogWindow.ShowDialog("", message, buttons, this.MainWindow);
+				return window.ShowDialog ("", message, buttonsToShow); //return DialogWindow.ShowDialog("", message, buttons, this.MainWindow);
 			}
 			else
 			{
@@ -423,86 +423,86 @@ namespace Standalone.UIReader
 		
 		///<returns>System.Windows.Window</returns>
 		///<from>public unit method</from> //Window MainWindow {get;}
-		private Tuple<object, System.Type> Invoke5903Method()
+		private Tuple<object, System.Type> GetMainWindow()
 		{
-			var method5900 = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
+			var method = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
                                                               BindingFlags.Instance | BindingFlags.NonPublic, methodInfo =>
                                                               methodInfo.Name.Length == 1
                                                               && methodInfo.Name[0] == 5903
                                                               && methodInfo.GetParameters().Length == 0);
 
-			var obj = method5900.Invoke(uiManager.Item1, null);
+			var mainWindow = method.Invoke(uiManager.Item1, null);
 			
 			// The runtime type of the returned object is recorded because the declared return type
 			// of the reflected method is not used; this throws if the method returns null.
-			return new Tuple<object, System.Type> (obj, obj.GetType());
+			return new Tuple<object, System.Type> (mainWindow, mainWindow.GetType());
 		}
 		
 		
 		///<returns>void</returns>
 		///<from>private unit method</from> //void UpdatePageSetup ()
-		private void Invoke5936Method()
+		private void UpdatePageSetup()
 		{		
-        	var method5900 = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
+        	var method = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
                                                               BindingFlags.Instance | BindingFlags.NonPublic, methodInfo =>
                                                               methodInfo.Name.Length == 1
                                                               && methodInfo.Name[0] == 5936
                                                               && methodInfo.GetParameters().Length == 0);
 
-            method5900.Invoke(uiManager.Item1, null);
+            method.Invoke(uiManager.Item1, null);
 		}
 		
 		
 		///<returns>bool</returns>
 		///<from>private unit method</from> //bool IsWorkbookSplit { }
-		private bool Invoke5925Method()
+		private bool IsWorkbookSplit()
 		{		
-        	var method5900 = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
+        	var method = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
                                                               BindingFlags.Instance | BindingFlags.NonPublic, methodInfo =>
                                                               methodInfo.Name.Length == 1
                                                               && methodInfo.Name[0] == 5925
                                                               && methodInfo.GetParameters().Length == 0);
 
-            return (bool)method5900.Invoke(uiManager.Item1, null);
+            return (bool)method.Invoke(uiManager.Item1, null);
 		}
 		
 		///<returns>bool</returns>
 		///<from>private unit method</from> //bool IsWorkbookFrozen // { }
-		private bool Invoke5899Method()
+		private bool IsWorkbookFrozen()
 		{		
-        	var method5899 = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
+        	var method = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
                                                               BindingFlags.Instance | BindingFlags.NonPublic, methodInfo =>
                                                               methodInfo.Name.Length == 1
                                                               && methodInfo.Name[0] == 5899
                                                               && methodInfo.GetParameters().Length == 0);
 
-            return (bool)method5899.Invoke(uiManager.Item1, null);
+            return (bool)method.Invoke(uiManager.Item1, null);
 		}
 		
 		///<returns>type of IWorkbooks </returns>
 		///<from>private unit method</from> //IWorkbooks workbooks { get; }
-		private IWorkbooks Invoke5930Method()
+		private IWorkbooks GetWorkbooks()
 		{		
-        	var method5930 = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
+        	var method = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
                                                               BindingFlags.Instance | BindingFlags.NonPublic, methodInfo =>
                                                               methodInfo.Name.Length == 1
                                                               && methodInfo.Name[0] == 5930
                                                               && methodInfo.GetParameters().Length == 0);
 
-            return (IWorkbooks)method5930.Invoke(uiManager.Item1, null);
+            return (IWorkbooks)method.Invoke(uiManager.Item1, null);
 		}
 		
 		///<returns>void</returns>
 		///<from>private unit method</from> //void UpdateStatusBar ()
-		private void Invoke5937Method()
+		private void UpdateStatusBar()
 		{		
-        	var method5937 = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
+        	var method = ReflectionHelper.GetMethodInfo (uiManager.Item1, uiManager.Item2,
                                                               BindingFlags.Instance | BindingFlags.NonPublic, methodInfo =>
                                                               methodInfo.Name.Length == 1
                                                               && methodInfo.Name[0] == 5937
                                                               && methodInfo.GetParameters().Length == 0);
 
-            method5937.Invoke(uiManager.Item1, null);
+            method.Invoke(uiManager.Item1, null);
 		}
 	}
 }
