@@ -73,9 +73,9 @@ namespace Standalone
             // All files are opened under one workbook-set lock. The finally block releases it even
             // if Open throws, and that exception then reaches HandleError.
             wb.ActiveWorkbookSet.GetLock();
-            foreach (string path1 in Args)
+            foreach (string arg in Args)
             {
-              string path = path1;
+              string path = arg;
               // Trim removes quotes at both ends, so an argument like "\"C:\\a.xls\"" becomes a
               // plain path before File.Exists is checked.
               if (path.StartsWith("\""))
@@ -150,17 +150,16 @@ namespace Standalone
     private static string OutputParams(MethodInfo method)
     {
       string str = "( ";
-      bool flag = true;
-      foreach (ParameterInfo parameter1 in method.GetParameters())
+      bool isFirst = true;
+      foreach (ParameterInfo param in method.GetParameters())
       {
-        string parameter = parameter1.ParameterType?.ToString() + " " + parameter1.Name;
-        string str1 = flag ? "" : ", ";
-        if (flag)
-          flag = false;
-        str = str + str1 + parameter;
+        string parameter = param.ParameterType?.ToString() + " " + param.Name;
+        string divider = isFirst ? "" : ", ";
+        if (isFirst)
+          isFirst = false;
+        str = str + divider + parameter;
       }
-      string s = (str + ")").Trim();
-      return s;
+      return (str + ")").Trim();
     }
 
     private static void HandleWbViewChange(WorkbookDesigner wb)
@@ -181,7 +180,7 @@ namespace Standalone
             openForm.Text = openForm.Text.Replace("SpreadsheetGear", "").Trim();
         }
       });
-      HashSet<string> hashSet = new HashSet<string>()
+      HashSet<string> hiddenItems = new HashSet<string>()
       {
         "aboutMenuItem",
         "buyNowMenuItem"
@@ -192,7 +191,7 @@ namespace Standalone
       for (int index = 0; index < items.Count;)
       {
         ToolStripItem toolStripItem = items[index];
-        if (toolStripItem.Name != null && hashSet.Contains(toolStripItem.Name))
+        if (toolStripItem.Name != null && hiddenItems.Contains(toolStripItem.Name))
         {
           items.RemoveAt(index);
         }
@@ -208,30 +207,30 @@ namespace Standalone
     private static void translateMenu(ToolStripMenuItem menuItem, bool IsContext)
     {
       string name = menuItem.Name;
-      string str1 = "ui.win6.";
+      string prefix = "ui.win6.";
       if (IsContext)
-        str1 += "context.";
+        prefix += "context.";
       if (!string.IsNullOrEmpty(name) && !name.Contains("Separator"))
       {
-        string key = str1 + name;
+        string key = prefix + name;
         // When a translation is missing, the lookup result equals the key (or is empty), and the
         // item keeps its existing text. For example, name "fileMenu" with IsContext false gives
         // the key "ui.win6.fileMenu".
-        string str2 = LocalizationHelper.__(key);
-        if (!key.Equals(str2) && !string.IsNullOrEmpty(str2))
-          menuItem.Text = str2;
+        string text = LocalizationHelper.__(key);
+        if (!key.Equals(text) && !string.IsNullOrEmpty(text))
+          menuItem.Text = text;
       }
       for (int index = 0; index < menuItem.DropDownItems.Count; ++index)
       {
         ToolStripItem dropDownItem = menuItem.DropDownItems[index];
-        string key = dropDownItem.Name;
+        string itemName = dropDownItem.Name;
         // Unnamed items and separators are neither translated nor descended into.
-        if (!string.IsNullOrEmpty(key) && !key.Contains("Separator"))
+        if (!string.IsNullOrEmpty(itemName) && !itemName.Contains("Separator"))
         {
-          string str2 = str1 + key;
-          string str3 = LocalizationHelper.__(str2);
-          if (!str2.Equals(str3) && !string.IsNullOrEmpty(str3))
-            dropDownItem.Text = str3;
+          string key = prefix + itemName;
+          string text = LocalizationHelper.__(key);
+          if (!key.Equals(text) && !string.IsNullOrEmpty(text))
+            dropDownItem.Text = text;
           if (dropDownItem is ToolStripMenuItem)
             Program.translateMenu((ToolStripMenuItem) dropDownItem, IsContext);
         }
@@ -253,25 +252,25 @@ namespace Standalone
           Program.translateMenu(toolMenu, false);
         if (toolMenu.Name == "fileMenu")
         {
-          int index1 = -1;
-          for (int index2 = 0; index2 < toolMenu.DropDownItems.Count; ++index2)
+          int openIndex = -1;
+          for (int itemIndex = 0; itemIndex < toolMenu.DropDownItems.Count; ++itemIndex)
           {
-            if (toolMenu.DropDownItems[index2].Name == "fileOpenMenuItem")
+            if (toolMenu.DropDownItems[itemIndex].Name == "fileOpenMenuItem")
             {
-              index1 = index2;
+              openIndex = itemIndex;
               break;
             }
           }
           // Import and Export are placed directly below the Open item. If there is no item named
           // "fileOpenMenuItem", neither is added.
-          if (index1 >= 0)
+          if (openIndex >= 0)
           {
-            ToolStripMenuItem stripMenuItem1 = new ToolStripMenuItem(LocalizationHelper.__("ui.menu.import"));
-            stripMenuItem1.Click += new EventHandler(StatIOHelper.DoImportUI);
-            ToolStripMenuItem stripMenuItem2 = new ToolStripMenuItem(LocalizationHelper.__("ui.menu.export"));
-            stripMenuItem2.Click += new EventHandler(StatIOHelper.DoExportUI);
-            toolMenu.DropDownItems.Insert(index1 + 1, (ToolStripItem) stripMenuItem1);
-            toolMenu.DropDownItems.Insert(index1 + 2, (ToolStripItem) stripMenuItem2);
+            ToolStripMenuItem importMenuItem = new ToolStripMenuItem(LocalizationHelper.__("ui.menu.import"));
+            importMenuItem.Click += new EventHandler(StatIOHelper.DoImportUI);
+            ToolStripMenuItem exportMenuItem = new ToolStripMenuItem(LocalizationHelper.__("ui.menu.export"));
+            exportMenuItem.Click += new EventHandler(StatIOHelper.DoExportUI);
+            toolMenu.DropDownItems.Insert(openIndex + 1, (ToolStripItem) importMenuItem);
+            toolMenu.DropDownItems.Insert(openIndex + 2, (ToolStripItem) exportMenuItem);
           }
         }
       }
@@ -372,10 +371,10 @@ namespace Standalone
     {
       ToolStrip toolStrip = wb.GetToolStrip();
       toolStrip.Items.Add((ToolStripItem) new ToolStripSeparator());
-      ToolStripButton toolStripButton1 = new ToolStripButton();
-      toolStripButton1.Name = "buttonZoomMinus";
-      toolStripButton1.Image = (Image) Resources.toolbar_minus;
-      toolStripButton1.Click += (EventHandler) ((sender, evArgs) =>
+      ToolStripButton zoomOutButton = new ToolStripButton();
+      zoomOutButton.Name = "buttonZoomMinus";
+      zoomOutButton.Image = (Image) Resources.toolbar_minus;
+      zoomOutButton.Click += (EventHandler) ((sender, evArgs) =>
       {
         // The zoom steps by 10 and stops at the limits. At 50 it drops to 40, and at 40 or below,
         // or without an active sheet, the click does nothing. Zoom is only changed while the
@@ -386,12 +385,12 @@ namespace Standalone
         wb.ActiveWorksheet.WindowInfo.Zoom -= 10;
         wb.ActiveWorkbookSet.ReleaseLock();
       });
-      toolStrip.Items.Add((ToolStripItem) toolStripButton1);
-      ToolStripButton toolStripButton2 = new ToolStripButton();
-      toolStripButton2.Name = "buttonZoomReset100";
-      toolStripButton2.ToolTipText = "100%";
-      toolStripButton2.Image = (Image) Resources.toolbar_zoom;
-      toolStripButton2.Click += (EventHandler) ((sender, evArgs) =>
+      toolStrip.Items.Add((ToolStripItem) zoomOutButton);
+      ToolStripButton zoomResetButton = new ToolStripButton();
+      zoomResetButton.Name = "buttonZoomReset100";
+      zoomResetButton.ToolTipText = "100%";
+      zoomResetButton.Image = (Image) Resources.toolbar_zoom;
+      zoomResetButton.Click += (EventHandler) ((sender, evArgs) =>
       {
         if (wb.ActiveWorksheet == null)
           return;
@@ -399,11 +398,11 @@ namespace Standalone
         wb.ActiveWorksheet.WindowInfo.Zoom = 100;
         wb.ActiveWorkbookSet.ReleaseLock();
       });
-      toolStrip.Items.Add((ToolStripItem) toolStripButton2);
-      ToolStripButton toolStripButton3 = new ToolStripButton();
-      toolStripButton3.Name = "buttonZoomPlus";
-      toolStripButton3.Image = (Image) Resources.toolbar_plus;
-      toolStripButton3.Click += (EventHandler) ((sender, evArgs) =>
+      toolStrip.Items.Add((ToolStripItem) zoomResetButton);
+      ToolStripButton zoomInButton = new ToolStripButton();
+      zoomInButton.Name = "buttonZoomPlus";
+      zoomInButton.Image = (Image) Resources.toolbar_plus;
+      zoomInButton.Click += (EventHandler) ((sender, evArgs) =>
       {
         // The upper limit is symmetrical: at 390 it goes to 400, and at 400 or above the click
         // does nothing.
@@ -413,18 +412,18 @@ namespace Standalone
         wb.ActiveWorksheet.WindowInfo.Zoom += 10;
         wb.ActiveWorkbookSet.ReleaseLock();
       });
-      toolStrip.Items.Add((ToolStripItem) toolStripButton3);
+      toolStrip.Items.Add((ToolStripItem) zoomInButton);
     }
 
     private static ContextMenu GetContextMenu(System.Windows.Forms.Control control)
     {
       if (control.ContextMenu != null)
         return control.ContextMenu;
-      foreach (System.Windows.Forms.Control control1 in control.Controls)
+      foreach (System.Windows.Forms.Control child in control.Controls)
       {
-        if (control1.ContextMenu != null)
-          return control1.ContextMenu;
-        ContextMenu contextMenu = Program.GetContextMenu(control1);
+        if (child.ContextMenu != null)
+          return child.ContextMenu;
+        ContextMenu contextMenu = Program.GetContextMenu(child);
         if (contextMenu != null)
           return contextMenu;
       }
@@ -448,7 +447,7 @@ namespace Standalone
 
     private static void CleanUp(this MenuStrip mainMenu)
     {
-      HashSet<string> hashSet = new HashSet<string>()
+      HashSet<string> keptMenus = new HashSet<string>()
       {
         "fileMenu",
         "editMenu",
@@ -457,44 +456,42 @@ namespace Standalone
         "insertMenu",
         "dataMenu"
       };
-      ToolStripMenuItem toolStripMenuItem1 = (ToolStripMenuItem) null;
-      int index1 = 0;
+      int index = 0;
       // The index only advances when an item is kept. Any top-level menu whose name is not in the
       // set is removed.
-      while (index1 < mainMenu.Items.Count)
+      while (index < mainMenu.Items.Count)
       {
-        ToolStripMenuItem toolStripMenuItem2 = (ToolStripMenuItem) mainMenu.Items[index1];
-        if (!hashSet.Contains(toolStripMenuItem2.Name))
+        ToolStripMenuItem menuItem = (ToolStripMenuItem) mainMenu.Items[index];
+        if (!keptMenus.Contains(menuItem.Name))
         {
-          mainMenu.Items.RemoveAt(index1);
+          mainMenu.Items.RemoveAt(index);
         }
         else
         {
-          if (Program.IsToolsMenu(toolStripMenuItem2))
+          if (Program.IsToolsMenu(menuItem))
           {
             // "dataMenu" is renamed "Tools" and given a trailing separator. Items added to it
             // later, such as preferences, appear below that separator.
-            toolStripMenuItem2.Text = "Tools";
-            toolStripMenuItem1 = toolStripMenuItem2;
-            toolStripMenuItem1.DropDownItems.Add((ToolStripItem) new ToolStripSeparator());
+            menuItem.Text = "Tools";
+            menuItem.DropDownItems.Add((ToolStripItem) new ToolStripSeparator());
           }
-          else if (toolStripMenuItem2.Name == "insertMenu")
+          else if (menuItem.Name == "insertMenu")
           {
-            HashSet<string> source = new HashSet<string>()
+            HashSet<string> removedItems = new HashSet<string>()
             {
               "insertFormControlMenu",
               "insertShapeMenu"
             };
-            int index2 = 0;
-            while (index2 < toolStripMenuItem2.DropDownItems.Count)
+            int itemIndex = 0;
+            while (itemIndex < menuItem.DropDownItems.Count)
             {
-              if (source.Contains(toolStripMenuItem2.DropDownItems[index2].Name))
-                toolStripMenuItem2.DropDownItems.RemoveAt(index2);
+              if (removedItems.Contains(menuItem.DropDownItems[itemIndex].Name))
+                menuItem.DropDownItems.RemoveAt(itemIndex);
               else
-                ++index2;
+                ++itemIndex;
             }
           }
-          ++index1;
+          ++index;
         }
       }
     }
@@ -503,11 +500,11 @@ namespace Standalone
     {
       if (control is WorkbookView)
         return (WorkbookView) control;
-      foreach (System.Windows.Forms.Control control1 in control.Controls)
+      foreach (System.Windows.Forms.Control child in control.Controls)
       {
-        if (control1 is WorkbookView)
-          return (WorkbookView) control1;
-        WorkbookView workbookView = Program.GetWorkbookView(control1);
+        if (child is WorkbookView)
+          return (WorkbookView) child;
+        WorkbookView workbookView = Program.GetWorkbookView(child);
         if (workbookView != null)
           return workbookView;
       }
@@ -516,15 +513,15 @@ namespace Standalone
 
     private static void recentMenu(this WorkbookDesigner wb)
     {
-      ToolStrip toolStrip1 = wb.GetToolStrip();
-      toolStrip1.Items.Add((ToolStripItem) new ToolStripSeparator());
+      ToolStrip toolStrip = wb.GetToolStrip();
+      toolStrip.Items.Add((ToolStripItem) new ToolStripSeparator());
       ToolStripDropDownButton toolStripDropDownButton = new ToolStripDropDownButton(LocalizationHelper.__("ui.datainput.recent"));
       ((HotKeysWorkbookDesigner) wb).RecentButton = toolStripDropDownButton;
       toolStripDropDownButton.Name = "toolStripDropDownButtonRecent";
       toolStripDropDownButton.Image = (Image) new Icon(Resources.icon_menu_recent, 16, 16).ToBitmap();
       if (object.ReferenceEquals((object) null, (object) toolStripDropDownButton.DropDown))
         toolStripDropDownButton.DropDown = (ToolStripDropDown) new ToolStripDropDownMenu();
-      toolStrip1.Items.Add((ToolStripItem) toolStripDropDownButton);
+      toolStrip.Items.Add((ToolStripItem) toolStripDropDownButton);
       List<RecentData> recentList = RecentDataStorage.Instance.RecentList;
       Program.PopulateRecentFavsMenuItems(recentList, toolStripDropDownButton, false, true);
       // The captured list is the same instance read at startup, so later changes made to it in
@@ -534,14 +531,14 @@ namespace Standalone
 
     private static void favoriteMenu(this WorkbookDesigner wb)
     {
-      ToolStrip toolStrip1 = wb.GetToolStrip();
+      ToolStrip toolStrip = wb.GetToolStrip();
       ToolStripDropDownButton toolStripDropDownButton = new ToolStripDropDownButton(LocalizationHelper.__("ui.datainput.favs"));
       ((HotKeysWorkbookDesigner) wb).FavoritesButton = toolStripDropDownButton;
       toolStripDropDownButton.Name = "toolStripDropDownButtonFavorite";
       toolStripDropDownButton.Image = (Image) new Icon(Resources.icon_menu_fav, 16, 16).ToBitmap();
       if (object.ReferenceEquals((object) null, (object) toolStripDropDownButton.DropDown))
         toolStripDropDownButton.DropDown = (ToolStripDropDown) new ToolStripDropDownMenu();
-      toolStrip1.Items.Add((ToolStripItem) toolStripDropDownButton);
+      toolStrip.Items.Add((ToolStripItem) toolStripDropDownButton);
       List<RecentData> favoriteData = RecentDataStorage.Instance.FavoritesList;
       Program.PopulateRecentFavsMenuItems(favoriteData, toolStripDropDownButton, true, false);
       toolStripDropDownButton.Click += (EventHandler) ((s, a) => Program.PopulateRecentFavsMenuItems(favoriteData, toolStripDropDownButton, true, false));
@@ -582,10 +579,9 @@ namespace Standalone
           ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(name);
           toolStripMenuItem.ToolTipText = "> " + item.GetMenuName() + "\n" + RecentDataHelper.getMenuItemTooltip(isName ? item.Name : string.Empty, item);
           collection.Add((ToolStripItem) toolStripMenuItem);
-          ToolStripMenuItem stripMenuItem = toolStripMenuItem;
           // Each closure captures its own foreach variable, so every menu entry opens its own
           // item.
-          stripMenuItem.Click += (EventHandler) ((sender, args) => RecentDataHelper.Click(item, sender));
+          toolStripMenuItem.Click += (EventHandler) ((sender, args) => RecentDataHelper.Click(item, sender));
         }
         if (list.Count == 0 && isRecent)
         {
