@@ -23,7 +23,7 @@ namespace Standalone
     [STAThread]
     private static void Main(string[] Args)
     {
-      Trace.Listeners.Add((TraceListener) new ErrorsWithDate("Errors.log", "myListener"));
+      Trace.Listeners.Add(new ErrorsWithDate("Errors.log", "myListener"));
       Application.VisualStyleState = System.Windows.Forms.VisualStyles.VisualStyleState.ClientAndNonClientAreasEnabled;
       Application.SetCompatibleTextRenderingDefault(false);
       Application.EnableVisualStyles();
@@ -47,23 +47,23 @@ namespace Standalone
         wb.CreateMainMenu();
         wb.recentMenu();
         wb.favoriteMenu();
-        FormFontFixer.Fix((System.Windows.Forms.Control) wb.MainMenuStrip);
+        FormFontFixer.Fix(wb.MainMenuStrip);
         // Runs on every MDI activation: it resets the document icons, then hooks the workbook view
         // and swaps the closing handlers of the workbook windows.
-        wb.MdiChildActivate += (EventHandler) ((sender, args) =>
+        wb.MdiChildActivate += (sender, args) =>
         {
           if (wb.ActiveMdiChild != null)
             wb.ActiveMdiChild.Icon = Resources.doc_icon;
           foreach (Form mdiChild in wb.MdiChildren)
             mdiChild.Icon = Resources.doc_icon;
           Program.HandleWbViewChange(wb);
-          Program.CleanUpWorkbookWindow((Form) wb);
-        });
+          Program.CleanUpWorkbookWindow(wb);
+        };
         wb.CleanUpDialogWindows();
         // Attached only after CleanUpDialogWindows has cleared the form's own FormClosing
         // handlers, so FormCloserHelper is the only closing handler on the main form.
         wb.FormClosing += new FormClosingEventHandler(new Standalone.UIReader.FormCloserHelper(wb).FormClosing);
-        StatPlusApp.Application = (ITableApplication<IRange>) new Standalone.Table.SpreadsheetApplication((WorkbookDesigner) wb);
+        StatPlusApp.Application = new Standalone.Table.SpreadsheetApplication(wb);
         StatPlusApp.Application.OnUpdateRecentNeeded += new EventHandler<EventArgsBool>(Program.Application_OnUpdateRecentNeeded);
         StatPlusApp.checkStatPlusCore();
         if (Args != null && Args.Length > 0)
@@ -96,7 +96,7 @@ namespace Standalone
             wb.ActiveWorkbookSet.ReleaseLock();
           }
         }
-        Application.Run((Form) wb);
+        Application.Run(wb);
       }
       catch (Exception ex)
       {
@@ -108,7 +108,7 @@ namespace Standalone
     {
       // Reads the form's private Events list by reflection; the only effect of this method is that
       // every FormClosing handler on the form is removed.
-      EventHandlerList events = (EventHandlerList) typeof (Form).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) form, (object[]) null);
+      EventHandlerList events = (EventHandlerList) typeof (Form).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
       // Clears the form's built-in closing handlers first, so that the handler attached right
       // after it in Main or CleanUpWorkbookWindow is the only one left to run.
       Program.RemoveEventHandlers(form, "EVENT_FORMCLOSING");
@@ -140,8 +140,8 @@ namespace Standalone
       // Windows Forms keeps each event's key in a private static field of Form, here named by
       // eventName on .NET Framework; Mono keeps the closing key in a field named FormClosingEvent.
       FieldInfo field = typeof (Form).GetField(eventName, BindingFlags.Static | BindingFlags.NonPublic) ?? typeof (Form).GetField("FormClosingEvent", BindingFlags.Static | BindingFlags.NonPublic);
-      object key = field.GetValue((object) control);
-      EventHandlerList events = (EventHandlerList) control.GetType().GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue((object) control, (object[]) null);
+      object key = field.GetValue(control);
+      EventHandlerList events = (EventHandlerList) control.GetType().GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control, null);
       // events[key] is the combined delegate for that event, so this one call removes every
       // handler registered under the key, not just one.
       events.RemoveHandler(key, events[key]);
@@ -164,22 +164,22 @@ namespace Standalone
 
     private static void HandleWbViewChange(WorkbookDesigner wb)
     {
-      WorkbookView workbookView = Program.GetWorkbookView((System.Windows.Forms.Control) wb);
-      workbookView.ShowError += (ShowErrorEventHandler) ((sender, args) =>
+      WorkbookView workbookView = Program.GetWorkbookView(wb);
+      workbookView.ShowError += (sender, args) =>
       {
         if (args.Caption == null)
           return;
         // Strips the library name from error captions. A null caption is left unchanged.
         args.Caption = args.Caption.Replace("SpreadsheetGear", "").Trim();
-      });
-      workbookView.LostFocus += (EventHandler) ((sender, args) =>
+      };
+      workbookView.LostFocus += (sender, args) =>
       {
         foreach (Form openForm in Application.OpenForms)
         {
           if (openForm.Visible && openForm.Text != null)
             openForm.Text = openForm.Text.Replace("SpreadsheetGear", "").Trim();
         }
-      });
+      };
       HashSet<string> hiddenItems = new HashSet<string>()
       {
         "aboutMenuItem",
@@ -269,38 +269,38 @@ namespace Standalone
             importMenuItem.Click += new EventHandler(StatIOHelper.DoImportUI);
             ToolStripMenuItem exportMenuItem = new ToolStripMenuItem(LocalizationHelper.__("ui.menu.export"));
             exportMenuItem.Click += new EventHandler(StatIOHelper.DoExportUI);
-            toolMenu.DropDownItems.Insert(openIndex + 1, (ToolStripItem) importMenuItem);
-            toolMenu.DropDownItems.Insert(openIndex + 2, (ToolStripItem) exportMenuItem);
+            toolMenu.DropDownItems.Insert(openIndex + 1, importMenuItem);
+            toolMenu.DropDownItems.Insert(openIndex + 2, exportMenuItem);
           }
         }
       }
       Standalone.UIReader.Model.WfMainMenuElement mainMenuElement = new Standalone.UIReader.Model.WfMainMenuElement();
-      mainMenu.GenerateMenuElement((IMenuElement<object>) mainMenuElement, mainMenu.AdvancedWindowBase);
+      mainMenu.GenerateMenuElement(mainMenuElement, mainMenu.AdvancedWindowBase);
       mainMenu.SetLocalizableData();
       List<ToolStripMenuItem> items = new List<ToolStripMenuItem>();
       foreach (UIElement menuElement in mainMenu.MenuElements)
       {
-        ToolStripMenuItem toolMenu = (ToolStripMenuItem) null;
+        ToolStripMenuItem toolMenu = null;
         if (menuElement is EvmeNex.UIReader.Model.Menu)
         {
-          toolMenu = (ToolStripMenuItem) ((IMenuObject<object>) (IMenuElement<object>) ((EvmeNex.UIReader.Model.Menu) menuElement).Element).Element;
+          toolMenu = (ToolStripMenuItem) ((EvmeNex.UIReader.Model.Menu) menuElement).Element.Element;
           // The help menu goes to the end. Every other menu is inserted before whatever item is
           // last at that moment. The result therefore depends on the order of MenuElements: menus
           // that follow help end up before it.
           if (((EvmeNex.UIReader.Model.Menu) menuElement).Label == "ui.menu.help")
-            wb.MainMenuStrip.Items.Add((ToolStripItem) toolMenu);
+            wb.MainMenuStrip.Items.Add(toolMenu);
           else
-            wb.MainMenuStrip.Items.Insert(wb.MainMenuStrip.Items.Count - 1, (ToolStripItem) toolMenu);
+            wb.MainMenuStrip.Items.Insert(wb.MainMenuStrip.Items.Count - 1, toolMenu);
         }
         else if (menuElement is EvmeNex.UIReader.Model.MenuItem)
         {
-          toolMenu = (ToolStripMenuItem) ((IMenuObject<object>) (IMenuButton<object>) ((EvmeNex.UIReader.Model.MenuItem) menuElement).Element).Element;
+          toolMenu = (ToolStripMenuItem) ((EvmeNex.UIReader.Model.MenuItem) menuElement).Element.Element;
           // The preferences item goes into the Tools ("dataMenu") dropdown. Any other top-level
           // item is appended to the strip.
           if (((EvmeNex.UIReader.Model.MenuItem) menuElement).Label == "ui.menu.app.pref")
-            wb.MainMenuStrip.GetToolsMenu().DropDownItems.Add((ToolStripItem) toolMenu);
+            wb.MainMenuStrip.GetToolsMenu().DropDownItems.Add(toolMenu);
           else
-            wb.MainMenuStrip.Items.Add((ToolStripItem) toolMenu);
+            wb.MainMenuStrip.Items.Add(toolMenu);
         }
         if (toolMenu != null)
           items.Add(toolMenu);
@@ -312,7 +312,7 @@ namespace Standalone
     {
       // The flattened list includes every nested menu item, so HotKeysWorkbookDesigner can see all
       // of them. KeyPreview lets the form receive keys before the focused child control does.
-      wb.ItemsInChild = Program.getContextMenuItems((IEnumerable<ToolStripMenuItem>) menuItems);
+      wb.ItemsInChild = Program.getContextMenuItems(menuItems);
       wb.KeyPreview = true;
     }
 
@@ -326,8 +326,8 @@ namespace Standalone
         {
           // Only ToolStripMenuItem entries are followed down. Separators and other item kinds are
           // dropped from the list.
-          List<ToolStripMenuItem> collection = Program.CopyCollection((ToolStripItemCollection) toolStripMenuItem.DropDownItems);
-          toolStripMenuItems.AddRange((IEnumerable<ToolStripMenuItem>) Program.getContextMenuItems((IEnumerable<ToolStripMenuItem>) collection));
+          List<ToolStripMenuItem> collection = Program.CopyCollection(toolStripMenuItem.DropDownItems);
+          toolStripMenuItems.AddRange(Program.getContextMenuItems(collection));
         }
       }
       return toolStripMenuItems;
@@ -370,11 +370,11 @@ namespace Standalone
     private static void AddZoomButton(this WorkbookDesigner wb)
     {
       ToolStrip toolStrip = wb.GetToolStrip();
-      toolStrip.Items.Add((ToolStripItem) new ToolStripSeparator());
+      toolStrip.Items.Add(new ToolStripSeparator());
       ToolStripButton zoomOutButton = new ToolStripButton();
       zoomOutButton.Name = "buttonZoomMinus";
-      zoomOutButton.Image = (Image) Resources.toolbar_minus;
-      zoomOutButton.Click += (EventHandler) ((sender, evArgs) =>
+      zoomOutButton.Image = Resources.toolbar_minus;
+      zoomOutButton.Click += (sender, evArgs) =>
       {
         // The zoom steps by 10 and stops at the limits. At 50 it drops to 40, and at 40 or below,
         // or without an active sheet, the click does nothing. Zoom is only changed while the
@@ -384,25 +384,25 @@ namespace Standalone
         wb.ActiveWorkbookSet.GetLock();
         wb.ActiveWorksheet.WindowInfo.Zoom -= 10;
         wb.ActiveWorkbookSet.ReleaseLock();
-      });
-      toolStrip.Items.Add((ToolStripItem) zoomOutButton);
+      };
+      toolStrip.Items.Add(zoomOutButton);
       ToolStripButton zoomResetButton = new ToolStripButton();
       zoomResetButton.Name = "buttonZoomReset100";
       zoomResetButton.ToolTipText = "100%";
-      zoomResetButton.Image = (Image) Resources.toolbar_zoom;
-      zoomResetButton.Click += (EventHandler) ((sender, evArgs) =>
+      zoomResetButton.Image = Resources.toolbar_zoom;
+      zoomResetButton.Click += (sender, evArgs) =>
       {
         if (wb.ActiveWorksheet == null)
           return;
         wb.ActiveWorkbookSet.GetLock();
         wb.ActiveWorksheet.WindowInfo.Zoom = 100;
         wb.ActiveWorkbookSet.ReleaseLock();
-      });
-      toolStrip.Items.Add((ToolStripItem) zoomResetButton);
+      };
+      toolStrip.Items.Add(zoomResetButton);
       ToolStripButton zoomInButton = new ToolStripButton();
       zoomInButton.Name = "buttonZoomPlus";
-      zoomInButton.Image = (Image) Resources.toolbar_plus;
-      zoomInButton.Click += (EventHandler) ((sender, evArgs) =>
+      zoomInButton.Image = Resources.toolbar_plus;
+      zoomInButton.Click += (sender, evArgs) =>
       {
         // The upper limit is symmetrical: at 390 it goes to 400, and at 400 or above the click
         // does nothing.
@@ -411,8 +411,8 @@ namespace Standalone
         wb.ActiveWorkbookSet.GetLock();
         wb.ActiveWorksheet.WindowInfo.Zoom += 10;
         wb.ActiveWorkbookSet.ReleaseLock();
-      });
-      toolStrip.Items.Add((ToolStripItem) zoomInButton);
+      };
+      toolStrip.Items.Add(zoomInButton);
     }
 
     private static ContextMenu GetContextMenu(System.Windows.Forms.Control control)
@@ -427,7 +427,7 @@ namespace Standalone
         if (contextMenu != null)
           return contextMenu;
       }
-      return (ContextMenu) null;
+      return null;
     }
 
     private static bool IsToolsMenu(ToolStripMenuItem menuItem)
@@ -473,7 +473,7 @@ namespace Standalone
             // "dataMenu" is renamed "Tools" and given a trailing separator. Items added to it
             // later, such as preferences, appear below that separator.
             menuItem.Text = "Tools";
-            menuItem.DropDownItems.Add((ToolStripItem) new ToolStripSeparator());
+            menuItem.DropDownItems.Add(new ToolStripSeparator());
           }
           else if (menuItem.Name == "insertMenu")
           {
@@ -508,25 +508,25 @@ namespace Standalone
         if (workbookView != null)
           return workbookView;
       }
-      return (WorkbookView) null;
+      return null;
     }
 
     private static void recentMenu(this WorkbookDesigner wb)
     {
       ToolStrip toolStrip = wb.GetToolStrip();
-      toolStrip.Items.Add((ToolStripItem) new ToolStripSeparator());
+      toolStrip.Items.Add(new ToolStripSeparator());
       ToolStripDropDownButton toolStripDropDownButton = new ToolStripDropDownButton(LocalizationHelper.__("ui.datainput.recent"));
       ((HotKeysWorkbookDesigner) wb).RecentButton = toolStripDropDownButton;
       toolStripDropDownButton.Name = "toolStripDropDownButtonRecent";
-      toolStripDropDownButton.Image = (Image) new Icon(Resources.icon_menu_recent, 16, 16).ToBitmap();
-      if (object.ReferenceEquals((object) null, (object) toolStripDropDownButton.DropDown))
-        toolStripDropDownButton.DropDown = (ToolStripDropDown) new ToolStripDropDownMenu();
-      toolStrip.Items.Add((ToolStripItem) toolStripDropDownButton);
+      toolStripDropDownButton.Image = new Icon(Resources.icon_menu_recent, 16, 16).ToBitmap();
+      if (object.ReferenceEquals(null, toolStripDropDownButton.DropDown))
+        toolStripDropDownButton.DropDown = new ToolStripDropDownMenu();
+      toolStrip.Items.Add(toolStripDropDownButton);
       List<RecentData> recentList = RecentDataStorage.Instance.RecentList;
       Program.PopulateRecentFavsMenuItems(recentList, toolStripDropDownButton, false, true);
       // The captured list is the same instance read at startup, so later changes made to it in
       // place appear on the next click.
-      toolStripDropDownButton.Click += (EventHandler) ((s, a) => Program.PopulateRecentFavsMenuItems(recentList, toolStripDropDownButton, false, true));
+      toolStripDropDownButton.Click += (s, a) => Program.PopulateRecentFavsMenuItems(recentList, toolStripDropDownButton, false, true);
     }
 
     private static void favoriteMenu(this WorkbookDesigner wb)
@@ -535,13 +535,13 @@ namespace Standalone
       ToolStripDropDownButton toolStripDropDownButton = new ToolStripDropDownButton(LocalizationHelper.__("ui.datainput.favs"));
       ((HotKeysWorkbookDesigner) wb).FavoritesButton = toolStripDropDownButton;
       toolStripDropDownButton.Name = "toolStripDropDownButtonFavorite";
-      toolStripDropDownButton.Image = (Image) new Icon(Resources.icon_menu_fav, 16, 16).ToBitmap();
-      if (object.ReferenceEquals((object) null, (object) toolStripDropDownButton.DropDown))
-        toolStripDropDownButton.DropDown = (ToolStripDropDown) new ToolStripDropDownMenu();
-      toolStrip.Items.Add((ToolStripItem) toolStripDropDownButton);
+      toolStripDropDownButton.Image = new Icon(Resources.icon_menu_fav, 16, 16).ToBitmap();
+      if (object.ReferenceEquals(null, toolStripDropDownButton.DropDown))
+        toolStripDropDownButton.DropDown = new ToolStripDropDownMenu();
+      toolStrip.Items.Add(toolStripDropDownButton);
       List<RecentData> favoriteData = RecentDataStorage.Instance.FavoritesList;
       Program.PopulateRecentFavsMenuItems(favoriteData, toolStripDropDownButton, true, false);
-      toolStripDropDownButton.Click += (EventHandler) ((s, a) => Program.PopulateRecentFavsMenuItems(favoriteData, toolStripDropDownButton, true, false));
+      toolStripDropDownButton.Click += (s, a) => Program.PopulateRecentFavsMenuItems(favoriteData, toolStripDropDownButton, true, false);
     }
 
     private static void PopulateRecentFavsMenuItems(
@@ -559,7 +559,7 @@ namespace Standalone
       {
         // Works on a copy so that Reverse does not reorder the list held by RecentDataStorage.
         // Reversing puts the last entry of the stored list at the top.
-        List<RecentData> list = new List<RecentData>((IEnumerable<RecentData>) items);
+        List<RecentData> list = new List<RecentData>(items);
         if (isRecent)
           list.Reverse();
         List<ToolStripItem> collection = new List<ToolStripItem>();
@@ -569,26 +569,26 @@ namespace Standalone
         {
           ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
           toolStripMenuItem.Text = LocalizationHelper.__("ui.datainput.favs.manager") + "...";
-          toolStripMenuItem.Click += (EventHandler) ((s, o) => OrganizeFavoritesListHelper.OrganizeFavorites());
-          collection.Add((ToolStripItem) toolStripMenuItem);
-          collection.Add((ToolStripItem) new ToolStripSeparator());
+          toolStripMenuItem.Click += (s, o) => OrganizeFavoritesListHelper.OrganizeFavorites();
+          collection.Add(toolStripMenuItem);
+          collection.Add(new ToolStripSeparator());
         }
         foreach (RecentData item in list)
         {
           string name = RecentDataHelper.getMenuItemName(isName ? item.Name : string.Empty, item);
           ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(name);
           toolStripMenuItem.ToolTipText = "> " + item.GetMenuName() + "\n" + RecentDataHelper.getMenuItemTooltip(isName ? item.Name : string.Empty, item);
-          collection.Add((ToolStripItem) toolStripMenuItem);
+          collection.Add(toolStripMenuItem);
           // Each closure captures its own foreach variable, so every menu entry opens its own
           // item.
-          toolStripMenuItem.Click += (EventHandler) ((sender, args) => RecentDataHelper.Click(item, sender));
+          toolStripMenuItem.Click += (sender, args) => RecentDataHelper.Click(item, sender);
         }
         if (list.Count == 0 && isRecent)
         {
           ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
           toolStripMenuItem.Text = LocalizationHelper.__("ui.datainput.recent.empty");
           toolStripMenuItem.Enabled = false;
-          collection.Add((ToolStripItem) toolStripMenuItem);
+          collection.Add(toolStripMenuItem);
         }
         toolStripDropDownButton.DropDown.SuspendLayout();
         // The dropdown is rebuilt from scratch on every call. Both Click handlers call this again,
