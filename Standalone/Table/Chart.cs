@@ -124,7 +124,7 @@ namespace Standalone.Table
         {
             // The range must be this adapter's SpreadsheetRange; any other IRange implementation
             // throws an InvalidCastException. Series are taken from columns.
-            _shape.Chart.SetSourceData(((Standalone.Table.SpreadsheetRange)(object)data).Range, RowCol.Columns);
+            _shape.Chart.SetSourceData(((Standalone.Table.SpreadsheetRange)data).Range, RowCol.Columns);
         }
 
         public override QuabeZoCoreSeriesClassExtended ChartType

@@ -213,7 +213,7 @@ namespace Standalone.Table
         {
             set
             {
-                _series.Values = ((Standalone.Table.SpreadsheetRange)(object)value).Range;
+                _series.Values = ((Standalone.Table.SpreadsheetRange)value).Range;
             }
         }
 
@@ -221,7 +221,7 @@ namespace Standalone.Table
         {
             set
             {
-                _series.XValues = ((Standalone.Table.SpreadsheetRange)(object)value).Range;
+                _series.XValues = ((Standalone.Table.SpreadsheetRange)value).Range;
             }
         }
 

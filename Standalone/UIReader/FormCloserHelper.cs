@@ -31,10 +31,10 @@ namespace Standalone.UIReader
             try
             {
                 // Close all child windows
-                foreach (Form mdiChild in ((Form)wb).MdiChildren)
+                foreach (Form mdiChild in wb.MdiChildren)
                     mdiChild.Close();
                 // Under Mono each child asks about its own workbook; one kept open (Cancel) keeps the designer open.
-                if (((Form)wb).MdiChildren.Length > 0) { e.Cancel = true; return; }
+                if (wb.MdiChildren.Length > 0) { e.Cancel = true; return; }
 
                 Tuple<Object, Type> uiManager = GetUIManager();
 
@@ -125,7 +125,7 @@ namespace Standalone.UIReader
             List<object> wins = new List<object>();
             if (workbook != null)
             {
-                foreach (Form fr in ((Form)wb).MdiChildren)
+                foreach (Form fr in wb.MdiChildren)
                 {
                     Tuple<Object, Type> frA = new Tuple<object, Type>(fr, fr.GetType());
                     if (!IsMdiChildSkipped(frA))
