@@ -273,10 +273,10 @@ namespace Standalone.Table
                 retVal = (wb != null);
                 if (retVal)
                 {
-                    var chgWb = wb.SaveToStream(SpreadsheetGear.FileFormat.XLSX);
+                    var stream = wb.SaveToStream(SpreadsheetGear.FileFormat.XLSX);
                     wb.Close();
-                    var chgStream = _application.ActiveWorkbookSet.Workbooks.OpenFromStream(chgWb);
-                    return (chgStream != null);
+                    var reopened = _application.ActiveWorkbookSet.Workbooks.OpenFromStream(stream);
+                    return (reopened != null);
                 }
             }
             catch
@@ -304,12 +304,12 @@ namespace Standalone.Table
                 retVal = (wb != null);
                 if (retVal)
                 {
-                    var wbSave = wb.SaveToStream(SpreadsheetGear.FileFormat.XLSX);
+                    var stream = wb.SaveToStream(SpreadsheetGear.FileFormat.XLSX);
                     using (var fileStream = new FileStream(xlspath, FileMode.Create, FileAccess.Write))
                     {
                         // The saved stream is rewound to its start before copying to the file.
-                        wbSave.Seek(0, SeekOrigin.Begin);
-                        wbSave.CopyTo(fileStream);
+                        stream.Seek(0, SeekOrigin.Begin);
+                        stream.CopyTo(fileStream);
                     }
                 }
             }
