@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SpreadsheetGear;
-using System.Windows.Forms;
 using SpreadsheetGear.Windows.Forms;
 using SpreadsheetGear.Charts;
 using Borland.Vcl;

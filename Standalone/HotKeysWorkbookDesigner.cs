@@ -1,7 +1,5 @@
-using EvmeNex;
 using System.Collections.Generic;
 using System.Linq;
-using SpreadsheetGear;
 using SpreadsheetGear.Windows.Forms;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using System;
 using SpreadsheetGear.Charts;
 
 namespace Standalone.Table

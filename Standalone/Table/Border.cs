@@ -1,4 +1,3 @@
-using QuabeZo_Core;
 using SpreadsheetGear;
 
 namespace Standalone.Table

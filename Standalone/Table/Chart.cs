@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using SpreadsheetGear;
 using SpreadsheetGear.Shapes;
 using SpreadsheetGear.Charts;
 using EvmeNex;
-using QuabeZo_Core;
 
 namespace Standalone.Table
 {

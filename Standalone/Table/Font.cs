@@ -1,6 +1,4 @@
-using System;
 using SpreadsheetGear;
-using SpreadsheetGear.Shapes;
 using Borland.Vcl;
 
 

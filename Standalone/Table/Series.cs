@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
-using SpreadsheetGear;
 using SpreadsheetGear.Shapes;
 using SpreadsheetGear.Charts;
 using Borland.Vcl;
 using QuabeZo_Core;
 using EvmeNex;
-using System.Windows.Forms;
 
 
 namespace Standalone.Table

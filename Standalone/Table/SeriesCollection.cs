@@ -1,4 +1,3 @@
-using SpreadsheetGear;
 using SpreadsheetGear.Charts;
 
 namespace Standalone.Table

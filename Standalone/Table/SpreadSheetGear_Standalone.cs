@@ -1,9 +1,7 @@
 namespace Standalone.Table
 {
-    using System.Drawing;
     using SpreadsheetGear;
     using EvmeNex.Table;
-    using System;
     using System.Collections.Generic;
     using System.Linq;
     using IRange = global::EvmeNex.Table.IRange;

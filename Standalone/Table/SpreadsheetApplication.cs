@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using EvmeNex.Table;
 using EvmeNex;
-using System.Windows.Forms;
 using System.IO;
 using EvmeNex.UIReader;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using EvmeNex.UIReader.Model.GenericModel;
 using System.Drawing;
