@@ -9,10 +9,10 @@ namespace Standalone.UIReader
     /// </summary>
     class DialogResultHelper
     {
-        private Type spreadsheetGearDialog;
+        private Type dialogResultType;
         public DialogResultHelper(Type uiManagerType)
         {
-            spreadsheetGearDialog = ReflectionHelper.GetType(uiManagerType, tInfo => tInfo.Name.Length == 1 &&
+            dialogResultType = ReflectionHelper.GetType(uiManagerType, tInfo => tInfo.Name.Length == 1 &&
                                                                                       tInfo.Name[0] == '\u18ba' &&
                                                                                       tInfo.Name.Equals(tInfo.FullName));
         }
@@ -23,7 +23,7 @@ namespace Standalone.UIReader
         /// </summary>
         public object getFieldValueByCode(int code)
         {
-            var field = ReflectionHelper.GetField(null, spreadsheetGearDialog, BindingFlags.Public | BindingFlags.Static,
+            var field = ReflectionHelper.GetField(null, dialogResultType, BindingFlags.Public | BindingFlags.Static,
                 fieldInfo => fieldInfo.Name.Length == 1 && fieldInfo.Name[0] == code);
 
             return field.Item1;
