@@ -1,4 +1,4 @@
 using Xunit;
 
-// The jobs share the WinForms driver, the core's static state and the application globals: one test at a time.
+// The tests share the WinForms driver, the core's static state and the application globals: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -101,11 +101,11 @@ namespace Standalone.UIReader
             }
         }
 
-        private void InvokeMdiChildMethodActivate(Tuple<Object, Type> mdiChlid)
+        private void InvokeMdiChildMethodActivate(Tuple<Object, Type> mdiChild)
         {
-            MethodInfo mi = ReflectionHelper.GetMethodInfo(mdiChlid.Item1, mdiChlid.Item2, BindingFlags.Instance | BindingFlags.Public,
+            MethodInfo mi = ReflectionHelper.GetMethodInfo(mdiChild.Item1, mdiChild.Item2, BindingFlags.Instance | BindingFlags.Public,
                                mInfo => "Activate".Equals(mInfo.Name) && mInfo.GetParameters().Length == 0);
-            mi.Invoke(mdiChlid.Item1, null);
+            mi.Invoke(mdiChild.Item1, null);
         }
 
         private object GetFirstWindow(SpreadsheetGear.IWorkbook workbook)
@@ -138,20 +138,20 @@ namespace Standalone.UIReader
             return wins;
         }
 
-        private bool IsMdiChildSkipped(Tuple<Object, Type> mdiChlid)
+        private bool IsMdiChildSkipped(Tuple<Object, Type> mdiChild)
         {
             // The field is found by type and single-character name. The cast assumes such a field
             // exists on the child form type.
-            Tuple<Object, Type> field = ReflectionHelper.GetField(mdiChlid.Item1, mdiChlid.Item2, BindingFlags.NonPublic | BindingFlags.Instance,
+            Tuple<Object, Type> field = ReflectionHelper.GetField(mdiChild.Item1, mdiChild.Item2, BindingFlags.NonPublic | BindingFlags.Instance,
                               fieldInfo => fieldInfo.FieldType == typeof(bool) && fieldInfo.Name.Length == 1 && fieldInfo.Name[0] == 5892);
             return (bool)field.Item1;
         }
 
-        private SpreadsheetGear.IWorkbook GetMdiChildWorkbook(Tuple<Object, Type> mdiChlid)
+        private SpreadsheetGear.IWorkbook GetMdiChildWorkbook(Tuple<Object, Type> mdiChild)
         {
-            MethodInfo mi = ReflectionHelper.GetMethodInfo(mdiChlid.Item1, mdiChlid.Item2, BindingFlags.NonPublic | BindingFlags.Instance,
+            MethodInfo mi = ReflectionHelper.GetMethodInfo(mdiChild.Item1, mdiChild.Item2, BindingFlags.NonPublic | BindingFlags.Instance,
                                                            mInfo => mInfo.Name.Length == 1 && 5894 == mInfo.Name[0] && mInfo.GetParameters().Length == 0);
-            return (SpreadsheetGear.IWorkbook)mi.Invoke(mdiChlid.Item1, null);
+            return (SpreadsheetGear.IWorkbook)mi.Invoke(mdiChild.Item1, null);
         }
 
         /// <summary>

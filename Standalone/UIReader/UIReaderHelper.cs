@@ -99,30 +99,30 @@ namespace Standalone.UIReader
 			return oType.GetConstructors (flags).Where (x => selector (x));
 		}
 		
-		///<param name = "typeStoredInAssabley"> type from __assembly__ </param>
+		///<param name = "typeStoredInAssembly"> type from __assembly__ </param>
 		///<param name = "nameTypeToGet"> definite type name to get from __assembley__  </param>	
-		public static Type GetType (Type typeStoredInAssabley, string nameTypeToGet)
+		public static Type GetType (Type typeStoredInAssembly, string nameTypeToGet)
 		{
 			// Only the assembly that holds the given type is searched; types in other loaded
 			// assemblies are never found.
-			Assembly currentAssembly = Assembly.GetAssembly (typeStoredInAssabley);
+			Assembly currentAssembly = Assembly.GetAssembly (typeStoredInAssembly);
 		
 			// Returns null when the name is not found, because the overload used does not throw.
 			return currentAssembly.GetType (nameTypeToGet);
 		}
 		
-		///<param name = "typeStoredInAssabley"> type from __assembly__ </param>
+		///<param name = "typeStoredInAssembly"> type from __assembly__ </param>
 		///<param name = "selector"> giving possibility to filter  </param>		
-		public static Type GetType (Type typeStoredInAssabley, TypeSelector selector)
+		public static Type GetType (Type typeStoredInAssembly, TypeSelector selector)
 		{
-			return GetTypes (typeStoredInAssabley, selector).FirstOrDefault ();
+			return GetTypes (typeStoredInAssembly, selector).FirstOrDefault ();
 		}
 		
-		///<param name = "typeStoredInAssabley"> type from __assembly__ </param>
+		///<param name = "typeStoredInAssembly"> type from __assembly__ </param>
 		///<param name = "selector"> giving possibility to filter  </param>
-		public static IEnumerable <Type> GetTypes (Type typeStoredInAssabley, TypeSelector selector)
+		public static IEnumerable <Type> GetTypes (Type typeStoredInAssembly, TypeSelector selector)
 		{
-			Assembly currentAssembly = Assembly.GetAssembly (typeStoredInAssabley);
+			Assembly currentAssembly = Assembly.GetAssembly (typeStoredInAssembly);
 			
 			// GetTypes throws ReflectionTypeLoadException if some type in the assembly cannot be
 			// loaded.
